@@ -1,0 +1,8 @@
+/// <summary>
+/// Implicit numbering gives Thumbnail 0, making it the default value.
+/// </summary>
+public enum AN_CameraCaptureType  {
+	
+	Thumbnail,
+	FullSizePhoto
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class CallsFromAnotherClassC : UnityEngine.MonoBehaviour 
+{
+	// Use this for initialization
+	void Start () 
+	{
+	
+	}
+	
+	// Update is called once per frame
+	void Update () 
+	{
+		// Second caller of the shared method, looked up anew each frame.
+		CallsFromAnotherClassA AScript = (CallsFromAnotherClassA) gameObject.GetComponent<CallsFromAnotherClassA>();
+		AScript.ThisIsASharedMethod();
+	}
+}

@@ -1,0 +1,1 @@
+using UnityEngine; using System.Collections; public class ColorButtonSetup : MonoBehaviour { void Update() { } }

@@ -1,0 +1,9 @@
+/// <summary>
+/// Unknown is 0, so an unset state reads as Unknown.
+/// </summary>
+public enum GK_PlayerConnectionState {
+
+	Unknown,
+	Connected,
+	Disconnected
+}

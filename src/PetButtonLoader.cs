@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no behaviour beyond an empty constructor.
+/// </summary>
+public class PetButtonLoader : MonoBehaviour {
+	
+	public PetButtonLoader()
+	{
+		
+	}
+}
