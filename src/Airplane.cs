@@ -33,7 +33,7 @@ public class Airplane : Obstacle
     {    
         // PaperPets always starts from where the plane was placed. Otherwise the inspector origin
         // is kept unless setOrigin is set.
-        if (setOrigin || GameTypes.currentGameType == GameType.PaperPets)
+        if (setOrigin || GameTypes.currentGameType == GameTypes.GameType.PaperPets)
         {
             origin = new Vector3(transform.position.x, transform.position.y, transform.position.z);
         }

@@ -8,6 +8,7 @@ public class GameTypes {
 
 	public enum GameType{
 		Endless,
-		Levels
+		Levels,
+		PaperPets
 	}
 }

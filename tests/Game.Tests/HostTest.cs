@@ -1,0 +1,57 @@
+// Base of the tests: each starts from a fresh world in its own PERSISTENT_DATA_PATH and drives the
+// game as the host does.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class HostTest : IDisposable
+{
+	protected readonly string dataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+	protected readonly List<string> log = new List<string>();
+	protected readonly List<string> errors = new List<string>();
+
+	protected HostTest()
+	{
+		Directory.CreateDirectory(dataPath);
+		Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", dataPath);
+	}
+
+	/// <summary>The host's start (the splash scene and one frame), with the logs captured.</summary>
+	protected void Start()
+	{
+		Scenes.NewWorld();
+		Engine.Logged += Capture;
+		Engine.LoadScene("SplashScreen");
+		Engine.RunFrames(1);
+	}
+
+	void Capture(string message, LogType type)
+	{
+		if (type == LogType.Error || type == LogType.Exception) errors.Add(message);
+		else log.Add(message);
+	}
+
+	protected void Run(params string[] commands)
+	{
+		foreach (string c in commands) Commands.Run(c);
+	}
+
+	/// <summary>PlayerPrefs saved before the game starts, as an earlier run would leave them.</summary>
+	protected void SavePrefs(Action set)
+	{
+		Scenes.NewWorld();
+		set();
+		PlayerPrefs.Save();
+	}
+
+	protected static T Find<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
+
+	public void Dispose()
+	{
+		try { Directory.Delete(dataPath, true); } catch (IOException) { }
+	}
+}
