@@ -11,14 +11,12 @@ public static partial class Scenes
 		Engine.SceneLoaded += name => System.Console.WriteLine("Loaded scene " + name);
 		Engine.RegisterScene("SplashScreen", SplashScreen);
 		Engine.RegisterScene("MainMenu", MainMenu);
+		Build.RegisterPrefabs();
+		RegisterMenuPrefabs();
 	}
 
 	public static void SplashScreen()
 	{
 		new GameObject("SplashScreen", typeof(SplashScreen));
-	}
-
-	public static void MainMenu()
-	{
 	}
 }

@@ -353,7 +353,7 @@ public class Pet : MonoBehaviour{
 		p.Clear();
 		petName = "Blank";
 		
-		foreach(PetPartData pd in petParts)
+		foreach(PetPartData pd in petParts.ToArray())
 			SetPetPart(pd, true, true, true);
 	}
 

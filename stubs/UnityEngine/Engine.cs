@@ -39,14 +39,16 @@ namespace UnityEngine
 			PlayerPrefs.Load();
 		}
 
-		static void ResetStatics(Assembly a)
+		// Unity reloads the game's code on each start; here its statics are set back to their
+		// defaults and each static constructor runs again.
+		static unsafe void ResetStatics(Assembly a)
 		{
 			foreach (Type t in a.GetTypes())
 			{
 				if (t.IsGenericTypeDefinition || t.IsInterface || t.IsEnum || t.Name.Contains("<") || t.IsDefined(typeof(System.Runtime.CompilerServices.CompilerGeneratedAttribute), false)) continue;
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-				if (t.TypeInitializer != null) t.TypeInitializer.Invoke(null, null);
+				if (t.TypeInitializer != null) ((delegate*<void>)t.TypeInitializer.MethodHandle.GetFunctionPointer())();
 			}
 		}
 

@@ -50,6 +50,28 @@ public abstract class HostTest : IDisposable
 
 	protected static T Find<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
 
+	/// <summary>Starts and runs until the main menu is up, with the premade pet on show.</summary>
+	protected Pet StartAtMainMenu()
+	{
+		Start();
+		Run("frames 130");
+		Assert.Equal("MainMenu", Engine.LoadedScene);
+		return Find<Pet>("Pet");
+	}
+
+	/// <summary>A saved pet in localPet, made from the premade one with another atlas and voice.</summary>
+	protected string WritePet(string fileName, string petName, string atlas, string voice)
+	{
+		string xml = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources/PremadePets/PremadeRusty.xml"))
+			.Replace("Rusty Atlas", atlas).Replace("<PetName>Rusty", "<PetName>" + petName).Replace(">Pup<", ">" + voice + "<");
+		string path = Path.Combine(dataPath, "localPet", fileName + ".xml");
+		Directory.CreateDirectory(Path.GetDirectoryName(path));
+		File.WriteAllText(path, xml);
+		return path;
+	}
+
+	protected static SpriteRenderer Bone(Pet pet, string bone) { return pet.spriteBones.Find(b => b.name == bone); }
+
 	public void Dispose()
 	{
 		try { Directory.Delete(dataPath, true); } catch (IOException) { }

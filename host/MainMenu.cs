@@ -1,0 +1,68 @@
+// The "MainMenu" scene: the pet on show, the pet chooser, the menu cameras and their moves.
+using UnityEngine;
+using static Build;
+
+public static partial class Scenes
+{
+	public static void MainMenu()
+	{
+		Go("SoundPool").Add<SoundPool>();
+		Pet pet = MakePet<Pet>("Pet");
+
+		GameObject menuCamera = Go("MenuCamera");
+		menuCamera.tag = "MainCamera";
+		menuCamera.Add<Camera>();
+		menuCamera.Clips(1f, "menu_camera_1", "menu_camera_2", "menu_camera_3", "menu_camera_4", "menu_camera_5", "menu_camera_6", "menu_camera_7");
+		GameObject petCamera = Go("PetCamera");
+		Camera photo = petCamera.Add<Camera>(c => c.backgroundColor = Color.magenta);
+		petCamera.Clips(1f, "pet_cam_1", "pet_cam_2");
+		petCamera.Add<ScreenCaptureCamera>();
+
+		PetWriterReader writer = Go("PetWriterReader").Add<PetWriterReader>(w =>
+		{
+			w.basePart = Engine.Prefab("PetPartTemplate").GetComponent<PetPart>();
+			w.petCamera = photo;
+		});
+		pet.writeRead = writer;
+
+		CharChooserGUI chooser = Chooser(pet, writer, photo);
+		Go("PanelManager").Add<PanelManager>(p =>
+		{
+			p.pet = pet; p.menuCamera = menuCamera; p.petCamera = petCamera; p.writerReader = writer; p.chooserGui = chooser;
+		});
+	}
+
+	static CharChooserGUI Chooser(Pet pet, PetWriterReader writer, Camera photo)
+	{
+		GameObject go = Go("CharChooserGUI");
+		CharChooserGUI chooser = go.Add<CharChooserGUI>();
+		GameObject scroll = Go("PetScrollView", go);
+		scroll.Add<UIPanel>();
+		chooser.scrollView = scroll.Add<UIScrollView>();
+		chooser.grid = scroll.Child<UIGrid>("PetGrid");
+		chooser.pet = pet;
+		chooser.writerReader = writer;
+		chooser.chooseCam = photo;
+		chooser.choosePanel = go.Add<UIPanel>();
+		chooser.label = Label(go, "PetNameLabel");
+		chooser.deleteLabel = Label(go, "DeleteLabel");
+		chooser.yesButton = Button(go, "YesButton", chooser, "DeletePrompt").gameObject;
+		chooser.noButton = Button(go, "NoButton").gameObject;
+		chooser.okButton = Button(go, "OkButton").gameObject;
+		chooser.petButtonPrefab = Engine.Prefab("PetButton");
+		return chooser;
+	}
+
+	static void RegisterMenuPrefabs()
+	{
+		Engine.RegisterPrefab("PetButton", () =>
+		{
+			GameObject go = Go("PetButton");
+			go.Box(200, 200, true);
+			ChoosePet choose = go.Add<ChoosePet>();
+			choose.dragScrollView = go.Add<UIDragScrollView>();
+			choose.petImage = go.Child<UITexture>("Thumbnail");
+			return go;
+		});
+	}
+}
