@@ -26,10 +26,24 @@ public static partial class Scenes
 		pet.writeRead = writer;
 
 		CharChooserGUI chooser = Chooser(pet, writer, photo);
-		Go("PanelManager").Add<PanelManager>(p =>
+		PanelManager panels = Go("PanelManager").Add<PanelManager>(p =>
 		{
 			p.pet = pet; p.menuCamera = menuCamera; p.petCamera = petCamera; p.writerReader = writer; p.chooserGui = chooser;
 		});
+		panels.createGui = chooser.charCreationGUI = Creator(pet, writer, chooser, panels);
+		Clothing(pet, writer);
+		EarGravityOn(pet);
+	}
+
+	/// <summary>The ears pulled toward the head collider while CharCreationGUI.ToggleGravity has it on.</summary>
+	static void EarGravityOn(Pet pet)
+	{
+		Transform head = pet.transform.Find("Base/Head Holder");
+		GameObject headCollider = Go("HeadCollider", head, 0, 0.3f);
+		headCollider.tag = "HeadCollider";
+		headCollider.Box(1.2f, 1.2f, true);
+		head.Find("EarL").gameObject.Add<EarGravity>(e => e.pet = pet);
+		head.Find("EarR").gameObject.Add<EarGravity>(e => e.pet = pet);
 	}
 
 	static CharChooserGUI Chooser(Pet pet, PetWriterReader writer, Camera photo)
@@ -55,6 +69,12 @@ public static partial class Scenes
 
 	static void RegisterMenuPrefabs()
 	{
+		Engine.RegisterPrefab("ComboLabel", () =>
+		{
+			GameObject go = Go("ComboLabel");
+			go.Box(200, 50, true);
+			return go.Add<UILabel>().gameObject;
+		});
 		Engine.RegisterPrefab("PetButton", () =>
 		{
 			GameObject go = Go("PetButton");

@@ -452,10 +452,6 @@ public class CharCreationGUI : MonoBehaviour
       pet.diamondGrabAudioClip = SoundPool.FindDiamondGrabAudioClip(comboPanel.CurrentSelection);
 			pet.victoryAudioClip = SoundPool.FindVictoryAudioClip(comboPanel.CurrentSelection);
 
-			// The index is looked up by the trimmed name before writing. For a new pet, petName is
-			// only assigned after this line.
-			pet.petIndex = writeRead.GetPetIndex(tName);
-
 			if( !editPet){
 				Debug.Log("WRITING PET");
 				// The name is stored only for new pets. An edited pet keeps the name shown in the
@@ -781,10 +777,8 @@ public class CharCreationGUI : MonoBehaviour
 	}
 
 	public void SetPitch(float pitch){
-		// Operator precedence makes this pitch - (minPitch / 1.75) - minPitch, not the inverse of
-		// UpdatePitch. For pitch 0.5 that gives 0.5 - 0.371 - 0.65 = -0.521, which the slider then
-		// clamps.
-		pitchSlider.value = pitch - minPitch/1.75f - minPitch;
+		// The inverse of UpdatePitch: a pitch of 1.2 gives the slider midpoint 0.5.
+		pitchSlider.value = (pitch - minPitch) / (1.75f - minPitch);
 	}
 
 	public void PopupUpdate(string val, bool playSound){

@@ -1019,6 +1019,11 @@ public class PetPart : MonoBehaviour
 		Swap(ref minY, ref maxY);
 		Swap(ref minScale, ref maxScale);
 		Swap(ref minRotation, ref maxRotation);
+
+		minWidth = minX;
+		maxWidth = maxX;
+		minHeight = minY;
+		maxHeight = maxY;
 	}
 
 	/// <summary>

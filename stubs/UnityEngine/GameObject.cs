@@ -95,8 +95,9 @@ namespace UnityEngine
 		{
 			if (name.Contains("/"))
 			{
+				// A leading '/' starts at the scene's roots; otherwise the path may start anywhere.
 				string[] parts = name.TrimStart('/').Split(new[] { '/' }, 2);
-				foreach (GameObject root in World.ActiveObjects().Where(g => g.transform.parent == null && g.name == parts[0]))
+				foreach (GameObject root in World.ActiveObjects().Where(g => (g.transform.parent == null || !name.StartsWith("/")) && g.name == parts[0]))
 				{
 					Transform t = root.transform.Find(parts[1]);
 					if (t != null && t.go.activeInHierarchy) return t.go;

@@ -90,6 +90,7 @@ namespace UnityEngine
 		static Component Attach(GameObject g, Type type)
 		{
 			Component c = (Component)Activator.CreateInstance(type, true);
+			if (c is MonoBehaviour) InitSerialized(c, 0);
 			c.go = g;
 			g.components.Add(c);
 			return c;
@@ -529,6 +530,27 @@ namespace UnityEngine
 					f.SetValue(to, serializedOnly ? CloneValue(f.GetValue(from), map, 0) : Remap(f.GetValue(from), map));
 				}
 			}
+		}
+
+		// As Unity's serializer leaves a new script: no serialized list, array, string or
+		// serializable class field is null.
+		static void InitSerialized(object o, int depth)
+		{
+			for (Type t = o.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (!IsSerialized(f) || f.GetValue(o) != null) continue;
+					Type ft = f.FieldType;
+					if (ft == typeof(string)) f.SetValue(o, "");
+					else if (ft.IsArray) f.SetValue(o, Array.CreateInstance(ft.GetElementType(), 0));
+					else if (ft.IsGenericType) f.SetValue(o, Activator.CreateInstance(ft));
+					else if (!typeof(Object).IsAssignableFrom(ft) && depth < 7 && ft.GetConstructor(Type.EmptyTypes) != null)
+					{
+						object v = Activator.CreateInstance(ft);
+						InitSerialized(v, depth + 1);
+						f.SetValue(o, v);
+					}
+				}
 		}
 
 		static bool IsSerialized(FieldInfo f)
