@@ -30,6 +30,12 @@ public static class Build
 
 	public static GameObject Inactive(this GameObject go) { go.SetActive(false); return go; }
 
+	/// <summary>A private [SerializeField] value, as the inspector sets it.</summary>
+	public static void Inspector(object component, string field, object value)
+	{
+		component.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(component, value);
+	}
+
 	public static UILabel Label(GameObject parent, string name, string text = "")
 	{
 		return parent.Child<UILabel>(name, l => l.text = text);
@@ -115,7 +121,7 @@ public static class Build
 		pet.resetSpeed = 15f; pet.speed = 15f; pet.fallSpeed = 10f; pet.originalFallSpeed = 10f; pet.velocityCap = 0.6f;
 		pet.maxFlapPower = 2f; pet.regenFlapSpeed = 1f; pet.rotateAmount = 15f; pet.rotSpeed = 0.2f;
 		pet.tiltSpeed = 10f; pet.maxTiltSpeed = 5f; pet.minTiltSpeed = 1f; pet.slowTilt = 1f;
-		pet.slowVelocitySpeed = 2f; pet.decelerateSpeed = 1f; pet.boostFallSpeed = 10f; pet.boostSlowSpeed = 5f;
+		pet.multiplier = 1; pet.slowVelocitySpeed = 2f; pet.decelerateSpeed = 1f; pet.boostFallSpeed = 10f; pet.boostSlowSpeed = 5f;
 		return pet;
 	}
 

@@ -6,8 +6,14 @@ public static partial class Scenes
 {
 	public static void MainMenu()
 	{
+		HighScoreObject();
 		Go("SoundPool").Add<SoundPool>();
 		Pet pet = MakePet<Pet>("Pet");
+		pet.petName = "Rusty";
+		pet.petIndex = -1;
+		foreach (SpriteRenderer bone in pet.spriteBones)
+			bone.sprite = Resources.Load<Sprite>("Atlas/Rusty Atlas/Rusty Atlas_" + bone.name.TrimEnd('L', 'R'));
+		LevelSelectManager worldMenu = WorldMenu(pet);
 
 		GameObject menuCamera = Go("MenuCamera");
 		menuCamera.tag = "MainCamera";
@@ -28,7 +34,7 @@ public static partial class Scenes
 		CharChooserGUI chooser = Chooser(pet, writer, photo);
 		PanelManager panels = Go("PanelManager").Add<PanelManager>(p =>
 		{
-			p.pet = pet; p.menuCamera = menuCamera; p.petCamera = petCamera; p.writerReader = writer; p.chooserGui = chooser;
+			p.pet = pet; p.menuCamera = menuCamera; p.petCamera = petCamera; p.writerReader = writer; p.chooserGui = chooser; p.levelManager = worldMenu;
 		});
 		panels.createGui = chooser.charCreationGUI = Creator(pet, writer, chooser, panels);
 		Clothing(pet, writer);

@@ -11,6 +11,14 @@ public static partial class Scenes
 		Engine.SceneLoaded += name => System.Console.WriteLine("Loaded scene " + name);
 		Engine.RegisterScene("SplashScreen", SplashScreen);
 		Engine.RegisterScene("MainMenu", MainMenu);
+		Engine.RegisterScene("LoadingScreen", LoadingScreen);
+		foreach (string world in Worlds)
+			for (int i = 0; i < 12; i++)
+			{
+				string theme = world;
+				int index = i;
+				Engine.RegisterScene(theme + index, () => LevelScene(theme, index));
+			}
 		Build.RegisterPrefabs();
 		RegisterMenuPrefabs();
 	}

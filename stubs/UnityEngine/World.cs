@@ -143,15 +143,17 @@ namespace UnityEngine
 
 		static Dictionary<string, MethodInfo> methodCache = new Dictionary<string, MethodInfo>();
 
-		internal static MethodInfo FindMethod(Type type, string name)
+		// The most derived method of that name with no parameter or one; with a value to pass, the
+		// overload that takes one is preferred.
+		internal static MethodInfo FindMethod(Type type, string name, bool withValue = false)
 		{
-			string key = type.FullName + ":" + name;
+			string key = type.FullName + ":" + name + ":" + withValue;
 			MethodInfo m;
 			if (methodCache.TryGetValue(key, out m)) return m;
 			foreach (Type t in TypeChain(type))
 			{
 				m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-					.Where(x => x.Name == name && x.GetParameters().Length <= 1).OrderBy(x => x.GetParameters().Length).FirstOrDefault();
+					.Where(x => x.Name == name && x.GetParameters().Length <= 1).OrderBy(x => x.GetParameters().Length == (withValue ? 1 : 0) ? 0 : 1).FirstOrDefault();
 				if (m != null) break;
 			}
 			methodCache[key] = m;
@@ -160,7 +162,7 @@ namespace UnityEngine
 
 		internal static bool Call(MonoBehaviour mb, string name, object arg = null)
 		{
-			MethodInfo m = FindMethod(mb.GetType(), name);
+			MethodInfo m = FindMethod(mb.GetType(), name, arg != null);
 			if (m == null) return false;
 			Invoke(mb, m, arg);
 			return true;
