@@ -22,6 +22,16 @@ public static class Commands
 		string[] words = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 		if (words.Length == 0) return true;
 		string rest = words.Length > 1 ? line.Trim().Substring(words[0].Length).Trim() : "";
+		try { return Execute(words, rest); }
+		catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException || e is NullReferenceException)
+		{
+			Console.Error.WriteLine(line + ": " + e.Message);
+			return true;
+		}
+	}
+
+	static bool Execute(string[] words, string rest)
+	{
 		switch (words[0])
 		{
 			case "quit":

@@ -59,6 +59,16 @@ public abstract class HostTest : IDisposable
 		return Find<Pet>("Pet");
 	}
 
+	/// <summary>From the main menu's world menu through the level button and the loading screen
+	/// into the level, the pet waiting at the origin.</summary>
+	protected Pet StartLevel(string world, int index)
+	{
+		Pet pet = StartAtMainMenu();
+		Run("call LevelSelect " + char.ToUpper(world[0]) + world.Substring(1) + "Pressed", "frames 40", "click " + world + index, "frames 20");
+		Assert.Equal(world + index, Engine.LoadedScene);
+		return pet;
+	}
+
 	/// <summary>A saved pet in localPet, made from the premade one with another atlas and voice.</summary>
 	protected string WritePet(string fileName, string petName, string atlas, string voice)
 	{
