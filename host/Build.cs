@@ -151,6 +151,9 @@ public static class Build
 				f.zoomCurve = Curve(0.5f); f.panCurve = Curve(0.5f);
 				f.blankTexture = Texture("Blank");
 				f.camReset = Check(go, "CamReset", 0); f.leftCheck = Check(go, "LeftCheck", -8); f.rightCheck = Check(go, "RightCheck", 8);
+				Go("Background", go).Add<MeshRenderer>().gameObject.Add<ScrollingBackground>(b => { b.parentTransform = go.transform; b.speed = 0.5f; });
+				GameObject trail = Go("FingerTrail", go);
+				trail.Add<FingerTrail>(t => { t.trail = trail.Add<TrailRenderer>(r => r.enabled = false); t.mainCamera = cam; });
 			}).gameObject;
 		});
 		Engine.RegisterPrefab("BalloonParticles", () =>
@@ -161,7 +164,7 @@ public static class Build
 	static CameraReset Check(GameObject camera, string name, float x)
 	{
 		GameObject go = Go(name, camera, x, 0);
-		go.Box(1f, 4f, true);
+		go.Add<BoxCollider>(c => { c.size = new Vector3(1, 4, 60); c.isTrigger = true; });
 		go.Add<Rigidbody>(r => r.isKinematic = true);
 		return go.Add<CameraReset>(c => c.secondCheck = true);
 	}

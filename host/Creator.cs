@@ -98,6 +98,7 @@ public static partial class Scenes
 		Animation panelAnimation = colorPanel.Clips(0.5f, "ColorPanelAnimation");
 		panelAnimation.clip = panelAnimation["ColorPanelAnimation"].clip;
 		gui.colorBackground = Go("ColorBackground", colorPanel, 0, 2900);
+		colorPanel.Add<ColorNipples>(n => n.activeNipple = Go("ColorDot", colorPanel).transform);
 		gui.colorTween = root.Child<UIPlayTween>("ColorTween", t => t.tweenTarget = colorPanel);
 		Tweens(colorPanel, new Vector3(0, -3000, 0), new Vector3(0, -2000, 0));
 		foreach (var c in new Dictionary<string, Color> { { "ColorRed", Color.red }, { "ColorBlue", Color.blue }, { "ColorWhite", Color.white } })

@@ -19,6 +19,10 @@ public static partial class Scenes
 		menuCamera.tag = "MainCamera";
 		menuCamera.Add<Camera>();
 		menuCamera.Clips(1f, "menu_camera_1", "menu_camera_2", "menu_camera_3", "menu_camera_4", "menu_camera_5", "menu_camera_6", "menu_camera_7");
+		menuCamera.Child<MusicPlayer>("MenuMusic", m => { m.audioClip = Sound("MenuMusic"); m.audioSource = m.gameObject.Source(null, true); m.parentTransform = menuCamera.transform; });
+		GameObject viewport = Go("ViewportCamera");
+		viewport.Add<UIViewport>(v => { v.sourceCamera = menuCamera.GetComponent<Camera>(); v.topLeft = Go("ViewTopLeft", viewport, -2, 3).transform; v.bottomRight = Go("ViewBottomRight", viewport, 2, -3).transform; });
+		viewport.transform.position = new Vector3(0, 0, 10);
 		GameObject petCamera = Go("PetCamera");
 		Camera photo = petCamera.Add<Camera>(c => c.backgroundColor = Color.magenta);
 		petCamera.Clips(1f, "pet_cam_1", "pet_cam_2");
@@ -64,6 +68,8 @@ public static partial class Scenes
 		chooser.writerReader = writer;
 		chooser.chooseCam = photo;
 		chooser.choosePanel = go.Add<UIPanel>();
+		go.Add<CharacterButtonsPanel>(c => { c.rootTransform = go.transform; c.uiPanel = chooser.choosePanel; c.springPanel = go.Add<SpringPanel>(); });
+		scroll.Add<ScrollAnchor>(a => { a.panel = scroll.GetComponent<UIPanel>(); a.twoThreePos = 1800; a.threeFourPos = 2000; a.nineSixteenPos = 1600; a.tenSixteenPos = 1700; });
 		chooser.label = Label(go, "PetNameLabel");
 		chooser.deleteLabel = Label(go, "DeleteLabel");
 		chooser.yesButton = Button(go, "YesButton", chooser, "DeletePrompt").gameObject;

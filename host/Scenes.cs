@@ -21,6 +21,7 @@ public static partial class Scenes
 			}
 		Build.RegisterPrefabs();
 		RegisterMenuPrefabs();
+		RegisterLevelPrefabs();
 	}
 
 	public static void SplashScreen()

@@ -34,13 +34,18 @@ public static partial class Scenes
 
 		GameObject worlds = Go("Worlds", root);
 		menu.child = worlds.Add<UICenterOnChild>();
+		worlds.Add<ConstrainMenu>(c => c.scrollView = worlds.Add<UIPanel>());
+		worlds.Add<LevelNipples>(n => n.activeNipple = Go("PageDot", root).transform);
+		worlds.Add<ScrollSound>(s => { s.audioClip = Sound("Scroll"); s.scrollView = worlds.Add<UIScrollView>(); s.delta = 10f; });
 		menu.plainsWorld = Go("PlainsWorld", worlds).transform;
 		Button(menu.plainsWorld.gameObject, "PlainsButton", menu, "PlainsPressed");
 		menu.desertWorld = World(worlds, menu, "Desert", out menu.desertButtonCollider, out menu.desertPortrait, out menu.desertAnimator, out menu.desertLock, out menu.desertCloudLabel);
 		menu.iceWorld = World(worlds, menu, "Ice", out menu.iceButtonCollider, out menu.icePortrait, out menu.iceAnimator, out menu.iceLock, out menu.iceCloudLabel);
 		menu.fireWorld = World(worlds, menu, "Fire", out menu.fireButtonCollider, out menu.firePortrait, out menu.fireAnimator, out menu.fireLock, out menu.fireCloudLabel);
 		Button(worlds, "SettingsButton", menu, "SettingsPressed");
-		Button(root, "WorldBackButton", menu, "BackPressed");
+		Button(root, "WorldBackButton", menu, "BackPressed").gameObject.Add<ManualAnchor>(a => { a.twoThreePos = -280; a.threeFourPos = -300; a.nineSixteenPos = -240; a.tenSixteenPos = -260; });
+		foreach (Transform world in new[] { menu.plainsWorld, menu.desertWorld, menu.iceWorld, menu.fireWorld })
+			Go(world.name + "Dot", root).Add<Nipple>(n => { n.target = world; n.center = menu.child; }).gameObject.Box(30, 30, true);
 		Button(root, "HighScoresButton", menu, "ShowHighScores");
 		menu.androidHighScoreLogin = Go("AndroidLoginPopup", root);
 		Button(menu.androidHighScoreLogin, "AndroidLoginButton", menu, "AndroidLogin");

@@ -309,7 +309,11 @@ namespace UnityEngine
 		public static void LogWarning(object message) { Write(message, LogType.Warning); }
 		public static void LogError(object message) { Write(message, LogType.Error); }
 		public static void LogError(object message, Object context) { Write(message, LogType.Error); }
-		public static void LogException(Exception e) { Write(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace, LogType.Exception); }
+		public static void LogException(Exception e)
+		{
+			string[] frames = (e.StackTrace ?? "").Split('\n');
+			Write(e.GetType().Name + ": " + e.Message + "\n" + string.Join("\n", frames.Where(f => !f.Contains("System.Reflection") && !f.Contains("InvokeStub_")).ToArray()), LogType.Exception);
+		}
 
 		static void Write(object message, LogType type)
 		{

@@ -11,7 +11,9 @@ namespace UnityEngine
 	{
 		bool isEnabled = true;
 		public bool isTrigger;
-		public bool enabled { get { return isEnabled; } set { isEnabled = value; } }
+		// A collider switched off leaves the physics scene: switched on again, it meets what it
+		// overlaps anew.
+		public bool enabled { get { return isEnabled; } set { if (!value) World.ForgetContacts(this); isEnabled = value; } }
 		internal override bool EnabledForMessages { get { return isEnabled; } }
 		public Rigidbody attachedRigidbody
 		{

@@ -372,6 +372,12 @@ namespace UnityEngine
 			foreach (var p in exits) Contact(p.Key, p.Value, false);
 		}
 
+		internal static void ForgetContacts(Collider c)
+		{
+			int id = c.GetInstanceID();
+			touching.RemoveWhere(k => (int)(k >> 32) == id || (int)(k & 0xffffffff) == id);
+		}
+
 		static long PairKey(Collider a, Collider b)
 		{
 			int x = Math.Min(a.GetInstanceID(), b.GetInstanceID()), y = Math.Max(a.GetInstanceID(), b.GetInstanceID());
