@@ -164,7 +164,7 @@ public static class Build
 	static CameraReset Check(GameObject camera, string name, float x)
 	{
 		GameObject go = Go(name, camera, x, 0);
-		go.Add<BoxCollider>(c => { c.size = new Vector3(1, 4, 60); c.isTrigger = true; });
+		go.Add<BoxCollider>(c => { c.size = new Vector3(1, 6, 60); c.isTrigger = true; });
 		go.Add<Rigidbody>(r => r.isKinematic = true);
 		return go.Add<CameraReset>(c => c.secondCheck = true);
 	}

@@ -12,6 +12,7 @@ public static partial class Scenes
 		Engine.RegisterScene("SplashScreen", SplashScreen);
 		Engine.RegisterScene("MainMenu", MainMenu);
 		Engine.RegisterScene("LoadingScreen", LoadingScreen);
+		Engine.RegisterScene("EndlessMode", EndlessMode);
 		foreach (string world in Worlds)
 			for (int i = 0; i < 12; i++)
 			{
@@ -22,6 +23,7 @@ public static partial class Scenes
 		Build.RegisterPrefabs();
 		RegisterMenuPrefabs();
 		RegisterLevelPrefabs();
+		RegisterSections();
 	}
 
 	public static void SplashScreen()
