@@ -102,6 +102,10 @@ public static partial class Scenes
 		Button(foreground, "LevelsButton", manager, "ExitToLevels");
 		Button(foreground, "MenuButton", manager, "ExitToMenu");
 		Button(foreground, "ShareVideoButton", manager, "ShareVideo");
+		Go("EveryplayButton", foreground).Add<EveryPlayButton>();
+		EveryplayShow show = Go("EveryplayShow", root).Add<EveryplayShow>();
+		Button(show.gameObject, "ShowEveryplayButton", show, "ShowEveryplay");
+		Button(show.gameObject, "ShareEveryplayButton", show, "ShareEveryplay");
 		return win;
 	}
 

@@ -42,6 +42,7 @@ public static partial class Scenes
 		});
 		panels.createGui = chooser.charCreationGUI = Creator(pet, writer, chooser, panels);
 		Clothing(pet, writer);
+		Services(pet);
 		EarGravityOn(pet);
 	}
 

@@ -25,8 +25,9 @@ public class RateMenu : MonoBehaviour {
 	public void OpenMenu()
 	{
 		// The integer Random.Range excludes max, so it draws 0 to 14 and hits 7 about once in 15.
-		// The menu also needs GetRating true and more than three app opens.
-		if (Random.Range(0, max) == checkNum && menuContainer && MenuPrefs.GetRating() && MenuPrefs.GetAppOpenCount() > 3)
+		// The menu also needs a player who has not rated (or asked never to be asked) and more
+		// than three app opens.
+		if (Random.Range(0, max) == checkNum && menuContainer && !MenuPrefs.GetRating() && MenuPrefs.GetAppOpenCount() > 3)
 		{
 			SetMessage();
 			menuContainer.SetActive(true);
