@@ -19,7 +19,7 @@ public static partial class Scenes
 		menuCamera.tag = "MainCamera";
 		menuCamera.Add<Camera>();
 		menuCamera.Clips(1f, "menu_camera_1", "menu_camera_2", "menu_camera_3", "menu_camera_4", "menu_camera_5", "menu_camera_6", "menu_camera_7");
-		menuCamera.Child<MusicPlayer>("MenuMusic", m => { m.audioClip = Sound("MenuMusic"); m.audioSource = m.gameObject.Source(null, true); m.parentTransform = menuCamera.transform; });
+		Go("MenuMusic").Add<MusicPlayer>(m => { m.audioClip = Sound("MenuMusic"); m.audioSource = m.gameObject.Source(null, true); m.parentTransform = menuCamera.transform; });
 		GameObject viewport = Go("ViewportCamera");
 		viewport.Add<UIViewport>(v => { v.sourceCamera = menuCamera.GetComponent<Camera>(); v.topLeft = Go("ViewTopLeft", viewport, -2, 3).transform; v.bottomRight = Go("ViewBottomRight", viewport, 2, -3).transform; });
 		viewport.transform.position = new Vector3(0, 0, 10);

@@ -110,14 +110,15 @@ namespace UnityEngine
 	public static class GUI
 	{
 		internal static string pressed, pressing;
-		internal static void Reset() { pressed = pressing = null; }
-		internal static void BeginPass() { pressing = pressed; }
-		internal static void EndPass() { if (pressing != null && pressing == pressed) pressed = null; pressing = null; }
-		internal static bool Press(string text) { return pressing != null && pressing == text; }
+		internal static List<string> drawn = new List<string>(), lastPass = new List<string>();
+		internal static void Reset() { pressed = pressing = null; drawn = new List<string>(); lastPass = new List<string>(); }
+		internal static void BeginPass() { pressing = pressed; drawn = new List<string>(); }
+		internal static void EndPass() { if (pressing != null && pressing == pressed) pressed = null; pressing = null; lastPass = drawn; }
+		internal static bool Press(string text) { drawn.Add(text); return pressing != null && pressing == text; }
 
 		public static bool Button(Rect position, string text) { return Press(text); }
 		public static bool Button(Rect position, Texture image) { return image != null && Press(image.name); }
-		public static void Label(Rect position, string text) { }
+		public static void Label(Rect position, string text) { drawn.Add(text); }
 		public static void DrawTexture(Rect position, Texture image) { }
 		public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue) { return value; }
 		public static void BeginGroup(Rect position) { }
@@ -132,7 +133,7 @@ namespace UnityEngine
 	public static class GUILayout
 	{
 		public static bool Button(string text, params GUILayoutOption[] options) { return GUI.Press(text); }
-		public static string TextArea(string text, params GUILayoutOption[] options) { return text; }
+		public static string TextArea(string text, params GUILayoutOption[] options) { GUI.drawn.Add(text); return text; }
 		public static void Space(float pixels) { }
 	}
 
