@@ -89,9 +89,12 @@ public static class Build
 	public static T MakePet<T>(string name, Transform parent = null, float x = 0, float y = 0) where T : Pet
 	{
 		GameObject root = Go(name, parent, x, y);
-		root.tag = "Pet";
 		BoxCollider body = root.Box(1.5f, 2f, false);
-		root.Add<Rigidbody>(r => r.useGravity = false);
+		if (typeof(T) == typeof(Pet))
+		{
+			root.tag = "Pet";
+			root.Add<Rigidbody>(r => r.useGravity = false);
+		}
 		AudioSource noise = root.Source(), flap = root.Source(Sound("Flap"), true), dive = root.Source(Sound("Dive")),
 			splat = root.Source(Sound("Splat")), balloon = root.Source(Sound("Balloon"));
 		T pet = root.Add<T>();

@@ -25,7 +25,7 @@ public static partial class Scenes
 		level.audioSource = level.gameObject.Source(level.bgMusic, true);
 
 		GameObject items = Go("Items");
-		for (int i = 0; i < 3; i++) level.obstacles.Add(Coin(items, "Coin" + (i + 1), -6f - 12f * i));
+		for (int i = 0; i < 3 && theme != "credits"; i++) level.obstacles.Add(Coin(items, "Coin" + (i + 1), -6f - 12f * i));
 		for (int i = 0; i < 3; i++)
 		{
 			Star gem = Star(items, "Diamond", -12f - 12f * i, false);
@@ -35,7 +35,8 @@ public static partial class Scenes
 		Star main = Star(items, "MainStar", -48f, true);
 		level.obstacles.Add(main);
 		main.gameObject.Add<AnimateScale>(a => { a.scaler = main.shine.transform; a.minScale = 0.8f; a.maxScale = 1.2f; });
-		Hazards(level);
+		if (theme == "credits") Credits(level);
+		else Hazards(level);
 		Effects(level, index);
 
 		LevelManager manager = Go("LevelManager").Add<LevelManager>(m =>
@@ -138,6 +139,39 @@ public static partial class Scenes
 		GameObject go = t != null ? t.gameObject : Go(name, parent);
 		if (go.GetComponent<Collider>() == null) go.Box(150, 80, true);
 		return go.Add<PauseButton>(b => { b.buttonType = type; b.pauseMenu = pause; });
+	}
+
+	/// <summary>The credits world: the credits pets stand beside the fall line, the credit coins
+	/// and items lie on it.</summary>
+	static void Credits(Level level)
+	{
+		PetWriterReader writer = Go("PetWriterReader").Add<PetWriterReader>(w => w.basePart = Engine.Prefab("PetPartTemplate").GetComponent<PetPart>());
+		float y = -8;
+		foreach (TextAsset file in Resources.LoadAll<TextAsset>("Credits"))
+		{
+			CreditsPet pet = MakePet<CreditsPet>("CreditsPet" + file.name, null, -5, y);
+			pet.petName = file.name.Replace("Premade", "");
+			pet.writeRead = writer;
+			y -= 12;
+		}
+		GameObject items = GameObject.Find("Items");
+		string[] credits = { "Design", "Art", "Code", "Sound" };
+		for (int i = 0; i < credits.Length; i++)
+		{
+			Coin coin = Coin(items, "CreditCoin" + (i + 1), -3f - 12f * i);
+			coin.isCredit = true;
+			coin.gameObject.Child<TextMesh>("CreditName", t => t.text = credits[i]);
+			level.obstacles.Add(coin);
+			GameObject item = Go("CreditItem" + (i + 1), items, 0, -9f - 12f * i);
+			level.obstacles.Add(item.Add<CreditItem>(c =>
+			{
+				c.score = 250;
+				c.creditCollider = item.Box(1, 1, true);
+				c.meshRenderer = item.Add<MeshRenderer>();
+				c.particle = item.Add<ParticleSystem>(p => { p.playOnAwake = false; p.loop = false; });
+				c.audioSource = item.Source(Sound("Gem"));
+			}));
+		}
 	}
 
 	/// <summary>One of each hazard beside the fall line (x = 0), where steering reaches it.</summary>

@@ -13,6 +13,7 @@ public static partial class Scenes
 		Engine.RegisterScene("MainMenu", MainMenu);
 		Engine.RegisterScene("LoadingScreen", LoadingScreen);
 		Engine.RegisterScene("EndlessMode", EndlessMode);
+		Engine.RegisterScene("credits0", () => LevelScene("credits", 0));
 		foreach (string world in Worlds)
 			for (int i = 0; i < 12; i++)
 			{
