@@ -13,12 +13,14 @@ namespace BenchyInject
 		class Section { public string name, caller; public Stopwatch watch; }
 		static Stack<Section> open = new Stack<Section>();
 
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public static void Begin(string name)
 		{
 			System.Reflection.MethodBase m = new StackFrame(1).GetMethod();
 			BeginInjected(string.IsNullOrEmpty(name) ? m.Name : name, m.DeclaringType.Name);
 		}
 
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public static void End(string name)
 		{
 			System.Reflection.MethodBase m = new StackFrame(1).GetMethod();

@@ -110,7 +110,7 @@ namespace UnityEngine
 			Input.mouseHeld[0] = false;
 		}
 
-		/// <summary>The texts of the labels, buttons and text areas drawn in the last OnGUI pass.</summary>
+		/// <summary>The texts (and texture names) of what the last OnGUI pass drew.</summary>
 		public static string[] GuiTexts { get { return GUI.lastPass.ToArray(); } }
 
 		/// <summary>GUI.Button and GUILayout.Button with this text return true in the next OnGUI pass.</summary>

@@ -119,7 +119,7 @@ namespace UnityEngine
 		public static bool Button(Rect position, string text) { return Press(text); }
 		public static bool Button(Rect position, Texture image) { return image != null && Press(image.name); }
 		public static void Label(Rect position, string text) { drawn.Add(text); }
-		public static void DrawTexture(Rect position, Texture image) { }
+		public static void DrawTexture(Rect position, Texture image) { if (image != null) drawn.Add(image.name); }
 		public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue) { return value; }
 		public static void BeginGroup(Rect position) { }
 		public static void BeginGroup(Rect position, GUIStyle style) { }
