@@ -316,7 +316,6 @@ public abstract class UITweener : MonoBehaviour
 	public void AddOnFinished(EventDelegate del) { onFinished.Add(del); }
 	public void ResetToBeginning() { tweenFactor = direction > 0 ? 0f : 1f; Apply(tweenFactor); }
 	public void PlayForward() { Play(true); }
-	public void PlayReverse() { Play(false); }
 	public void Play() { Play(true); }
 	public void Play(bool forward)
 	{

@@ -6,7 +6,6 @@ using UnityEngine;
 public class UniTileTile
 {
 	public string name;
-	public Rect uv;
 }
 
 [Serializable]

@@ -34,7 +34,6 @@ namespace UnityEngine
 		public bool enabled;
 		public WrapMode wrapMode;
 		public float length { get { return clip.length; } }
-		public float normalizedTime { get { return length == 0 ? 0 : time / length; } set { time = value * length; } }
 	}
 
 	public class Animation : Behaviour
@@ -127,7 +126,6 @@ namespace UnityEngine
 
 		public void Play(string stateName) { state = stateName; }
 		public void SetBool(string name, bool value) { bools[name] = value; }
-		public bool GetBool(string name) { bool v; return bools.TryGetValue(name, out v) && v; }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer)
 		{
 			float len;

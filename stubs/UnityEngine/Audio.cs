@@ -22,7 +22,6 @@ namespace UnityEngine
 		public float volume = 1f;
 		public float pitch = 1f;
 		public bool loop;
-		public bool mute;
 		public bool playOnAwake = true;
 		float playTime, delay, oneShotLeft;
 		bool playing, paused, delayed, awoken;

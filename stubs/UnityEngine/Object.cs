@@ -149,8 +149,6 @@ namespace UnityEngine
 		public void CancelInvoke(string methodName) { World.CancelInvoke(this, methodName); }
 		public bool IsInvoking(string methodName) { return World.IsInvoking(this, methodName); }
 
-		public static void print(object message) { Debug.Log(message); }
-
 		internal override void CopyFrom(Component original, Dictionary<Object, Object> map)
 		{
 			World.CopyFields(original, this, map, true);
@@ -178,7 +176,6 @@ namespace UnityEngine
 	}
 
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 
 	public class ScriptableObject : Object { }
 }

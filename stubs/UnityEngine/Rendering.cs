@@ -41,7 +41,6 @@ namespace UnityEngine
 		public int sortingOrder;
 		Material[] shared = { new Material() };
 		bool instanced;
-		public Material sharedMaterial { get { return shared[0]; } set { shared[0] = value; instanced = false; } }
 		public Material material
 		{
 			get
@@ -78,7 +77,6 @@ namespace UnityEngine
 	public class MeshFilter : Component
 	{
 		public Mesh mesh;
-		public Mesh sharedMesh { get { return mesh; } set { mesh = value; } }
 	}
 
 	public class Texture : Object
@@ -201,7 +199,6 @@ namespace UnityEngine
 		public bool orthographic;
 		public float orthographicSize = 5f;
 		public float nearClipPlane = 0.3f;
-		public float farClipPlane = 1000f;
 		public float depth;
 		public int cullingMask = -1;
 		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;

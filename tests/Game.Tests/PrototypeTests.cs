@@ -49,6 +49,8 @@ public class PrototypeTests : HostTest
 		});
 		Run("frames 1");
 		Assert.Equal(new[] { "PartIcon", "LevelIcon" }, Engine.GuiTexts);
+		var items = (System.Collections.IList)typeof(ScrollBox).GetField("scrollItems", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Find<ScrollBox>("ScrollBox"));
+		Assert.Equal(new[] { new Rect(0, 100, 100, 100), new Rect(100, 100, 100, 100) }, items.Cast<ScrollItem>().Select(i => i.itemRect));
 		Assert.Same(pet, levelItem.GetComponent<LevelScrollItem>().playerPet);
 
 		Run("click LevelIcon");
