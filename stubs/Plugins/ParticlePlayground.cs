@@ -1,6 +1,5 @@
-// Stand-in for the Particle Playground runtime: a particle system that keeps the particles emitted
-// into it (position, velocity, colour), its snapshots and the one loaded, its manipulators, and the
-// demo scenes' particle label.
+// Stand-in for the Particle Playground runtime: a particle system that keeps where its particles were
+// emitted, its snapshots and the one loaded, its manipulators, and the demo scenes' particle label.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
