@@ -47,8 +47,7 @@ namespace BenchyInject
 
 public class TestMethod : MonoBehaviour
 {
-	public int calls;
-	public void PublicMethod() { calls++; }
+	public void PublicMethod() { }
 }
 
 [System.Flags]

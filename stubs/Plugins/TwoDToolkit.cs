@@ -1,5 +1,5 @@
-// Stand-in for the 2D Toolkit plugin: a sprite that keeps its sprite id, colour and sorting order
-// within its collection, and a sprite animator that runs its clip time.
+// Stand-in for the 2D Toolkit plugin: a sprite that keeps its colour and sorting order within its
+// collection, and a sprite animator that runs its clip time.
 using UnityEngine;
 
 public class tk2dSpriteCollectionData : MonoBehaviour
@@ -11,10 +11,9 @@ public class tk2dSpriteCollectionData : MonoBehaviour
 public class tk2dSprite : MonoBehaviour
 {
 	public tk2dSpriteCollectionData Collection;
-	public int spriteId;
 	public Color color = Color.white;
 	public int SortingOrder { get; set; }
-	public void SetSprite(int newSpriteId) { spriteId = newSpriteId; }
+	public void SetSprite(int newSpriteId) { }
 }
 
 public class tk2dSpriteAnimator : MonoBehaviour

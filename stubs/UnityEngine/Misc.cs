@@ -231,6 +231,5 @@ namespace UnityEngine
 		{
 			callback(progress.Select(p => (IAchievement)new Achievement { id = p.Key, percentCompleted = p.Value }).ToArray());
 		}
-		public static double GetProgress(string id) { double p; return progress.TryGetValue(id, out p) ? p : 0; }
 	}
 }

@@ -81,7 +81,6 @@ namespace UnityEngine
 		public void SendMessage(string method, object value) { go.SendMessage(method, value); }
 		public void SendMessage(string method, SendMessageOptions options) { go.SendMessage(method, options); }
 		public void SendMessage(string method, object value, SendMessageOptions options) { go.SendMessage(method, value, options); }
-		public void BroadcastMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { go.BroadcastMessage(method, value, options); }
 
 		public Collider collider { get { return go.collider; } }
 		public Rigidbody rigidbody { get { return go.rigidbody; } }
@@ -90,8 +89,6 @@ namespace UnityEngine
 		public Animation animation { get { return go.animation; } }
 		public Renderer renderer { get { return go.renderer; } }
 		public GUITexture guiTexture { get { return go.guiTexture; } }
-		public Light light { get { return go.light; } }
-		public ParticleSystem particleSystem { get { return go.particleSystem; } }
 
 		// Engine components get these calls from the frame; scripts get Unity's messages instead.
 		internal virtual void EngineAwake() { }
@@ -143,11 +140,7 @@ namespace UnityEngine
 		public void StopCoroutine(IEnumerator routine) { foreach (Coroutine c in coroutines.Where(c => c.routine == routine)) c.stopped = true; }
 		public void StopAllCoroutines() { foreach (Coroutine c in coroutines) c.stopped = true; }
 
-		public void Invoke(string methodName, float time) { World.AddInvoke(this, methodName, time, -1f); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { World.AddInvoke(this, methodName, time, repeatRate); }
-		public void CancelInvoke() { World.CancelInvoke(this, null); }
-		public void CancelInvoke(string methodName) { World.CancelInvoke(this, methodName); }
-		public bool IsInvoking(string methodName) { return World.IsInvoking(this, methodName); }
+		public void Invoke(string methodName, float time) { World.AddInvoke(this, methodName, time); }
 
 		internal override void CopyFrom(Component original, Dictionary<Object, Object> map)
 		{

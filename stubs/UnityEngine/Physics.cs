@@ -105,8 +105,6 @@ namespace UnityEngine
 	{
 		public Vector3 point { get; internal set; }
 		public Vector3 normal { get; internal set; }
-		public Collider thisCollider { get; internal set; }
-		public Collider otherCollider { get; internal set; }
 	}
 
 	public class Collision
@@ -116,7 +114,6 @@ namespace UnityEngine
 		public Transform transform { get { return collider.transform; } }
 		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
 		public ContactPoint[] contacts { get; private set; }
-		public Vector3 relativeVelocity { get; private set; }
 
 		// The contact as the receiver sees it: at the middle of the overlap, its normal pointing
 		// from the other collider toward this one.
@@ -129,10 +126,7 @@ namespace UnityEngine
 			Vector3 n = a.center - b.center;
 			n.z = 0;
 			if (n.sqrMagnitude < 1e-8f) n = Vector3.up;
-			contacts = new[] { new ContactPoint { point = (lo + hi) * 0.5f, normal = n.normalized, thisCollider = self, otherCollider = other } };
-			Vector3 va = self.attachedRigidbody != null ? self.attachedRigidbody.velocity : Vector3.zero;
-			Vector3 vb = other.attachedRigidbody != null ? other.attachedRigidbody.velocity : Vector3.zero;
-			relativeVelocity = vb - va;
+			contacts = new[] { new ContactPoint { point = (lo + hi) * 0.5f, normal = n.normalized } };
 		}
 	}
 

@@ -233,7 +233,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class Light : Behaviour { public Color color = Color.white; public float intensity = 1f; }
+	public class Light : Behaviour { }
 
 	public class TextMesh : Component
 	{

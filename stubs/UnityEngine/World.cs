@@ -26,7 +26,7 @@ namespace UnityEngine
 		internal static bool inEndOfFrame;
 		internal static string loadedScene = "";
 
-		class Invocation { public MonoBehaviour owner; public string method; public float at, repeat; }
+		class Invocation { public MonoBehaviour owner; public string method; public float at; }
 
 		internal static void Clear()
 		{
@@ -318,12 +318,10 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void AddInvoke(MonoBehaviour mb, string method, float time, float repeat)
+		internal static void AddInvoke(MonoBehaviour mb, string method, float time)
 		{
-			invokes.Add(new Invocation { owner = mb, method = method, at = Time.time + time, repeat = repeat });
+			invokes.Add(new Invocation { owner = mb, method = method, at = Time.time + time });
 		}
-		internal static void CancelInvoke(MonoBehaviour mb, string method) { invokes.RemoveAll(i => i.owner == mb && (method == null || i.method == method)); }
-		internal static bool IsInvoking(MonoBehaviour mb, string method) { return invokes.Any(i => i.owner == mb && i.method == method); }
 
 		static void RunInvokes()
 		{
@@ -331,7 +329,7 @@ namespace UnityEngine
 			{
 				if (!i.owner) { invokes.Remove(i); continue; }
 				if (Time.time < i.at - 1e-5f) continue;
-				if (i.repeat > 0) i.at += i.repeat; else invokes.Remove(i);
+				invokes.Remove(i);
 				Call(i.owner, i.method);
 			}
 		}

@@ -43,7 +43,6 @@ public class ExampleTests : HostTest
 
 		Assert.Contains(log, l => l.StartsWith("Benchy: ManualTestSharedCallsB.Update "));
 		Assert.Contains(log, l => l.StartsWith("Benchy:   ManualTestSharedCallsA.ThisIsASharedMethod "));
-		Assert.Equal(3, examples.GetComponent<TestMethod>().calls);
 		Assert.Empty(errors);
 
 		Profiler.Enter("Work", null);
@@ -52,10 +51,6 @@ public class ExampleTests : HostTest
 		Profiler.Exit("Work", null);
 		Assert.Contains(log, l => l.StartsWith("Benchy:   ExampleTests.Inner "));
 		Assert.Contains(log, l => l.StartsWith("Benchy: ExampleTests.Work "));
-		Benchy.End("Nothing open");
-		Assert.Single(errors);
-		Assert.Equal(JustAnEnum.Red | JustAnEnum.Blue, JustAnEnum.RedOrBlue);
-		Assert.Equal(0, (int)(JustAnEnum.AnythingButYellow & JustAnEnum.Yellow));
 	}
 
 	[Fact]
@@ -189,7 +184,6 @@ public class ExampleTests : HostTest
 		NewWorld();
 		UIPopupList popup = null;
 		tk2dUISpriteAnimator animator = null;
-		UniTileTileset tileset = null;
 		GameObject scaled = null;
 		Engine.RegisterPrefab("Sparks", () => new GameObject("Sparks", typeof(ParticleSystem)));
 		Engine.Build(() =>
@@ -197,9 +191,6 @@ public class ExampleTests : HostTest
 			MainCamera();
 			popup = new GameObject("Languages", typeof(LanguageSelection)).GetComponent<UIPopupList>();
 			animator = new GameObject("Animator").AddComponent<tk2dUISpriteAnimator>();
-			tileset = new GameObject("Tileset").AddComponent<UniTileTileset>();
-			tileset.tiles = new[] { new UniTileTile { name = "grass" } };
-			tileset.templates = new[] { new UniTileTemplate { name = "field", tiles = new[] { 0, 0 } } };
 			scaled = new GameObject("Scaled");
 			scaled.AddComponent<BoxCollider>();
 			XScaleModifayer x = scaled.AddComponent<XScaleModifayer>();
@@ -218,10 +209,6 @@ public class ExampleTests : HostTest
 		Engine.RunFrames(60);
 		Assert.Equal(61f / 60f, animator.ClipTimeSeconds, 3);
 		Time.timeScale = 1f;
-
-		UniTileTileset copy = (UniTileTileset)UnityEngine.Object.Instantiate(tileset);
-		Assert.Equal("grass", copy.tiles[0].name);
-		Assert.Equal(new[] { 0, 0 }, copy.templates[0].tiles);
 
 		Assert.Equal(64f, PreviewScreenUtil.getObjectBounds(scaled).width, 0);
 

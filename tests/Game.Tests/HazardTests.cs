@@ -19,6 +19,8 @@ public class HazardTests : HostTest
 		Assert.Equal(Pet.CurrentState.Splat, pet.currentState);
 		Run("frames 70");
 		Assert.Equal(Pet.CurrentState.Waiting, pet.currentState);
+		Assert.Equal(0, pet.score);
+		Assert.Equal(1f, Time.timeScale);
 		Run("frames 20", "tap", "frames 2");
 	}
 
@@ -26,6 +28,9 @@ public class HazardTests : HostTest
 	public void HazardsSplatThePetOnContactAndTheReloadPutsThemBack()
 	{
 		Pet pet = Falling();
+		pet.transform.position = Find<Coin>("Coin1").transform.position;
+		Run("frames 1");
+		Assert.Equal(100, pet.score);
 		Bomb bomb = Find<Bomb>("Bomb");
 		pet.transform.position = new Vector3(3, -8, 0);
 		Run("frames 3");
@@ -33,6 +38,7 @@ public class HazardTests : HostTest
 		SplatOn(pet, bomb.transform.position + Vector3.up);
 		Assert.Equal(new Vector3(4, -10, 0), bomb.transform.position);
 		Assert.True(bomb.animationRoot.activeSelf);
+		Assert.True(Find<Coin>("Coin1").coinCollider.enabled);
 
 		Transform sun = GameObject.Find("Sun").transform;
 		Vector3 sunStart = sun.position;

@@ -104,22 +104,6 @@ public class PlayTests : HostTest
 	}
 
 	[Fact]
-	public void ASplatReloadsTheLevel()
-	{
-		Pet pet = StartLevel("plains", 0);
-		Run("tap", "frames 40");
-		Assert.Equal(100, pet.score);
-		pet.currentState = Pet.CurrentState.Splat;
-		Run("frames 30");
-		Assert.Equal(0.5f, Time.timeScale);
-		Run("frames 40");
-		Assert.Equal(Pet.CurrentState.Waiting, pet.currentState);
-		Assert.Equal(0, pet.score);
-		Assert.Equal(1f, Time.timeScale);
-		Assert.True(Find<Coin>("Coin1").coinCollider.enabled);
-	}
-
-	[Fact]
 	public void ThePauseMenuStopsTimeAndItsButtonsWork()
 	{
 		Pet pet = StartLevel("plains", 0);

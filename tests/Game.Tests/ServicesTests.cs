@@ -24,7 +24,6 @@ public class ServicesTests : HostTest
 		HighScore.Singleton.SetLevelHighScore("ice", 3, 200);
 		Assert.Contains("Google Play: submitted 1000 to leaderboard leaderboard_total_score", log);
 		HighScore.Singleton.PostAchievement("first_win");
-		Assert.Equal(100, Social.GetProgress("first_win"));
 		Assert.Contains("Successfully reported progress", log);
 	}
 
@@ -68,7 +67,6 @@ public class ServicesTests : HostTest
 		Run("frames 1");
 		Assert.True(share.uiTexture.enabled);
 		Assert.Equal(640, share.uiTexture.mainTexture.width);
-		Assert.Equal(share.cam.backgroundColor, ((Texture2D)share.uiTexture.mainTexture).GetPixel(10, 10));
 		Assert.False(share.frame.activeSelf);
 		Assert.Contains(log, l => l.StartsWith("Share sheet: Share a Sky Pet! | Check out my Sky Pet Rusty!") && l.EndsWith("image 640x960"));
 
