@@ -7,11 +7,12 @@ using UnityEngine;
 
 public static class Commands
 {
-	/// <summary>A fresh world with the host's scenes and prefabs, the first scene loaded and one
-	/// frame run.</summary>
+	/// <summary>A fresh world with the host's scenes and prefabs, Random seeded from the clock as
+	/// Unity seeds it at each run, the first scene loaded and one frame run.</summary>
 	public static void Start()
 	{
 		Scenes.NewWorld();
+		UnityEngine.Random.seed = Environment.TickCount;
 		Engine.LoadScene("SplashScreen");
 		Engine.RunFrames(1);
 	}

@@ -1,5 +1,5 @@
 // Stand-in for the Everyplay video service: it keeps whether it is recording and the metadata set,
-// and logs what its views would show. No video is made or sent.
+// and logs when recording starts and stops and what its views would show. No video is made or sent.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -11,8 +11,8 @@ public static class Everyplay
 
 	public static bool IsSupported() { return true; }
 	public static bool IsRecordingSupported() { return true; }
-	public static void StartRecording() { recording = true; metadata.Clear(); }
-	public static void StopRecording() { recording = false; }
+	public static void StartRecording() { recording = true; metadata.Clear(); Debug.Log("Everyplay: recording started"); }
+	public static void StopRecording() { recording = false; Debug.Log("Everyplay: recording stopped"); }
 	public static void SetMetadata(string key, object value) { metadata[key] = value; }
 	public static void Show() { Debug.Log("Everyplay: showing recorded videos"); }
 	public static void ShowSharingModal()

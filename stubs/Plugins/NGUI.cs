@@ -180,13 +180,19 @@ public class UIProgressBar : UIWidget
 			float v = Mathf.Clamp01(value);
 			if (v == current01) return;
 			current01 = v;
-			if (isActiveAndEnabled && current == null)
-			{
-				current = this;
-				EventDelegate.Execute(onChange);
-				current = null;
-			}
+			if (isActiveAndEnabled) Notify();
 		}
+	}
+
+	/// <summary>NGUI runs onChange once when the bar starts.</summary>
+	protected void Start() { Notify(); }
+
+	void Notify()
+	{
+		if (current != null) return;
+		current = this;
+		EventDelegate.Execute(onChange);
+		current = null;
 	}
 	public float sliderValue { get { return value; } set { this.value = value; } }
 	public void ForceUpdate() { }

@@ -114,7 +114,7 @@ public class PlayTests : HostTest
 		Run("frames 30");
 		Assert.Equal(y, pet.transform.position.y);
 
-		Run("slide VolumeSlider 0.5", "slide VolumeSlider 0.4", "click ResumeButton", "frames 5");
+		Run("slide VolumeSlider 0.4", "click ResumeButton", "frames 5");
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal(0.4f, AudioListener.volume);
 		Assert.Equal(0.4f, PlayerPrefs.GetFloat("volume"));
