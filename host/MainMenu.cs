@@ -52,7 +52,7 @@ public static partial class Scenes
 		Transform head = pet.transform.Find("Base/Head Holder");
 		GameObject headCollider = Go("HeadCollider", head, 0, 0.3f);
 		headCollider.tag = "HeadCollider";
-		headCollider.Box(1.2f, 1.2f, true);
+		headCollider.Box(0.8f, 0.8f, true);
 		head.Find("EarL").gameObject.Add<EarGravity>(e => e.pet = pet);
 		head.Find("EarR").gameObject.Add<EarGravity>(e => e.pet = pet);
 	}

@@ -22,6 +22,7 @@ public class ConfirmMenu : MonoBehaviour
 	public void ShowConfirmMenu(MenuType _menuType, string message)
 	{
 		panel.SetActive(true);
+		isYesPressed = isNoPressed = false;
 		messageLabel.text = message;
 		Debug.Log(message);
 		

@@ -95,6 +95,8 @@ public class EarGravity : MonoBehaviour
 			dir.Normalize();
 			
 			PetPartData partData = pet.GetPetPart(name);
+			// partTranslation holds the bone's position as PetPart stores it, x mirrored for "L".
+			partData.partTranslation = new Vector2(name.Contains("L") ? -transform.localPosition.x : transform.localPosition.x, transform.localPosition.y);
 			
 			if(name.Contains("L"))
 			{
@@ -104,6 +106,7 @@ public class EarGravity : MonoBehaviour
 			{
 				partData.partTranslation = new Vector3(partData.partTranslation.x + (dir.x * gravityConstant), partData.partTranslation.y + (dir.y * gravityConstant), transform.position.z);
 			}
+			transform.localPosition = new Vector3(name.Contains("L") ? -partData.partTranslation.x : partData.partTranslation.x, partData.partTranslation.y, transform.localPosition.z);
 		}
 	}
 

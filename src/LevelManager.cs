@@ -216,7 +216,6 @@ public class LevelManager : MonoBehaviour {
 	}
 
 	public void LoadNextLevel(){
-		levelWin = false;
 		levelStart = false;
 		audioSource.volume = bgMusicVolume;
 		audioSource.clip = level.bgMusic;

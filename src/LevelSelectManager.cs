@@ -570,6 +570,7 @@ public class LevelSelectManager : MonoBehaviour
         }
 
         SetNoiseVolume(activeNoises, 0);
+        SetNoiseVolume(mainNoises, 1);
 
         levelsMusic.volume = 0;
         mainMusic.volume = maxVolume;
@@ -598,6 +599,7 @@ public class LevelSelectManager : MonoBehaviour
 
         levelsMusic.clip = _clip;
         levelsMusic.Play();
+        activeNoises = newNoises;
 
         float time = 0f;
         while (time < 0.5f)
@@ -618,7 +620,5 @@ public class LevelSelectManager : MonoBehaviour
         
         levelsMusic.volume = maxVolume;
         mainMusic.volume = 0f;
-
-        activeNoises = newNoises;
     }
 }

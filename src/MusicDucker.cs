@@ -42,10 +42,10 @@ public class MusicDucker : MonoBehaviour
     void Start()
     {
         originalMusicVolume = audio.volume;
-        // With an original volume of 1 and a multiplier of 0.5, music ducks to 0.5 and rises back
-        // by 0.5.
-        duckRange = originalMusicVolume - duckedVolumeMultiplier;
+        // With an original volume of 0.6 and a multiplier of 0.5, music ducks to 0.3 and rises back
+        // by 0.3.
         initialDuckVolume = duckedVolumeMultiplier * originalMusicVolume;
+        duckRange = originalMusicVolume - initialDuckVolume;
 
         StartCoroutine(CoStart());
     }

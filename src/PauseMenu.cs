@@ -122,7 +122,7 @@ public class PauseMenu : MonoBehaviour {
 	public void Retry(){
 		if (level != null)
 		{
-			level.ResetLevel();
+			levelManager.ReloadLevel();
 		}
 		Unpause();
 	}
@@ -131,6 +131,7 @@ public class PauseMenu : MonoBehaviour {
 		Time.timeScale = 1;
 		// Time scale is restored before leaving so the next scene does not start frozen. Unlike
 		// Retry, this needs level to be set.
+		Everyplay.StopRecording();
 		MenuManager.GoToLevelSelect(level.levelTheme);
 	}
 	

@@ -316,10 +316,10 @@ public class PetWriterReader : MonoBehaviour
 		}
         Debug.Log(" Writing Pet: " + pet.petName);
 		int index = _petIndex;
-		// Without edit mode, or with a negative index, the index becomes the number of files
-		// starting with the name. With "Rusty(0).xml" and "Rusty(1).xml" present, it is 2.
+		// Without edit mode, or with a negative index, the index becomes the first one with no
+		// file. With only "Rusty(1).xml" present, it is 0.
 		if(!canEdit || index < 0) {
-			index = AmountExist(_pet.petName);
+			index = GetPetIndex(_pet.petName.Trim()) + 1;
 			Debug.Log("Pet Index: " + index);
 		}
 		
@@ -401,10 +401,11 @@ public class PetWriterReader : MonoBehaviour
 
 					textWriter.WriteStartElement("X");
                     float tempX = (spriteBone != null) ? spriteBone.transform.localPosition.x : 0.0f;
-                    // Names ending in "L" store x and scale negated, and names ending in "R" store
-                    // rotation negated. Changes here must stay consistent with how SetPetPart
-                    // applies xTrans, rotation and scale.
-                    if(spriteBone != null && spriteBone.name.EndsWith("L")) {
+                    // Left bones that are not Inner store x and scale negated, and every other bone
+                    // stores rotation negated: the inverse of how SetPetPart applies xTrans,
+                    // rotation and scale.
+                    bool mirrored = spriteBone != null && spriteBone.name.EndsWith("L") && !spriteBone.name.Contains("Inner");
+                    if(mirrored) {
                         tempX *= -1;
                     }
 					textWriter.WriteValue(tempX);
@@ -419,10 +420,10 @@ public class PetWriterReader : MonoBehaviour
 					textWriter.WriteEndElement();
 					textWriter.WriteStartElement("Rotation");
 					
-					// eulerAngles.z lies in 0..360, so a tilt of -30 degrees is written as 330, or
-					// as -330 for an "R" bone.
+					// eulerAngles.z lies in 0..360, so a tilt of -30 degrees is written as -330, or
+					// as 330 for a mirrored bone.
 					float tempAngle = (spriteBone != null) ? spriteBone.transform.localRotation.eulerAngles.z : 0.0f;
-                    if(spriteBone != null && spriteBone.name.EndsWith("R")) {
+                    if(spriteBone != null && !mirrored) {
                             tempAngle *= -1;
                     }
 
@@ -432,7 +433,7 @@ public class PetWriterReader : MonoBehaviour
 					textWriter.WriteStartElement("Scale");
 					
 					float tempScale = (spriteBone != null) ? spriteBone.transform.localScale.x : 1.0f;
-                    if(spriteBone != null && spriteBone.name.EndsWith("L")) {
+                    if(mirrored) {
                          tempScale *= -1;
                     }
 					textWriter.WriteValue(tempScale);

@@ -40,7 +40,7 @@ public class TouchManager : MonoBehaviour {
 		baseBoneNames.AddRange(boneNames);
 	}
 	
-	void FixedUpdate()
+	void Update()
 	{
 		CheckTouch();
 	}

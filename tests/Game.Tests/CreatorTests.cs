@@ -102,9 +102,10 @@ public class CreatorTests : HostTest
 	[Fact]
 	public void CreatingWritesThePetAndItsImageAndTheChooserListsIt()
 	{
+		WritePet("Bo(1)", "Bo", "Rusty Atlas", "Pup");
 		StartCreator();
 		Run("click CreateButton");
-		Assert.Empty(Directory.GetFiles(Path.Combine(dataPath, "localPet"), "*(*).xml"));
+		Assert.Single(Directory.GetFiles(Path.Combine(dataPath, "localPet"), "*(*).xml"));
 
 		Run("click Pug Atlas_Arm", "click Pup", "click DoneButton", "slide PitchSlider 1", "type NameInput Bo", "click CreateButton", "frames 10");
 
@@ -118,15 +119,24 @@ public class CreatorTests : HostTest
 	}
 
 	[Fact]
-	public void EditingRewritesTheChosenPetsOwnFile()
+	public void EditingRewritesTheChosenPetsOwnFileAndKeepsItsUntouchedParts()
 	{
-		WritePet("Bo(0)", "Bo", "Rusty Atlas", "Pup");
+		string own = WritePet("Bo(0)", "Bo", "Rusty Atlas", "Pup");
+		File.WriteAllText(own, File.ReadAllText(own).Replace("<X>0</X><Y>-0.6</Y></Translation>\n  <Rotation>0<", "<X>0</X><Y>-0.6</Y></Translation>\n  <Rotation>15<"));
 		string other = WritePet("Bo(1)", "Bo", "Rusty Atlas", "Pup");
-		StartAtMainMenu();
-		Run("click Bo", "call PanelManager CharacterMenuEditPetClicked", "call CharCreationGUI SetEditPetTrue", "click Pug Atlas_Head", "click CreateButton");
+		Pet pet = StartAtMainMenu();
+		Run("click Bo");
+		var before = pet.spriteBones.ToDictionary(b => b.name, b => new[] { b.transform.localPosition.x, b.transform.localPosition.y, b.transform.localRotation.eulerAngles.z, b.transform.localScale.x });
+		Assert.Equal(345f, before["Mouth"][2], 1);
+		Run("call PanelManager CharacterMenuEditPetClicked", "call CharCreationGUI SetEditPetTrue", "click Pug Atlas_Head", "click CreateButton");
 
 		Assert.Contains("<PartName>Head</PartName><BoneName>Head</BoneName><AtlasName>Pug Atlas</AtlasName>", Saved("Bo(0).xml"));
 		Assert.DoesNotContain("Pug Atlas", File.ReadAllText(other));
+		pet.ResetPetParts();
+		pet.petName = "Bo";
+		Find<PetWriterReader>("PetWriterReader").ReadAndCreatePetXML(pet, "/localPet/", 0);
+		foreach (SpriteRenderer bone in pet.spriteBones)
+			Assert.Equal(before[bone.name], new[] { bone.transform.localPosition.x, bone.transform.localPosition.y, bone.transform.localRotation.eulerAngles.z, bone.transform.localScale.x });
 	}
 
 	[Fact]
@@ -164,10 +174,16 @@ public class CreatorTests : HostTest
 		pages.groups[1].OnLeftEvent(ref more);
 		Assert.True(pages.groups[0].isActive && pages.groups[0].gameObject.activeSelf);
 
-		float before = pet.GetPetPart("EarR").partTranslation.y;
+		Transform ear = Bone(pet, "EarR").transform;
+		Vector3 start = ear.localPosition;
 		Run("click GravityButton", "frames 5");
 		Assert.True(EarGravity.updateEar);
-		Assert.NotEqual(before, pet.GetPetPart("EarR").partTranslation.y);
+		Assert.True(ear.localPosition.x < start.x && ear.localPosition.y < start.y);
+		Run("frames 30");
+		Vector3 held = ear.localPosition;
+		Run("frames 30");
+		Assert.Equal(held, ear.localPosition);
+		Assert.True(held.y < 0.7f);
 	}
 
 	[Fact]

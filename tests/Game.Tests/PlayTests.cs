@@ -98,8 +98,11 @@ public class PlayTests : HostTest
 		Assert.True(Find<Level>("Level").endStars.All(s => s.sphereCollider.enabled));
 		Assert.False(Find<LevelWinScreen>("WinScreen").winForeground.activeSelf);
 
-		Run("frames 20", "tap", "frames 300", "click NextButton", "frames 20");
+		Run("frames 20", "tap", "frames 300");
+		int coins = PlayerPrefs.GetInt("CoinCount");
+		Run("click NextButton", "frames 20");
 		Assert.Equal("plains1", Engine.LoadedScene);
+		Assert.Equal(coins, PlayerPrefs.GetInt("CoinCount"));
 		Assert.Equal(Pet.CurrentState.Waiting, pet.currentState);
 	}
 
@@ -129,9 +132,12 @@ public class PlayTests : HostTest
 		Assert.Equal(Vector3.zero, pet.transform.position);
 		Assert.Equal(Pet.CurrentState.Waiting, pet.currentState);
 		Assert.Equal(1f, Time.timeScale);
+		Run("frames 20", "tap", "frames 420");
+		Assert.Equal("2,831", Find<UILabel>("WinScoreLabel").text);
 
-		Run("click PauseButton", "click QuitButton", "frames 20");
+		Run("click RetryButton", "click PauseButton", "click QuitButton", "frames 20");
 		Assert.Equal("MainMenu", Engine.LoadedScene);
+		Assert.False(Everyplay.IsRecording());
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal(-40f, Find<Transform>("MenuCamera").position.y);
 

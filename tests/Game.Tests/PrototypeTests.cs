@@ -107,7 +107,9 @@ public class PrototypeTests : HostTest
 		Commands.Run("click Yes");
 		Assert.Equal(1, menu.ShowYN().Cast<int>().First());
 		Assert.False(menu.panel.activeSelf);
-		menu.noButton.SetActive(true);
+		menu.ShowConfirmMenu(ConfirmMenu.MenuType.YN, "Again?");
+		menu.ShowYN().Cast<int>().First();
+		Assert.True(menu.panel.activeSelf && menu.noButton.activeSelf);
 		Commands.Run("click No");
 		Assert.Equal(0, menu.ShowYN().Cast<int>().First());
 	}
@@ -196,6 +198,15 @@ public class PrototypeTests : HostTest
 		Assert.Contains("OnTouchedDrag", head.received);
 		Assert.Equal("OnTouchedUp", head.received.Last());
 		Assert.NotNull(head.GetComponent<PetPart>());
+		Engine.SetMousePosition(new Vector3(Screen.width / 2f, Screen.height / 2f, 0));
+		for (int i = 0; i < 12; i++)
+		{
+			Engine.SetMouseButton(0, true);
+			Engine.RunFrames(1);
+			Engine.SetMouseButton(0, false);
+			Engine.RunFrames(1);
+		}
+		Assert.Equal(13, head.received.Count(r => r == "OnTouchedUp"));
 
 		Engine.Touch(new Vector2(Screen.width / 2f, Screen.height / 2f));
 		Engine.RunFrames(1);

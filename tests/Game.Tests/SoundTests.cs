@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -49,6 +50,7 @@ public class SoundTests : HostTest
 		BuildMasterAudio("ArrowAudio", "ScreamAudio", "BlastAudio");
 		Assert.False(MasterAudio.PlaySound(MasterAudio.SoundType.Arrow));
 		Assert.Contains(errors, e => e.Contains("not finished initializing"));
+		music.volume = 0.6f;
 		Engine.RunFrames(1);
 
 		Assert.True(MasterAudio.PlaySound(MasterAudio.SoundType.Arrow));
@@ -65,12 +67,15 @@ public class SoundTests : HostTest
 		music.Play();
 		Engine.RunFrames(5);
 		Assert.True(MasterAudio.PlaySound(MasterAudio.SoundType.Blast));
-		Engine.RunFrames(10);
-		Assert.Equal(0.5f, music.volume, 3);
-		Engine.RunFrames(60);
-		Assert.True(music.volume > 0.5f && music.volume < 1f);
-		Engine.RunFrames(30);
-		Assert.Equal(1f, music.volume);
+		List<float> volumes = new List<float>();
+		for (int i = 0; i < 100; i++)
+		{
+			Engine.RunFrames(1);
+			volumes.Add(music.volume);
+		}
+		Assert.Equal(0.3f, volumes.Min(), 3);
+		Assert.Equal(0.6f, volumes.Last(), 3);
+		Assert.All(volumes.Zip(volumes.Skip(1), (a, b) => b - a), rise => Assert.True(rise < 0.1f));
 	}
 
 	[Fact]

@@ -47,6 +47,9 @@ public class WorldMenuTests : HostTest
 		Run("call LevelSelect BackPressed", "frames 40");
 		Assert.Equal(menu.maxVolume, menu.mainMusic.volume);
 		Assert.Equal(0f, menu.levelsMusic.volume);
+		Run("click DesertButton", "frames 10", "click WorldBackButton", "frames 40");
+		Assert.Equal(0.6f, menu.mainNoises.GetComponentInChildren<AudioSource>().volume, 3);
+		Assert.Equal(0f, menu.desertNoises.GetComponentInChildren<AudioSource>().volume);
 
 		MenuManager.GoToLevelSelect("ice");
 		Run("frames 5");
