@@ -3,6 +3,7 @@
 using System;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
 public static class Commands
@@ -50,6 +51,9 @@ public static class Commands
 			case "slide":
 				Target(words[1]).GetComponent<UISlider>().value = Number(words[2]);
 				break;
+			case "drag":
+				Drag(Target(words[1]).GetComponent<UIScrollView>(), Number(words[2]));
+				break;
 			case "type":
 				Target(words[1]).GetComponent<UIInput>().value = words.Length > 2 ? rest.Substring(words[1].Length).Trim() : "";
 				break;
@@ -96,10 +100,37 @@ public static class Commands
 	static void Click(string name)
 	{
 		GameObject go = GameObject.Find(name);
-		if (go == null) { Engine.PressGuiButton(name); return; }
+		if (go == null)
+		{
+			if (!Engine.GuiTexts.Contains(name)) Console.Error.WriteLine("click " + name + ": no active object or OnGUI button of that name");
+			else Engine.PressGuiButton(name);
+			return;
+		}
 		Collider collider = go.GetComponent<Collider>();
-		if (collider != null && !collider.enabled) return;
+		if (collider != null && !collider.enabled) { Console.Error.WriteLine("click " + name + ": its collider is off"); return; }
 		go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+	}
+
+	/// <summary>What a finger's drag does to a scroll view: its content moves by dx and its
+	/// panel's clip the other way.</summary>
+	static void Drag(UIScrollView view, float dx)
+	{
+		view.transform.localPosition += new Vector3(dx, 0, 0);
+		UIPanel panel = view.GetComponent<UIPanel>();
+		if (panel != null) panel.clipOffset -= new Vector2(dx, 0);
+	}
+
+	/// <summary>An active object that NGUI's raycast reaches (its collider on) and that has an
+	/// OnClick receiver.</summary>
+	static bool IsButton(GameObject go)
+	{
+		Collider collider = go.GetComponent<Collider>();
+		if (collider == null || !collider.enabled) return false;
+		foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
+			for (Type t = mb.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
+				if (t.GetMethod("OnClick", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null) != null)
+					return true;
+		return false;
 	}
 
 	static float Number(string text) { return float.Parse(text, CultureInfo.InvariantCulture); }
@@ -115,5 +146,7 @@ public static class Commands
 		Console.WriteLine("Scene: " + Application.loadedLevelName);
 		foreach (UILabel label in UnityEngine.Object.FindObjectsOfType<UILabel>())
 			if (label.enabled) Console.WriteLine("Label " + label.name + ": " + label.text);
+		foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().Select(m => m.gameObject).Distinct())
+			if (IsButton(go)) Console.WriteLine("Button " + go.name);
 	}
 }

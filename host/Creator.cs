@@ -50,7 +50,8 @@ public static partial class Scenes
 		gui.dragScrollEmptyWidget = root.Child<UIDragScrollView>("DragScrollEmpty");
 		Button(root, "RandomizeButton", gui, "Randomize");
 		Button(root, "GravityButton", gui, "ToggleGravity");
-		Button(categoryPanel, "CategoryBackButton").gameObject.Add<CharBackButton>();
+		UIButton categoryBack = Button(categoryPanel, "CategoryBackButton", panels, "CreationMenuBackClicked");
+		categoryBack.onClick.Add(new EventDelegate(categoryBack.gameObject.Add<CharBackButton>(), "Disable"));
 
 		GameObject pages = Go("PartPages", root);
 		List<PartsCategoryGroup> groups = new List<PartsCategoryGroup>();
@@ -59,7 +60,7 @@ public static partial class Scenes
 		pages.Add<PartsCategoryPanel>(p => { p.groups = groups; p.activeCategoryGroup = groups[0]; });
 
 		ToolsAndColours(root, gui);
-		NamePanel(root, gui, chooser, partsPanel, partPanel);
+		NamePanel(root, gui, chooser, partsPanel, partPanel, panels);
 		return gui;
 	}
 
@@ -115,6 +116,8 @@ public static partial class Scenes
 		GameObject toolButton = Go("ToolButton", root);
 		toolButton.Box(100, 100, true);
 		gui.toolButton = toolButton.Add<UIButton>();
+		// Shows the parts again as the tools close; ToolButton hides them while the tools are open.
+		toolButton.Add<UIButtonActivate>(a => a.target = root.transform.Find("PartsPanel").gameObject);
 		toolButton.Add<ToolButton>(t =>
 		{
 			t.partPanel = root.transform.Find("PartsPanel").GetComponent<UIPanel>(); t.toolPanel = gui.toolPanel; t.paintPanel = gui.colorPanel;
@@ -134,14 +137,18 @@ public static partial class Scenes
 		return go.Add<UISlider>();
 	}
 
-	/// <summary>Group 0 tweens the panel to its end, group 1 back to its start.</summary>
+	/// <summary>Both groups tween the panel from its start (off screen) to its end; played back,
+	/// as ResetToolColorPanelTweens plays them, each puts the panel back at its start.</summary>
 	static void Tweens(GameObject panel, Vector3 start, Vector3 end)
 	{
-		panel.Add<TweenPosition>(t => { t.from = start; t.to = end; t.tweenGroup = 0; t.duration = 0.3f; t.enabled = false; });
-		panel.Add<TweenPosition>(t => { t.from = end; t.to = start; t.tweenGroup = 1; t.duration = 0.3f; t.enabled = false; });
+		for (int group = 0; group < 2; group++)
+		{
+			int g = group;
+			panel.Add<TweenPosition>(t => { t.from = start; t.to = end; t.tweenGroup = g; t.duration = 0.3f; t.enabled = false; });
+		}
 	}
 
-	static void NamePanel(GameObject root, CharCreationGUI gui, CharChooserGUI chooser, GameObject partsPanel, PartPanel partPanel)
+	static void NamePanel(GameObject root, CharCreationGUI gui, CharChooserGUI chooser, GameObject partsPanel, PartPanel partPanel, PanelManager panels)
 	{
 		GameObject panel = Go("NamePanel", root);
 		UIPanel namePanel = panel.Add<UIPanel>();
@@ -153,6 +160,7 @@ public static partial class Scenes
 		gui.noNamePopup = Go("NoNamePopup", panel).Inactive();
 		UIButton create = Button(panel, "CreateButton", gui, "CreatePet");
 		create.onClick.Add(new EventDelegate(chooser, "WaitAndLoad"));
+		create.onClick.Add(new EventDelegate(chooser, "SetLabel"));
 
 		GameObject combo = Go("ComboPanel", panel);
 		GameObject scroll = Go("VoiceScrollView", combo);
@@ -170,20 +178,26 @@ public static partial class Scenes
 		Button(combo, "DoneButton", gui.comboPanel, "DoneClicked");
 		Button(combo, "CancelButton", gui.comboPanel, "CancelClicked");
 
-		Button(panel, "NameBackButton", gui.categoryPanel.GetComponent<CategoryPanel>(), "Activate");
-		Button(root, "NameButton", gui, "Init").gameObject.Add<NameButton>(n =>
+		UIButton nameBack = Button(panel, "NameBackButton", gui.categoryPanel.GetComponent<CategoryPanel>(), "Activate");
+		nameBack.onClick.Add(new EventDelegate(panels, "CreationNameBackClicked"));
+		UIButton next = Button(root, "NameButton", gui, "Init");
+		next.onClick.Add(new EventDelegate(panels, "CreationMenuNextClicked"));
+		next.gameObject.Add<NameButton>(n =>
 		{
 			n.panels = new List<UIPanel> { gui.categoryPanel, partsPanel.GetComponent<UIPanel>() };
 			n.namePanel = namePanel;
 			n.partPanel = partPanel;
 		});
+		nameBack.gameObject.Add<UIButtonActivate>(a => a.target = partsPanel);
+		nameBack.gameObject.Add<UIButtonActivate>(a => a.target = next.gameObject);
 	}
 
-	static ClothingChooserGUI Clothing(Pet pet, PetWriterReader writer)
+	static ClothingChooserGUI Clothing(Pet pet, PetWriterReader writer, PanelManager panels)
 	{
 		GameObject root = Go("ClothingChooserGUI");
 		ClothingChooserGUI gui = root.Add<ClothingChooserGUI>(c => c.writerReader = writer);
-		Button(root, "SaveClothesButton", gui, "SaveClothes");
+		Button(root, "SaveClothesButton", gui, "SaveClothes").onClick.Add(new EventDelegate(panels, "ClothingMenuSaveClicked"));
+		Button(root, "ClothesBackButton", panels, "ClothingMenuBackClicked");
 		Button(root, "ResetClothesButton", gui, "ResetClothes");
 		foreach (var slot in Resources.LoadAll<Sprite>("Atlas").Where(s => s.name.Contains("_Clothing")).GroupBy(s => s.name.Split('_')[1]))
 		{

@@ -19,6 +19,7 @@ public static partial class Scenes
 			l.levelTheme = theme; l.levelIndex = index; l.levelName = theme + index; l.parTime = 10f;
 			l.bgMusic = Sound(char.ToUpper(theme[0]) + theme.Substring(1) + "Music");
 			l.skyMat = new Material();
+			l.backgroundTexture = Texture(char.ToUpper(theme[0]) + theme.Substring(1) + "Sky");
 			l.plainsAmbientPrefab = Engine.Prefab("PlainsAmbient"); l.desertAmbientPrefab = Engine.Prefab("DesertAmbient");
 			l.iceAmbientPrefab = Engine.Prefab("IceAmbient"); l.fireAmbientPrefab = Engine.Prefab("FireAmbient");
 		});

@@ -11,8 +11,6 @@ public static partial class Scenes
 		Pet pet = MakePet<Pet>("Pet");
 		pet.petName = "Rusty";
 		pet.petIndex = -1;
-		foreach (SpriteRenderer bone in pet.spriteBones)
-			bone.sprite = Resources.Load<Sprite>("Atlas/Rusty Atlas/Rusty Atlas_" + bone.name.TrimEnd('L', 'R'));
 		LevelSelectManager worldMenu = WorldMenu(pet);
 
 		GameObject menuCamera = Go("MenuCamera");
@@ -34,6 +32,7 @@ public static partial class Scenes
 			w.petCamera = photo;
 		});
 		pet.writeRead = writer;
+		writer.ReadAndCreatePetXML(pet, "/localPet/", -1);
 
 		CharChooserGUI chooser = Chooser(pet, writer, photo);
 		PanelManager panels = Go("PanelManager").Add<PanelManager>(p =>
@@ -41,9 +40,27 @@ public static partial class Scenes
 			p.pet = pet; p.menuCamera = menuCamera; p.petCamera = petCamera; p.writerReader = writer; p.chooserGui = chooser; p.levelManager = worldMenu;
 		});
 		panels.createGui = chooser.charCreationGUI = Creator(pet, writer, chooser, panels);
-		Clothing(pet, writer);
+		Clothing(pet, writer, panels);
 		Services(pet);
 		EarGravityOn(pet);
+		MenuButtons(panels, chooser, worldMenu);
+	}
+
+	/// <summary>The menu's moves on buttons, as the menu's inspector wires them; the creator's and
+	/// dress-up's own buttons carry theirs.</summary>
+	static void MenuButtons(PanelManager panels, CharChooserGUI chooser, LevelSelectManager worldMenu)
+	{
+		GameObject go = panels.gameObject;
+		Button(go, "TitleButton", panels, "TitleMenuClicked");
+		Button(go, "TitleBackButton", panels, "TitleMenuReturn");
+		Button(go, "PlayButton", panels, "CharacterMenuPlayClicked");
+		Button(go, "PetsBackButton", panels, "CharacterMenuReturn");
+		Button(go, "WorldsButton", panels, "WorldMenuClicked");
+		worldMenu.transform.Find("WorldBackButton").GetComponent<UIButton>().onClick.Add(new EventDelegate(panels, "WorldMenuBackClicked"));
+		Button(go, "NewPetButton", panels, "CharacterMenuNewPetClicked").onClick.Add(new EventDelegate(panels.createGui, "NewPet"));
+		Button(go, "EditPetButton", panels, "CharacterMenuEditPetClicked").onClick.Add(new EventDelegate(panels.createGui, "SetEditPetTrue"));
+		Button(go, "ClothesButton", panels, "CharacterMenuClothesClicked");
+		Button(chooser.gameObject, "DeleteButton", chooser, "ShowDelete");
 	}
 
 	/// <summary>The ears pulled toward the head collider while CharCreationGUI.ToggleGravity has it on.</summary>

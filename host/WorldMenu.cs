@@ -25,7 +25,7 @@ public static partial class Scenes
 		menu.mainMusic.volume = menu.maxVolume;
 		menu.mainMusic.playOnAwake = true;
 		menu.levelsMusic = Go("LevelsMusic", root).Source(null, true);
-		menu.mainNoises = Noises(root, "MainNoises", "Birds");
+		menu.mainNoises = Noises(root, "MainNoises", "Birds", false);
 		menu.mainNoises.transform.GetChild(0).gameObject.Add<AmbientNoise>(a => { a.minInterval = 1f; a.maxInterval = 3f; });
 		menu.plainsNoises = Noises(root, "PlainsNoises", "Wind");
 		menu.desertNoises = Noises(root, "DesertNoises", "Wind");
@@ -61,16 +61,17 @@ public static partial class Scenes
 		menu.fireGrid = Grid(root, "fire", out menu.fireButtons);
 		menu.settingsGrid = Go("SettingsGrid", root).Inactive();
 		LevelButtonOn(Go("credits0", menu.settingsGrid), "credits", 0);
-		GameObject endless = Go("EndlessButton", menu.settingsGrid);
-		endless.Add<LoadingButton>(b => { b.loadLevel = "EndlessMode"; b.levelTheme = "plains"; });
-		LevelButtonOn(endless, "", 0).isUnlocked = true;
+		LevelButton endlessLevel = Go("EndlessLevel", menu.settingsGrid).Inactive().Add<LevelButton>();
+		UIButton endless = Button(menu.settingsGrid, "EndlessButton");
+		endless.gameObject.Add<LoadingButton>(b => { b.loadLevel = "EndlessMode"; b.levelTheme = "plains"; });
+		endless.onClick.Add(new EventDelegate(() => endlessLevel.Transition("EndlessMode")));
 		return menu;
 	}
 
-	static GameObject Noises(GameObject parent, string name, string clip)
+	static GameObject Noises(GameObject parent, string name, string clip, bool loop = true)
 	{
 		GameObject group = Go(name, parent);
-		Go(name + "Loop", group).Source(Sound(clip), true).volume = 0.6f;
+		Go(name + "Loop", group).Source(Sound(clip), loop).volume = 0.6f;
 		return group;
 	}
 

@@ -7,12 +7,12 @@ public class CreatorTests : HostTest
 {
 	CharCreationGUI gui;
 
-	Pet StartCreator(bool newPet = true)
+	Pet StartCreator(string chosen = null)
 	{
 		Pet pet = StartAtMainMenu();
 		gui = Find<CharCreationGUI>("CharCreationGUI");
-		Run("call PanelManager CharacterMenuNewPetClicked");
-		if (newPet) Run("call CharCreationGUI NewPet");
+		if (chosen != null) Run("click " + chosen);
+		Run("click NewPetButton");
 		return pet;
 	}
 
@@ -22,8 +22,7 @@ public class CreatorTests : HostTest
 	public void NewPetStartsFromRustyWithClothesHiddenAnEmptyNameAndTheVoiceSetUp()
 	{
 		WritePet("Zed(0)", "Zed", "Pug Atlas", "Pup");
-		Pet pet = StartCreator(false);
-		Run("click Zed", "call CharCreationGUI NewPet");
+		Pet pet = StartCreator("Zed");
 
 		Assert.Equal("Rusty Atlas_Head", Bone(pet, "Head").sprite.name);
 		Assert.False(Bone(pet, "ClothingHead").gameObject.activeSelf);
@@ -47,8 +46,13 @@ public class CreatorTests : HostTest
 		Assert.Null(GameObject.Find("ArmPanel"));
 		Assert.Equal("Head", CharCreationGUI.currentPetPart.boneNames[0]);
 
+		Run("click BodyCategory", "frames 30", "click HeadCategory", "click Pug Atlas_Head");
+		Assert.Equal("Pug Atlas_Head", Bone(pet, "Head").sprite.name);
+		Run("click NameButton", "click NameBackButton", "click EarCategory", "click Pug Atlas_Ear");
+		Assert.Equal("Pug Atlas_Ear", Bone(pet, "EarR").sprite.name);
+
 		Run("click RandomizeButton");
-		Assert.True(GameObject.Find("HeadPanel").activeSelf);
+		Assert.True(GameObject.Find("EarPanel").activeSelf);
 		Assert.Equal(1, gui.partsCategoryPanels.Count(p => p.activeSelf));
 		foreach (var list in new[] { gui.armParts, gui.bodyParts, gui.earParts, gui.eyeParts, gui.footParts, gui.headParts, gui.mouthParts, gui.noseParts, gui.tailParts, gui.whiskerParts })
 		{
@@ -116,6 +120,7 @@ public class CreatorTests : HostTest
 		Assert.Contains("<PartName>ArmR</PartName><BoneName>ArmR</BoneName><AtlasName>Pug Atlas</AtlasName>", xml);
 		Assert.True(File.Exists(Path.Combine(dataPath, "localPet/images/Bo(0).png")));
 		Assert.Equal(0, Find<ChoosePet>("Bo").petIndex);
+		Assert.Equal("Bo", Find<UILabel>("PetNameLabel").text);
 	}
 
 	[Fact]
@@ -128,7 +133,7 @@ public class CreatorTests : HostTest
 		Run("click Bo");
 		var before = pet.spriteBones.ToDictionary(b => b.name, b => new[] { b.transform.localPosition.x, b.transform.localPosition.y, b.transform.localRotation.eulerAngles.z, b.transform.localScale.x });
 		Assert.Equal(345f, before["Mouth"][2], 1);
-		Run("call PanelManager CharacterMenuEditPetClicked", "call CharCreationGUI SetEditPetTrue", "click Pug Atlas_Head", "click CreateButton");
+		Run("click EditPetButton", "click Pug Atlas_Head", "click CreateButton");
 
 		Assert.Contains("<PartName>Head</PartName><BoneName>Head</BoneName><AtlasName>Pug Atlas</AtlasName>", Saved("Bo(0).xml"));
 		Assert.DoesNotContain("Pug Atlas", File.ReadAllText(other));
@@ -157,12 +162,16 @@ public class CreatorTests : HostTest
 
 		Run("click ShowColorsButton");
 		Assert.NotNull(GameObject.Find("ColorPanel"));
+		Assert.Null(GameObject.Find("PartsPanel"));
+		Run("click ToolButton");
+		Assert.NotNull(GameObject.Find("PartsPanel"));
 		Run("click NameButton");
 		Assert.Null(GameObject.Find("CategoryPanel"));
 		Assert.Null(GameObject.Find("NameButton"));
 		Run("click NameBackButton");
 		Assert.NotNull(GameObject.Find("CategoryPanel"));
-		Run("call CategoryBackButton Disable");
+		Assert.NotNull(GameObject.Find("NameButton"));
+		Run("click CategoryBackButton");
 		Assert.Null(GameObject.Find("CategoryPanel"));
 
 		PartsCategoryPanel pages = Find<PartsCategoryPanel>("PartPages");
@@ -190,7 +199,7 @@ public class CreatorTests : HostTest
 	public void DressUpSavesClothesAndResetDropsUnsavedOnes()
 	{
 		Pet pet = StartAtMainMenu();
-		Run("call PanelManager CharacterMenuClothesClicked", "click ClothingHeadCategory");
+		Run("click ClothesButton", "click ClothingHeadCategory");
 		Assert.True(GameObject.Find("ClothingHeadPanel").activeSelf);
 		Assert.Null(GameObject.Find("ClothingBodyPanel"));
 

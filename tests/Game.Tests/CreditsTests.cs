@@ -7,8 +7,9 @@ public class CreditsTests : HostTest
 	public void TheCreditsLevelShowsItsPetsAndItsCoinsAndItemsScoreAndComeBack()
 	{
 		Pet pet = StartAtMainMenu();
-		Run("call LevelSelect SettingsPressed", "frames 40", "click credits0", "frames 40");
+		Run("click SettingsButton", "frames 40", "click credits0", "frames 40");
 		Assert.Equal("credits0", Engine.LoadedScene);
+		Assert.Equal("CreditsSky", RenderSettings.skybox.GetTexture("_FrontTex").name);
 		CreditsPet buddy = Find<CreditsPet>("CreditsPetPremadeBuddy");
 		Assert.Equal("Buddy", buddy.petName);
 		Assert.Equal("Kitty", buddy.petNoiseProfile);

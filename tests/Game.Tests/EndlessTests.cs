@@ -9,7 +9,7 @@ public class EndlessTests : HostTest
 	Pet StartEndless()
 	{
 		Pet pet = StartAtMainMenu();
-		Run("call LevelSelect SettingsPressed", "frames 40", "call EndlessButton Transition EndlessMode", "frames 60");
+		Run("click SettingsButton", "frames 40", "click EndlessButton", "frames 60");
 		Assert.Equal("EndlessMode", Engine.LoadedScene);
 		return pet;
 	}

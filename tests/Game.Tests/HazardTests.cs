@@ -248,7 +248,7 @@ public class HazardTests : HostTest
 	{
 		Pet pet = StartAtMainMenu();
 		Engine.SetScreenSize(1080, 1920);
-		Run("call LevelSelect PlainsPressed", "frames 40", "click plains0", "frames 20", "tap", "frames 2");
+		Run("click PlainsButton", "frames 40", "click plains0", "frames 20", "tap", "frames 2");
 		Assert.Equal(3.7f, CameraFollow.Singleton.maxPan, 3);
 
 		Cannon cannon = Find<Cannon>("Cannon");

@@ -64,7 +64,7 @@ public abstract class HostTest : IDisposable
 	protected Pet StartLevel(string world, int index)
 	{
 		Pet pet = StartAtMainMenu();
-		Run("call LevelSelect " + char.ToUpper(world[0]) + world.Substring(1) + "Pressed", "frames 40", "click " + world + index, "frames 40");
+		Run("click " + char.ToUpper(world[0]) + world.Substring(1) + "Button", "frames 40", "click " + world + index, "frames 40");
 		Assert.Equal(world + index, Engine.LoadedScene);
 		return pet;
 	}

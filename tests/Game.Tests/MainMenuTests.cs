@@ -50,9 +50,9 @@ public class MainMenuTests : HostTest
 		File.WriteAllBytes(png, new Texture2D(1, 1).EncodeToPNG());
 		Pet pet = StartAtMainMenu();
 
-		Run("click Zed", "call CharChooserGUI ShowDelete");
+		Run("click Zed", "click DeleteButton");
 		Assert.Equal("Do you really want to delete your pet Zed?", Find<UILabel>("DeleteLabel").text);
-		Run("call CharChooserGUI DeletePrompt");
+		Run("click YesButton");
 
 		Assert.False(File.Exists(xml));
 		Assert.False(File.Exists(png));
@@ -60,7 +60,7 @@ public class MainMenuTests : HostTest
 		Assert.Equal("Zed says goodbye.", Find<UILabel>("DeleteLabel").text);
 		Assert.Equal("Rusty", pet.petName);
 
-		Run("call CharChooserGUI ShowDelete", "call CharChooserGUI DeletePrompt");
+		Run("click DeleteButton", "click YesButton");
 		Assert.Equal("Rusty doesn't want to leave.", Find<UILabel>("DeleteLabel").text);
 		Assert.True(File.Exists(Path.Combine(dataPath, "localPet/PremadeRusty.xml")));
 	}
@@ -71,18 +71,18 @@ public class MainMenuTests : HostTest
 		StartAtMainMenu();
 		Animation menu = Find<Animation>("MenuCamera"), petCam = Find<Animation>("PetCamera");
 
-		Run("call PanelManager TitleMenuClicked");
+		Run("click TitleButton");
 		Assert.True(menu.IsPlaying("menu_camera_1") && petCam.IsPlaying("pet_cam_1"));
 		Assert.Equal(1f, menu["menu_camera_1"].speed);
 		Run("frames 60");
 		Assert.False(menu.IsPlaying("menu_camera_1"));
 
-		Run("call PanelManager CharacterMenuReturn");
+		Run("click PetsBackButton");
 		Assert.True(menu.IsPlaying("menu_camera_2"));
 		Assert.Equal(-1f, menu["menu_camera_2"].speed);
 		Assert.True(menu["menu_camera_2"].time > 0.9f);
 
-		Run("call PanelManager CharacterMenuClothesClicked");
+		Run("click ClothesButton");
 		Assert.True(menu.IsPlaying("menu_camera_7"));
 
 		MenuManager.GoToMenu(MenuManager.FirstMenu.GameType);

@@ -78,8 +78,11 @@ public class PlayTests : HostTest
 		Assert.Equal(new[] { true, true, true }, MenuPrefs.GetLevelDiamonds("plains", 0));
 		Assert.True(MenuPrefs.GetLevelsUnlock("plains")[1]);
 
-		Run("click LevelsButton", "frames 20", "call LevelSelect PlainsPressed", "frames 40");
+		Run("click LevelsButton", "frames 20", "click PlainsButton", "frames 40");
 		Assert.Equal("MainMenu", Engine.LoadedScene);
+		Pet shown = Find<Pet>("Pet");
+		Assert.Equal("Rusty Atlas_Head", Bone(shown, "Head").sprite.name);
+		Assert.Equal(new Vector3(0.45f, 0.86f, 0), Bone(shown, "EarR").transform.localPosition);
 		Assert.Equal("3", Find<UILabel>("PlainsDiamondsLabel").text);
 		Assert.True(Find<LevelButton>("plains0").diamond3.enabled);
 		Assert.True(Find<Collider>("plains1").enabled);
@@ -141,7 +144,7 @@ public class PlayTests : HostTest
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal(-40f, Find<Transform>("MenuCamera").position.y);
 
-		Run("call LevelSelect PlainsPressed", "frames 40", "click plains0", "frames 20");
+		Run("click PlainsButton", "frames 40", "click plains0", "frames 20");
 		Find<LevelManager>("LevelManager").ExitToMenu();
 		Run("frames 2");
 		Assert.Equal("MainMenu", Engine.LoadedScene);

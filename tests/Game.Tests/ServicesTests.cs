@@ -10,13 +10,13 @@ public class ServicesTests : HostTest
 	{
 		SavePrefs(() => PlayerPrefs.SetInt("plains_1_score", 700));
 		StartAtMainMenu();
-		Run("call LevelSelect ShowHighScores");
+		Run("click HighScoresButton");
 		Assert.True(GameObject.Find("AndroidLoginPopup") != null);
 		Assert.False(HighScore.Singleton.IsLoggedIn());
 		HighScore.Singleton.SetLevelHighScore("plains", 2, 100);
 		Assert.DoesNotContain(log, l => l.Contains("submitted"));
 
-		Run("click AndroidLoginButton", "call LevelSelect ShowHighScores");
+		Run("click AndroidLoginButton", "click HighScoresButton");
 		Assert.True(HighScore.Singleton.IsLoggedIn());
 		Assert.Contains("Google Play: submitted 800 to leaderboard leaderboard_total_score", log);
 		Assert.Contains("Google Play: leaderboard leaderboard_total_score: best 800", log);

@@ -153,7 +153,7 @@ public class SoundTests : HostTest
 		Run("frames 1");
 		Assert.True(worlds.GetComponent<AudioSource>().isPlaying);
 
-		Run("call PanelManager CharacterMenuNewPetClicked", "call CharCreationGUI NewPet", "click Pug Atlas_Arm");
+		Run("click NewPetButton", "click Pug Atlas_Arm");
 		AudioSource click = GameObject.Find("Pug Atlas_Arm").GetComponent<AudioSource>();
 		Assert.True(click.isPlaying);
 		Run("frames 30");

@@ -27,7 +27,7 @@ public class WorldMenuTests : HostTest
 		Assert.False(menu.fireButtonCollider.enabled);
 		Assert.Equal(Color.white, menu.desertPortrait.color);
 
-		Run("call PanelManager WorldMenuClicked", "call LevelSelect PlainsPressed", "frames 40");
+		Run("click WorldsButton", "click PlainsButton", "frames 40");
 		Assert.True(menu.plainsGrid.activeSelf);
 		Assert.False(menu.desertGrid.activeSelf || menu.iceGrid.activeSelf || menu.fireGrid.activeSelf || menu.settingsGrid.activeSelf);
 		Assert.Same(menu.plainsSky, RenderSettings.skybox.GetTexture("_FrontTex"));
@@ -44,7 +44,7 @@ public class WorldMenuTests : HostTest
 		Assert.True(Find<Collider>("desert7").enabled);
 		Assert.False(Find<Collider>("desert8").enabled);
 
-		Run("call LevelSelect BackPressed", "frames 40");
+		Run("click WorldBackButton", "frames 40");
 		Assert.Equal(menu.maxVolume, menu.mainMusic.volume);
 		Assert.Equal(0f, menu.levelsMusic.volume);
 		Run("click DesertButton", "frames 10", "click WorldBackButton", "frames 40");
@@ -64,7 +64,7 @@ public class WorldMenuTests : HostTest
 	{
 		SavePrefs(() => Unlock("plains", 3));
 		Pet pet = StartAtMainMenu();
-		Run("call LevelSelect PlainsPressed", "frames 40", "click plains11", "frames 10");
+		Run("click PlainsButton", "frames 40", "click plains11", "frames 10");
 		Assert.Equal("MainMenu", Engine.LoadedScene);
 
 		Run("click plains3", "frames 10");
