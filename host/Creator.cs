@@ -116,11 +116,12 @@ public static partial class Scenes
 		GameObject toolButton = Go("ToolButton", root);
 		toolButton.Box(100, 100, true);
 		gui.toolButton = toolButton.Add<UIButton>();
+		Transform partsPanel = root.transform.Find("PartsPanel");
 		// Shows the parts again as the tools close; ToolButton hides them while the tools are open.
-		toolButton.Add<UIButtonActivate>(a => a.target = root.transform.Find("PartsPanel").gameObject);
+		toolButton.Add<UIButtonActivate>(a => a.target = partsPanel.gameObject);
 		toolButton.Add<ToolButton>(t =>
 		{
-			t.partPanel = root.transform.Find("PartsPanel").GetComponent<UIPanel>(); t.toolPanel = gui.toolPanel; t.paintPanel = gui.colorPanel;
+			t.partPanel = partsPanel.GetComponent<UIPanel>(); t.toolPanel = gui.toolPanel; t.paintPanel = gui.colorPanel;
 			t.paintButton = paintButton; t.gui = gui;
 			t.toolSprite = toolButton.Child<UISprite>("ToolSprite"); t.checkmarkSprite = toolButton.Child<UISprite>("CheckmarkSprite");
 			t.checkmarkSprite.gameObject.SetActive(false);
