@@ -52,6 +52,7 @@ public static partial class Scenes
 		Button(root, "GravityButton", gui, "ToggleGravity");
 		UIButton categoryBack = Button(categoryPanel, "CategoryBackButton", panels, "CreationMenuBackClicked");
 		categoryBack.onClick.Add(new EventDelegate(categoryBack.gameObject.Add<CharBackButton>(), "Disable"));
+		categoryBack.onClick.Add(new EventDelegate(chooser, "ReloadPet"));
 
 		GameObject pages = Go("PartPages", root);
 		List<PartsCategoryGroup> groups = new List<PartsCategoryGroup>();

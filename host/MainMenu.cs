@@ -59,6 +59,11 @@ public static partial class Scenes
 		worldMenu.transform.Find("WorldBackButton").GetComponent<UIButton>().onClick.Add(new EventDelegate(panels, "WorldMenuBackClicked"));
 		Button(go, "NewPetButton", panels, "CharacterMenuNewPetClicked").onClick.Add(new EventDelegate(panels.createGui, "NewPet"));
 		Button(go, "EditPetButton", panels, "CharacterMenuEditPetClicked").onClick.Add(new EventDelegate(panels.createGui, "SetEditPetTrue"));
+		// Opening the creator shows the parts and the name button again, which NameButton hides,
+		// as NameBackButton does.
+		foreach (string opener in new[] { "NewPetButton", "EditPetButton" })
+			foreach (string shown in new[] { "PartsPanel", "NameButton" })
+				go.transform.Find(opener).gameObject.Add<UIButtonActivate>(a => a.target = panels.createGui.transform.Find(shown).gameObject);
 		Button(go, "ClothesButton", panels, "CharacterMenuClothesClicked");
 		Button(chooser.gameObject, "DeleteButton", chooser, "ShowDelete");
 	}

@@ -52,6 +52,9 @@ public class CharChooserGUI : MonoBehaviour
 		if(pet != null){
 			pet.canControl = false;
 			pet.canMove = false;
+		}else{
+			// The pet carried back from a level replaces the scene's own.
+			pet = GameObject.Find("Pet").GetComponent<Pet>();
 		}
 	}
 	

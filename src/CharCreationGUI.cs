@@ -136,6 +136,8 @@ public class CharCreationGUI : MonoBehaviour
 	}
 
 	void Update(){
+		// After a level the scene's pet gives way to the one carried back, which is found here.
+		if( pet == null ){ pet = GameObject.FindGameObjectWithTag ("Pet").GetComponent<Pet>(); }
 		if (guiEnabled) {
 			// Part buttons are clickable only while both the colour and the tool backgrounds sit
 			// below y = -25, which means their panels are off screen. ToggleColliders applies this

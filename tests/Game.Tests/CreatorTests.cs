@@ -111,7 +111,7 @@ public class CreatorTests : HostTest
 		Run("click CreateButton");
 		Assert.Single(Directory.GetFiles(Path.Combine(dataPath, "localPet"), "*(*).xml"));
 
-		Run("click Pug Atlas_Arm", "click Pup", "click DoneButton", "slide PitchSlider 1", "type NameInput Bo", "click CreateButton", "frames 10");
+		Run("click Pug Atlas_Arm", "click NameButton", "click Pup", "click DoneButton", "slide PitchSlider 1", "type NameInput Bo", "click CreateButton", "frames 10");
 
 		string xml = Saved("Bo(0).xml");
 		Assert.Contains("<PetName>Bo</PetName>", xml);
@@ -121,6 +121,9 @@ public class CreatorTests : HostTest
 		Assert.True(File.Exists(Path.Combine(dataPath, "localPet/images/Bo(0).png")));
 		Assert.Equal(0, Find<ChoosePet>("Bo").petIndex);
 		Assert.Equal("Bo", Find<UILabel>("PetNameLabel").text);
+
+		Run("click NewPetButton", "click HeadCategory", "click Pug Atlas_Head", "click NameButton", "type NameInput Mo", "click CreateButton");
+		Assert.Contains("<PartName>Head</PartName><BoneName>Head</BoneName><AtlasName>Pug Atlas</AtlasName>", Saved("Mo(0).xml"));
 	}
 
 	[Fact]
@@ -133,6 +136,8 @@ public class CreatorTests : HostTest
 		Run("click Bo");
 		var before = pet.spriteBones.ToDictionary(b => b.name, b => new[] { b.transform.localPosition.x, b.transform.localPosition.y, b.transform.localRotation.eulerAngles.z, b.transform.localScale.x });
 		Assert.Equal(345f, before["Mouth"][2], 1);
+		Run("click EditPetButton", "click HeadCategory", "click Pug Atlas_Head", "click CategoryBackButton", "click ClothesButton", "click SaveClothesButton");
+		Assert.DoesNotContain("Pug Atlas", Saved("Bo(0).xml"));
 		Run("click EditPetButton", "click Pug Atlas_Head", "click CreateButton");
 
 		Assert.Contains("<PartName>Head</PartName><BoneName>Head</BoneName><AtlasName>Pug Atlas</AtlasName>", Saved("Bo(0).xml"));
@@ -142,6 +147,15 @@ public class CreatorTests : HostTest
 		Find<PetWriterReader>("PetWriterReader").ReadAndCreatePetXML(pet, "/localPet/", 0);
 		foreach (SpriteRenderer bone in pet.spriteBones)
 			Assert.Equal(before[bone.name], new[] { bone.transform.localPosition.x, bone.transform.localPosition.y, bone.transform.localRotation.eulerAngles.z, bone.transform.localScale.x });
+
+		// Back from a level, the pet carried there is the one edited and dressed.
+		Run("click PlainsButton", "frames 40", "click plains0", "frames 40", "tap", "frames 420", "click MenuButton", "frames 60");
+		Run("click EditPetButton", "click EarCategory", "click Pug Atlas_Ear", "click NameButton", "click CreateButton");
+		Assert.Contains("<PartName>EarR</PartName><BoneName>EarR</BoneName><AtlasName>Pug Atlas</AtlasName>", Saved("Bo(0).xml"));
+		Run("click ClothesButton", "click ClothingBodyCategory", "click Party Atlas_ClothingBody_0", "click SaveClothesButton");
+		Assert.Contains("<BoneName>ClothingBody</BoneName><AtlasName>Party Atlas</AtlasName>", Saved("Bo(0).xml"));
+		Run("click DeleteButton");
+		Assert.Equal("Do you really want to delete your pet Bo?", Find<UILabel>("DeleteLabel").text);
 	}
 
 	[Fact]
