@@ -74,6 +74,7 @@ public static partial class Scenes
 			p.petPartName = category[0];
 			p.boneNames = category.Skip(1).ToList();
 			p.canScale = true;
+			p.partTransforms = new List<Transform>();
 		});
 		button.gameObject.Add<UIPlaySound>(s => s.audioClip = Sound("Click"));
 		button.gameObject.Add<PartButton>(b => { b.part = part; b.charGUI = gui; b.categoryButton = categoryButton; });

@@ -123,6 +123,7 @@ public static partial class Scenes
 		pause.levelLabel = Label(panel, "LevelLabel");
 		pause.powerSavingLabel = Label(panel, "PowerSavingLabel");
 		pause.tiltSlider = Slider(panel, "TiltSlider");
+		pause.tiltSlider.onChange.Add(new EventDelegate(pause, "TiltSliderUpdate"));
 		pause.volumeSlider = Slider(panel, "VolumeSlider");
 		pause.volumeSlider.onChange.Add(new EventDelegate(pause, "VolumeSliderUpdate"));
 		PauseButtonOf(panel, "ResumeButton", PauseButton.ButtonType.Resume, pause);
@@ -185,7 +186,7 @@ public static partial class Scenes
 
 		GameObject trampoline = Go("Trampoline", hazards, -4, -15);
 		trampoline.Box(2, 0.5f, false);
-		level.obstacles.Add(trampoline.Add<Trampoline>(t => { t.gAcceleration = -0.6f; t.vNaught = 0.3f; t.audioSource = trampoline.Source(Sound("Bounce")); }));
+		level.obstacles.Add(trampoline.Add<Trampoline>(t => { t.gAcceleration = -36f; t.vNaught = 18f; t.audioSource = trampoline.Source(Sound("Bounce")); }));
 
 		GameObject sun = Go("Sun", hazards, -4, -20);
 		sun.Add<SphereCollider>(c => c.radius = 0.5f);
@@ -213,7 +214,7 @@ public static partial class Scenes
 		{
 			c.bullet = Engine.Prefab("Bullet").GetComponent<Bullet>(); c.fireRatePerSecond = 0.5f; c.cannonAnimation = shot;
 			c.cannonBarrel = barrel.transform; c.bulletStart = Go("BulletStart", barrel, 0, 1).transform; c.cannonFireClip = Sound("Cannon");
-			c.distance = 6f; c.bulletSpeed = 5f;
+			c.distance = 5f; c.bulletSpeed = 5f;
 		});
 		barrel.Add<CannonEvent>(e => e.cannon = gun);
 
@@ -227,9 +228,7 @@ public static partial class Scenes
 
 		GameObject storm = Go("StormCloud", hazards, 5, -44);
 		storm.Box(4, 4, true);
-		GameObject lightning = Go("Lightning", storm);
-		lightning.Add<MeshFilter>(m => m.mesh = new Mesh());
-		level.obstacles.Add(storm.Add<StormCloud>(c => { c.lightning = lightning; c.cloudSpeed = 1f; c.minLightningTime = 1f; c.maxLightningTime = 3f; c.killTime = 0.5f; }));
+		level.obstacles.Add(storm.Add<StormCloud>(c => { c.lightning = Engine.Prefab("Lightning"); c.cloudSpeed = 1f; c.minLightningTime = 1f; c.maxLightningTime = 3f; c.killTime = 0.5f; }));
 
 		foreach (float x in new[] { -8.5f, 8.5f })
 		{
@@ -293,6 +292,7 @@ public static partial class Scenes
 				return go;
 			});
 		}
+		Engine.RegisterPrefab("Lightning", () => Go("Lightning").Add<MeshFilter>(m => m.mesh = new Mesh()).gameObject);
 		Engine.RegisterPrefab("Bullet", () =>
 		{
 			GameObject go = Go("Bullet");

@@ -60,6 +60,10 @@ public class Bullet : MonoBehaviour
         
         isKilling = true;
 
+        // The animator switches to the explode state on its next update, so its length is read
+        // a frame after Play.
+        yield return null;
+
         float explodeTime = animator.GetCurrentAnimatorStateInfo(0).length;
         sphereCollider.enabled = false;
 

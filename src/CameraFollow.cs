@@ -43,6 +43,7 @@ public class CameraFollow : MonoBehaviour
 	public float maxPan;
 
 	private IEnumerator deathZoomRoutine;
+	private IEnumerator deathPanRoutine;
 
 	void OnEnable()
 	{
@@ -173,13 +174,16 @@ public class CameraFollow : MonoBehaviour
 	{
 		deathZoomRoutine = DeathZoom();
 		StartCoroutine(deathZoomRoutine);
-		StartCoroutine(DeathPan());
+		deathPanRoutine = DeathPan();
+		StartCoroutine(deathPanRoutine);
 	}
 
 	public void StopDeathCam()
 	{
 		if(deathZoomRoutine != null)
 			StopCoroutine(deathZoomRoutine);
+		if(deathPanRoutine != null)
+			StopCoroutine(deathPanRoutine);
 	}
 
 	public IEnumerator DeathZoom()

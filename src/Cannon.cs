@@ -37,8 +37,8 @@ public class Cannon : MonoBehaviour
 		StartCoroutine(WaitAndFire());
 		cannonAnimation.Play("Cannon", PlayMode.StopAll);
         cannonAnimation.wrapMode = WrapMode.Once;
-        // Clip speed never drops below 1.
-        cannonAnimation["Cannon"].speed = Mathf.Max(1.0f, fireRatePerSecond / cannonAnimation["Cannon"].length);
+        // A clip longer than the time between shots is sped up to fit it; speed never drops below 1.
+        cannonAnimation["Cannon"].speed = Mathf.Max(1.0f, cannonAnimation["Cannon"].length * fireRatePerSecond);
 	}
 
 	public void Fire ()

@@ -235,9 +235,9 @@ public class CharChooserGUI : MonoBehaviour
 		//first get rid of end (1)
 		if(_baseName.EndsWith(")"))
 		{
-			// Strips the last three characters, so this assumes a one-digit index: "woot(1)" gives
-			// "woot", and "Premadewoot(1)" gives "Premadewoot" and then "woot" below.
-			_baseName = _baseName.Remove(_baseName.Length-3, 3);
+			// Strips from the last opening bracket: "woot(12)" gives "woot", and "Premadewoot(1)"
+			// gives "Premadewoot" and then "woot" below.
+			_baseName = _baseName.Remove(_baseName.LastIndexOf('('));
 		}
 		
 		if(_baseName.StartsWith("Premade"))
@@ -253,7 +253,7 @@ public class CharChooserGUI : MonoBehaviour
 		//premades return a negative one
 		if(_file.Contains("Premade"))
 		{
-			if(!_file[_file.Length - 1].Equals(")"))
+			if(!_file[_file.Length - 1].Equals(')'))
 			{
 				return -1;
 			}
@@ -261,9 +261,9 @@ public class CharChooserGUI : MonoBehaviour
 		
 		int index = 0;
 		
-		// Reads only the character before the closing bracket, so "woot(3)" gives 3. If that
-		// character isn't a digit, TryParse leaves index at 0.
-		string temp = "" + _file[_file.Length-2];
+		// Reads the digits between the last brackets, so "woot(13)" gives 13. If they aren't a
+		// number, TryParse leaves index at 0.
+		string temp = _file.Substring(_file.LastIndexOf('(') + 1).TrimEnd(')');
 		int.TryParse(temp, out index);
 		
 		return index;

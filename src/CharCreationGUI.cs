@@ -210,9 +210,7 @@ public class CharCreationGUI : MonoBehaviour
 		tempButton = bodyParts.Find(p=>p.name.Equals(spriteName));
 		if( tempButton){
 			currentBodyPart = tempButton.GetComponent<PetPart>();
-			// This tests the renderer left over from the arm lookup, not tempTrans. The body
-			// colour is therefore read only when the arm renderer was found.
-			if( tempSpriteRenderer ){
+			if( tempTrans ){
 				tempSpriteRenderer = tempTrans.GetComponent<SpriteRenderer>();
 				currentBodyColor = tempSpriteRenderer != null ? tempSpriteRenderer.color : Color.white;
 				currentBodyPart.color = currentBodyColor;
@@ -292,12 +290,15 @@ public class CharCreationGUI : MonoBehaviour
 		}
 		spriteName = tempSprite != null ? tempSprite.name : "Rusty Atlas_Mouth";
 
-		// The mouth gets no colour here, so currentMouthColor keeps whatever value it had before.
 		if(spriteName.Equals("_PetButton")) spriteName = "Rusty Atlas_Mouth";
 
 		tempButton = mouthParts.Find(p=> p.name.Equals(spriteName));
 		if( tempButton){
 			currentMouthPart = tempButton.GetComponent<PetPart>();
+			if( tempTrans ){
+				currentMouthColor = tempSpriteRenderer != null ? tempSpriteRenderer.color : Color.white;
+				currentMouthPart.color = currentMouthColor;
+			}
 		}
 
 		//NOSES//
@@ -321,8 +322,8 @@ public class CharCreationGUI : MonoBehaviour
 		//TAIL//
 		tempTrans = pet.transform.FindChild("Base/Body Holder/TailHolder/Tail");
 		tempSprite = tempTrans != null ? tempTrans.GetComponent<SpriteRenderer>().sprite : defaultSprite;
-		spriteName = tempSprite != null ? tempSprite.name : "Pug Atlas_Head";
-		if(spriteName.Equals("_PetButton")) spriteName = "Rusty Atlas_Mouth";
+		spriteName = tempSprite != null ? tempSprite.name : "Pug Atlas_Tail";
+		if(spriteName.Equals("_PetButton")) spriteName = "Rusty Atlas_Tail";
 		
 		tempButton = tailParts.Find(p=>p.name.Equals(spriteName));
 		if( tempButton){
@@ -353,6 +354,9 @@ public class CharCreationGUI : MonoBehaviour
 				currentWhiskerPart.color = currentWhiskerColor;
 			}
 		}
+
+		Destroy(defaultSprite.texture);
+		Destroy(defaultSprite);
 	}
 
 	public void ToggleColliders(){
@@ -481,9 +485,8 @@ public class CharCreationGUI : MonoBehaviour
 		string sendMessageString = "OnClick";
 
 		// Remembers the panel that is visible now. Every panel is then switched on so that each
-		// button can receive OnClick, and SetActive at the end restores the remembered panel. If
-		// no panel was active, active is null, categoryIndex stays 0, and the panels are left all
-		// active.
+		// button can receive OnClick, and the end restores the remembered panel. If no panel was
+		// active, active is null, categoryIndex stays 0, and the panels are all switched off again.
 		GameObject active = partsCategoryPanels.Find(x => x.activeSelf);
 
 		for(int i = 0; i < partsCategoryPanels.Count; i++){
@@ -598,6 +601,9 @@ public class CharCreationGUI : MonoBehaviour
 			}
 		}
 
+		if( active == null ){
+			DeactivatePartsPanels();
+		}
 		SetActive(active);
 	}
 
@@ -704,20 +710,23 @@ public class CharCreationGUI : MonoBehaviour
 		}
 
 
+		// This flag makes the next slider callback skip applying its value and clear the flag
+		// instead. Setting each slider value below raises onChange when it changes, and without
+		// the flag those echoes would be written back onto the part. It is set before each value
+		// and cleared after the last, so the player's next move goes through.
+		updatingSliders = true;
 		horSlider.value = horSliderVals[currentPetPart.boneNames[0].TrimEnd(new char[] { 'L', 'R' })];
+		updatingSliders = true;
 		vertSlider.value = vertSliderVals[currentPetPart.boneNames[0].TrimEnd (new char[] { 'L', 'R' })];
+		updatingSliders = true;
 		scaleSlider.value = scaleSliderVals[currentPetPart.boneNames[0].TrimEnd (new char[] { 'L', 'R' })];
+		updatingSliders = true;
 		rotSlider.value = rotSliderVals[currentPetPart.boneNames[0].TrimEnd (new char[] { 'L', 'R' })];
 		horSlider.ForceUpdate ();
 		vertSlider.ForceUpdate ();
 		scaleSlider.ForceUpdate ();
 		rotSlider.ForceUpdate ();
-
-		// This flag makes the next slider callback skip applying its value and clear the flag
-		// instead. Setting the four slider values above raises onChange, and without the flag
-		// those echoes would be written back onto the part. Only one callback is skipped, so if
-		// NGUI raises several callbacks, the later ones still go through.
-		updatingSliders = true;
+		updatingSliders = false;
 	}
 
 	bool updatingSliders = false;
@@ -1164,15 +1173,14 @@ public class CharCreationGUI : MonoBehaviour
 	}
 
 	public void SetColorPanelForward(){
-		// The panel with the higher depth draws on top. This call brings the tool panel in front
-		// of the colour panel, not the colour panel in front.
-		colorPanel.depth = 10;
-		toolPanel.depth = 11;
+		// The panel with the higher depth draws on top.
+		colorPanel.depth = 11;
+		toolPanel.depth = 10;
 	}
 
 	public void SetToolPanelForward(){
-		colorPanel.depth = 11;
-		toolPanel.depth = 10;
+		colorPanel.depth = 10;
+		toolPanel.depth = 11;
 	}
 
 	PetPart GetCurrent(string boneName, List<UIButton> buttons){
@@ -1226,8 +1234,7 @@ public class CharCreationGUI : MonoBehaviour
 
 		if(currentBodyPart){
 			currentPetPart = currentBodyPart;
-			// The body part is given the arm colour, not the body colour.
-			currentPetPart.color = currentArmColor;
+			currentPetPart.color = currentBodyColor;
 		}
 
 		SetSliderState( SliderStates.Body );
@@ -1238,8 +1245,7 @@ public class CharCreationGUI : MonoBehaviour
 
 		if(currentFootPart){
 			currentPetPart = currentFootPart;
-			// The foot part is given the body colour, not the foot colour.
-			currentPetPart.color = currentBodyColor;
+			currentPetPart.color = currentFootColor;
 		}
 
 		SetSliderState( SliderStates.Foot );

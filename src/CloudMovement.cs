@@ -142,6 +142,8 @@ public class CloudMovement : MonoBehaviour
 	IEnumerator Delay ()
 	{
 		yield return new WaitForSeconds (delayTime);
+		// The first wait to end lets the cloud move; no more waits start after it.
+		delay = false;
 	}
 	
 	float GetZ (float _minZ, float _maxZ)
@@ -235,7 +237,7 @@ public class CloudMovement : MonoBehaviour
 	{
 		if(fadeCurve == null || fadeCurve.length <= 0)
 		{
-			cloudSprite.color = new Color(1f,1f,1f, currentAlpha);
+			cloudSprite.color = new Color(1f,1f,1f, 0f);
 			yield break;
 		}
 		

@@ -110,8 +110,9 @@ public class CoinReplacer : MonoBehaviour {
 				t = coin;
 				break;
 			}
-			// Every tagged group is destroyed, whatever its name; DestroyImmediate works in edit
-			// mode, where Destroy does not.
+			// The replacement takes the group's place, then the group is destroyed; DestroyImmediate
+			// works in edit mode, where Destroy does not.
+			((GameObject)Instantiate(t, g[i].transform.position, g[i].transform.rotation)).transform.parent = g[i].transform.parent;
 			DestroyImmediate(g[i]);
 		}
 	}

@@ -27,19 +27,18 @@ public class ColorPicker : MonoBehaviour {
     
     void OnGUI()
     {
-        // Slider values run from 0 to 255, but Color takes components in the 0 to 1 range, so
-        // anything above 1 just saturates.
-        red = GUI.HorizontalSlider(colorRect, red, 0f, 255f);
+        // Slider values run from 0 to 1, the range Color takes its components in.
+        red = GUI.HorizontalSlider(colorRect, red, 0f, 1f);
         green = GUI.HorizontalSlider(new Rect(
             colorRect.x,
             colorRect.y + spacing,
             colorRect.width,
-            colorRect.height), green, 0f, 255f);
+            colorRect.height), green, 0f, 1f);
         blue = GUI.HorizontalSlider(new Rect(
             colorRect.x,
             colorRect.y + (spacing * 2),
             colorRect.width,
-            colorRect.height), blue, 0f, 255f);
+            colorRect.height), blue, 0f, 1f);
 
         // Throws every frame while currentPart is unassigned.
         currentPart.PartColor(new Color(red, green, blue));

@@ -42,7 +42,8 @@ public class ConfirmMenu : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Checks the press flags only once, when the iterator runs; it does not wait for a press.
+	/// Checks the press flags only once, when the iterator runs; it does not wait for a press. It
+	/// gives 1 for yes, 0 for no, then null, which is all it gives while neither was pressed.
 	/// </summary>
 	public IEnumerable ShowYN()
 	{
@@ -61,6 +62,6 @@ public class ConfirmMenu : MonoBehaviour
 			yield return 0;
 		}
 		
-		yield return 1;
+		yield return null;
 	}
 }

@@ -29,7 +29,7 @@ public class DayNightSky : MonoBehaviour
 	{
 		if(isRealTime) {
 			currentPixel = System.DateTime.Now.Hour;
-			currentTime = System.DateTime.Now.Minute/59;
+			currentTime = System.DateTime.Now.Minute/59f;
 		} else {
 			// Every timeInterval seconds of play moves one pixel along and restarts the blend.
 			if(currentTime >= timeInterval){
@@ -38,7 +38,7 @@ public class DayNightSky : MonoBehaviour
 		};
 		
 		if(useSkyBox) ColorLerp(RenderSettings.skybox.GetColor("_Tint"),skyGradient.GetPixel(currentPixel,0));
-		else ColorLerp(uiSprite.color,skyGradient.GetPixel(currentPixel,0));
+		else ColorLerp(uiSprite ? uiSprite.color : baseSky.color,skyGradient.GetPixel(currentPixel,0));
 	}
 	
 	void ColorLerp(Color _currentColor,Color _nextColor)
@@ -46,7 +46,7 @@ public class DayNightSky : MonoBehaviour
 		// Lerps from the colour already shown, so each frame's blend compounds on the last.
 		if(useSkyBox) RenderSettings.skybox.SetColor("_Tint", Color.Lerp(_currentColor,_nextColor, currentTime/timeInterval));
 		else if(uiSprite) uiSprite.color = Color.Lerp(_currentColor,_nextColor, currentTime/timeInterval);
-		else baseSky.color = Color.Lerp(_currentColor,_nextColor, currentTime);
+		else baseSky.color = Color.Lerp(_currentColor,_nextColor, currentTime/timeInterval);
 	}
 	
 	/// <summary>

@@ -67,8 +67,8 @@ public class EndlessManager : MonoBehaviour {
 	}
 
 	void Update () {
-		fallDistance = pet.transform.position.y;
 		CheckPet();
+		fallDistance = pet.transform.position.y;
 	}
 
 	public void Setup(){
@@ -91,9 +91,9 @@ public class EndlessManager : MonoBehaviour {
 
 		EndlessDoor initialEntrance = newSection.GetComponent<EndlessSection>().entrance;
 		// Shifts the section so its entrance sits at the origin, where the pet is held while
-		// waiting. For example, an entrance at (5, 2) moves the section to (-5, -2).
-		if(initialEntrance.transform.localPosition.x != 0){
-			newSection.transform.position = new Vector3(-initialEntrance.transform.position.x, -initialEntrance.transform.position.y, 0);
+		// waiting. For example, an entrance at (5, 2) moves a section at the origin to (-5, -2).
+		if(initialEntrance.transform.position.x != 0 || initialEntrance.transform.position.y != 0){
+			newSection.transform.position = new Vector3(newSection.position.x - initialEntrance.transform.position.x, newSection.position.y - initialEntrance.transform.position.y, 0);
 			Debug.Log("Start Section position" + newSection.position);
 		}
 
@@ -265,7 +265,7 @@ public class EndlessManager : MonoBehaviour {
 		childSection.entrance.entered = false;
 		if(_door != null) {
 			// Places the child so its entrance lands exactly on the parent's exit door.
-			childSection.transform.position = _door.transform.position - childSection.entrance.transform.position;
+			childSection.transform.position = _door.transform.position - (childSection.entrance.transform.position - childSection.transform.position);
 			_door.attached = true;
 		}
 		else {

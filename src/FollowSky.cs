@@ -29,8 +29,8 @@ public class FollowSky : MonoBehaviour {
 	void Update () {
 		if(pet != null){
 			// Music and the sky cycle start once when the pet leaves Waiting. hasStart stops them
-			// from restarting every frame.
-			if(pet.currentState != Pet.CurrentState.Waiting && !hasStart){
+			// from restarting every frame, and a win keeps them stopped.
+			if(pet.currentState != Pet.CurrentState.Waiting && pet.currentState != Pet.CurrentState.Win && !hasStart){
 				hasStart = true;
 				audioSource.Play();
 				StartCoroutine(WaitAndSwitch());

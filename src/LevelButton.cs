@@ -78,10 +78,9 @@ public class LevelButton : MonoBehaviour
 	{
 		bool[] _diamondUnlocks = MenuPrefs.GetLevelDiamonds(worldName, levelIndex);
 		
-		// Runs before the null checks below, so a null diamond throws here.
-		diamond1.enabled = false;
-		diamond2.enabled = false;
-		diamond3.enabled = false;
+		if(diamond1 != null) diamond1.enabled = false;
+		if(diamond2 != null) diamond2.enabled = false;
+		if(diamond3 != null) diamond3.enabled = false;
 		
 		if(diamond1 != null)
 		{

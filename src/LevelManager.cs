@@ -308,6 +308,8 @@ public class LevelManager : MonoBehaviour {
 		Everyplay.StopRecording();
 		Everyplay.SetMetadata("score", finalScore);
 		Everyplay.SetMetadata("time", timePast);
+		Everyplay.SetMetadata("title", _metaTitle);
+		Everyplay.SetMetadata("description", _description);
 		Everyplay.ShowSharingModal();
 	}
 	

@@ -376,6 +376,7 @@ public class LevelSelectManager : MonoBehaviour
                 child.CenterOn(desertWorld);
                 desertAnimator.enabled = true;
                 desertAnimator.Play("Unlock");
+                previousStars = desertUnlockCount;
             }
 
             else if (previousStars < iceUnlockCount && stars >= iceUnlockCount)
@@ -386,6 +387,7 @@ public class LevelSelectManager : MonoBehaviour
                 child.CenterOn(iceWorld);
                 iceAnimator.enabled = true;
                 iceAnimator.Play("Unlock");
+                previousStars = iceUnlockCount;
             }
 
             else if (previousStars < fireUnlockCount && stars >= fireUnlockCount)
@@ -396,12 +398,13 @@ public class LevelSelectManager : MonoBehaviour
                 child.CenterOn(fireWorld);
                 fireAnimator.enabled = true;
                 fireAnimator.Play("Unlock");
+                previousStars = stars;
             }
 
-            // The previous count is saved only when something animated, so a change that crosses
-            // no threshold is compared again next time.
+            // The previous count is saved only when something animated, as the threshold just
+            // crossed, so a change that crosses no further threshold is compared again next time.
             if (unlocked)
-                MenuPrefs.SetPreviousStarCount(stars);
+                MenuPrefs.SetPreviousStarCount(previousStars);
         }
 
         return unlocked;
@@ -562,8 +565,12 @@ public class LevelSelectManager : MonoBehaviour
             levelsMusic.volume = (1f - normalized) * maxVolume;
             mainMusic.volume = normalized * maxVolume;
 
-            SetNoiseVolume(mainNoises, normalized);
-            SetNoiseVolume(activeNoises, 1 - normalized);
+            // Noises that are already the main ones are left as they are.
+            if (activeNoises != mainNoises)
+            {
+                SetNoiseVolume(mainNoises, normalized);
+                SetNoiseVolume(activeNoises, 1 - normalized);
+            }
 
             time += Time.deltaTime;
             yield return null;

@@ -69,7 +69,7 @@ public class LevelWinScreen : MonoBehaviour
 		// Counting restarts from zero each time the screen opens.
 		scoreCounter = 0;
 
-		MenuPrefs.SetDiamonds(world, levelIndex, hasGem0, hasGem1, hasGem2);
+		MenuPrefs.SetDiamonds(_levelTheme, _levelIndex, hasGem0, hasGem1, hasGem2);
 
 		winForeground.SetActive(true);
 		currentHighScoreLabel.text = "" + HighScore.GetLevelHighScore(_levelTheme.ToLower(), _levelIndex);

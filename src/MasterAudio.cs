@@ -139,6 +139,12 @@ public class MasterAudio : MonoBehaviour
                 sources.Add(new AudioInfo(source, source.volume));
             }
 
+            // A group with no sources is not registered, so playing it only logs that it can't.
+            if (sources.Count == 0)
+            {
+                continue;
+            }
+
             AudioGroupInfo info = new AudioGroupInfo(sources, maGroup.groupMasterVolume);
 
             audioSourcesBySoundType.Add(type, info);
@@ -289,11 +295,11 @@ public class MasterAudio : MonoBehaviour
 
         info.source.audio.Stop();
 
-        // The transform's local position becomes the source's world position. Without one, the
-        // source sits at its group's origin.
+        // The source moves to the transform's world position. Without one, the source sits at its
+        // group's origin.
         if (sourceTrans != null)
         {
-            info.source.transform.position = sourceTrans.localPosition;
+            info.source.transform.position = sourceTrans.position;
         }
         else
         {

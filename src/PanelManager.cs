@@ -175,7 +175,7 @@ public class PanelManager : MonoBehaviour {
 					Destroy(currentPet.powerUps[j].gameObject);
 				}
 				currentPet.powerUps.Clear();
-				currentPet.staminaGauge.HideGauge();
+				if(currentPet.staminaGauge){ currentPet.staminaGauge.HideGauge(); }
 				if(CameraFollow.Singleton){CameraFollow.Singleton.gameObject.SetActive(false);}
 				currentPet.petAnimator.Play("Still");
 				currentPet.petAnimator.enabled = false;

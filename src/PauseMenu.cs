@@ -146,6 +146,16 @@ public class PauseMenu : MonoBehaviour {
 		volumeUpdated = true;
 	}
 	
+	public void TiltSliderUpdate(float _val)
+	{
+		if (slidersUpdated && pet != null)
+		{
+			// As with volume, the first call after UpdateSlider only marks tilt as touched.
+			pet.SetTiltSensitivity(tiltSlider.value);
+		}
+		slidersUpdated = true;
+	}
+	
 	void UpdateSlider()
 	{
 		slidersUpdated = false;

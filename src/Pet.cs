@@ -419,12 +419,11 @@ public class Pet : MonoBehaviour{
 			
 			if(velocity != 0 && !input)
 			{
-				// Velocities just around 0.5 are pushed toward 0.5 instead of zero, and the snap
-				// to zero only happens within 0.01 of zero.
-				if(velocity > 0.5) { 
+				// The velocity is pushed toward zero, and snaps to zero within 0.01 of it.
+				if(velocity > 0) { 
 					velocity -= decelerateSpeed * Time.deltaTime;
 				}
-				else if(velocity < 0.5) {
+				else if(velocity < 0) {
 					velocity += decelerateSpeed * Time.deltaTime;
 				}
 				
@@ -730,8 +729,11 @@ public class Pet : MonoBehaviour{
 	}
 	
 	void MoveRotateLeft(){	
-        transform.localRotation = Quaternion.Lerp(transform.localRotation, Quaternion.AngleAxis(-rotateAmount, Vector3.forward), rotSpeed);
-		isRotating = true;
+		if(isDiving == false)
+		{
+			transform.localRotation = Quaternion.Lerp(transform.localRotation, Quaternion.AngleAxis(-rotateAmount, Vector3.forward), rotSpeed);
+			isRotating = true;
+		}
     }
     
     void MoveRotate(float angle){
@@ -802,9 +804,7 @@ public class Pet : MonoBehaviour{
 	}
 	
 	public void SetVerticalSensitivity(float _val){
-		// Unlike the other two settings, the minimum is not added back here, so 0 gives zero
-		// rather than minTouchSpeed.y.
-		touchSpeed = new Vector2 (touchSpeed.x, (maxTouchSpeed.y - minTouchSpeed.y) * _val);
+		touchSpeed = new Vector2 (touchSpeed.x, (maxTouchSpeed.y - minTouchSpeed.y) * _val + minTouchSpeed.y);
 	}
     
     public void SpeedBoost(){
@@ -963,8 +963,9 @@ public class Pet : MonoBehaviour{
                     ObstacleManager.obstaclesInSceneList[ObstacleManager.obstaclesInSceneList.Count-1].gameObject.SetActive(false);
                     ObstacleManager.obstaclesInSceneList[ObstacleManager.obstaclesInSceneList.Count-1].enabled = false;
                 }
-			    // Removing at i without stepping back skips the next item until the next frame.
+			    // Stepping back after the removal keeps the next item in this frame's pass.
 			    powerUps.RemoveAt(i);
+			    i--;
             }
 		}
 	}
@@ -984,6 +985,7 @@ public class Pet : MonoBehaviour{
                     ObstacleManager.obstaclesInSceneList[ObstacleManager.obstaclesInSceneList.Count-1].enabled = false;
                 }
 				powerUps.RemoveAt(i);
+				i--;
             }
 		}
 	}
@@ -1051,15 +1053,14 @@ public class Pet : MonoBehaviour{
 			return;
 		}
 		
-	    // Bones are matched with Contains, so a short name picks the first part whose bone name
-	    // includes it.
-	    PetPartData pd= petParts.Find(x=>x.boneName.Contains(_boneName));
+	    PetPartData pd= petParts.Find(x=>x.boneName.Equals(_boneName));
 		
 		if(pd != null)
 		{
 			pd.xTrans = _part.position.x;
 			pd.yTrans = _part.position.y;
-			pd.rotation = _part.rotation.z;
+			// The angle in degrees, signed as SetPetPart applies it back.
+			pd.rotation = -_part.rotation.eulerAngles.z;
 			pd.scale =_part.localScale.x;
 		}
 	}

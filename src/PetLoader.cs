@@ -101,7 +101,7 @@ public class PetLoader : MonoBehaviour
     }
 
     public static byte[] GetPetImage(string _petName) {
-        string imageName = Application.persistentDataPath + "/localPet/image/" + _petName;
+        string imageName = Application.persistentDataPath + "/localPet/images/" + _petName;
 
         if(File.Exists(imageName)) {
             return File.ReadAllBytes(imageName);

@@ -497,11 +497,16 @@ public class PetPart : MonoBehaviour
 			{
 				partData.partTranslation = partTranslation;
 			
-				// partTransforms is filled lazily, one bone per call, and positions are written
-				// only once it holds a transform for every bone name.
+				// partTransforms is filled lazily, a bone at a time, and positions are written once
+				// it holds a transform for every bone name, from the call that fills it on.
 				if (partTransforms == null)
 				{
 					partTransforms = new List<Transform>();
+				}
+
+				if (partTransforms.Count < boneNames.Count)
+				{
+					partTransforms.Add(pet.spriteBones.Find(x => x.name.Equals(boneNames[i])).transform);
 				}
 
 				if (partTransforms.Count >= boneNames.Count)
@@ -516,10 +521,6 @@ public class PetPart : MonoBehaviour
 							_transform.localPosition = new Vector3(-_transform.localPosition.x, _transform.localPosition.y, _transform.localPosition.z);
 						}
 					}
-				}
-				else
-				{
-					partTransforms.Add(pet.spriteBones.Find(x => x.name.Equals(boneNames[i])).transform);
 				}
 			}
 		}
@@ -589,9 +590,8 @@ public class PetPart : MonoBehaviour
 				partData.rotation = rotation;
 			}
 			
-			// SetPartRotation treats rotation as a 0..1 slider fraction and remaps it, so this
-			// passes an angle where a fraction is expected, once for each bone name.
-			SetPartRotation(rotation);
+			// SetPartRotation takes a 0..1 slider fraction and maps it back to this angle.
+			SetPartRotation((rotation - minRotation) / (maxRotation - minRotation));
 		}
 	}
 	
@@ -631,8 +631,13 @@ public class PetPart : MonoBehaviour
 
 			if (partData != null)
 			{			
-				// Scale is written only after every bone has a cached transform; until then each
-				// call adds one transform and applies no scale.
+				// Scale is written once every bone has a cached transform, from the call that
+				// caches the last one on.
+				if (partTransforms.Count < boneNames.Count)
+				{
+					partTransforms.Add(pet.spriteBones.Find(x => x.name.Equals(boneNames[i])).transform);
+				}
+
 				if (partTransforms.Count >= boneNames.Count)
 				{
 					foreach (Transform _transform in partTransforms)
@@ -648,10 +653,6 @@ public class PetPart : MonoBehaviour
 						// horizontally to mirror the right side.
 						_transform.localScale = new Vector3(mirrorValue * scale, scale, scale);
 					}
-				}
-				else
-				{
-					partTransforms.Add(pet.spriteBones.Find(x => x.name.Equals(boneNames[i])).transform);
 				}
 			}
 		}

@@ -46,8 +46,7 @@ public class PetPartData
 		atlasName = _atlasName;
 		imageID = _imageID;
 		pivot = _pivot;
-		// partTranslation is not set here and keeps its default zero; xTrans and yTrans carry the
-		// position.
+		partTranslation = _partTranslation;
 		rotation = _rotation;
 		scale = _scale;
 		red = _red;

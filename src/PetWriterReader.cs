@@ -40,14 +40,14 @@ public class PetWriterReader : MonoBehaviour
 	private int scalingFactor = 1;
 	
 	/// <summary>
-	/// If the numbered file is missing, it is seeded from Resources. The read below then uses index
-	/// -1, which looks for "Premade&lt;name&gt;.xml" first.
+	/// If the numbered file is missing, it is seeded from Resources. The read below then uses the
+	/// pet's own index; a negative one looks for "Premade&lt;name&gt;.xml" first.
 	/// </summary>
 	public List<PetPart> ReadPetXml(Pet _pet) {
         Debug.Log(_pet.petName);
         string path = Application.persistentDataPath + "/localPet/" + _pet.petName + "(" + _pet.petIndex + ").xml";
 		if(!File.Exists(path)) {
-			TextAsset premadePet = (TextAsset)Resources.Load("PremadePets/" + _pet.petName + ".xml");
+			TextAsset premadePet = (TextAsset)Resources.Load("PremadePets/" + _pet.petName);
 			
 			DirectoryInfo directory = new DirectoryInfo(Application.persistentDataPath + "/localPet");
 			if (!directory.Exists) {
@@ -61,7 +61,7 @@ public class PetWriterReader : MonoBehaviour
 				sw.Close();
 			}
 		}
-        return ReadPetXml(_pet, null, -1);
+        return ReadPetXml(_pet, null, _pet.petIndex);
      }
 	
 	/// <summary>
@@ -88,7 +88,7 @@ public class PetWriterReader : MonoBehaviour
 			}
 		}
 		
-		return ReadPetXml(_pet, null, -1);
+		return ReadPetXml(_pet, null, _pet.petIndex);
 	}
 	
 	/// <summary>
@@ -118,18 +118,18 @@ public class PetWriterReader : MonoBehaviour
 		PetPart.pet = pet;
 		petParts.Clear();
 
-        string path = Application.persistentDataPath + _path + _pet.petName + "(" + _petIndex + ").xml";
+        string path = Application.persistentDataPath + _path + pet.petName + "(" + _petIndex + ").xml";
         // A negative index selects the unnumbered premade file "Premade<name>.xml". If it is
         // absent, "<name>(index).xml" is tried next.
         if(_petIndex < 0) {
-             path = Application.persistentDataPath + _path + "Premade" + _pet.petName + ".xml";
+             path = Application.persistentDataPath + _path + "Premade" + pet.petName + ".xml";
         }
 
         // file ends up true only when neither candidate exists. In that case the bundled
         // PremadeRusty is read instead.
         bool file = false;
         if(!File.Exists(path)){
-            path = Application.persistentDataPath + _path + _pet.petName + "(" + _petIndex + ").xml";
+            path = Application.persistentDataPath + _path + pet.petName + "(" + _petIndex + ").xml";
             if(!File.Exists(path)) {
                 file = true;
             }

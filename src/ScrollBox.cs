@@ -109,9 +109,11 @@ public class ScrollBox : MonoBehaviour {
             if (varFile.Exists)
             {
                 reader = varFile.OpenText();
+                string text = reader.ReadToEnd();
+                reader.Close();
                 // Writes into the last scroll item, so this fails if the list is empty. The catch
-                // then hides the error.
-                scrollItems[scrollItems.Count - 1].itemText = reader.ReadToEnd();
+                // then logs the error.
+                scrollItems[scrollItems.Count - 1].itemText = text;
             }
 
             else
@@ -120,9 +122,9 @@ public class ScrollBox : MonoBehaviour {
             }
         }
 
-        catch
+        catch (System.Exception e)
         {
-
+            Debug.LogError(e);
         }
     }
 
@@ -142,11 +144,10 @@ public class ScrollBox : MonoBehaviour {
             scrollIndex.x = 0;
         }
 
-        // Margins count twice, once through startPos and once more here. The row step uses
-        // itemSizeX, not itemSizeY.
+        // Margins count twice, once through startPos and once more here.
         scrollItems.Add(new ScrollItem(i, _gameObject, new Vector2(startPos.x +
             (scrollIndex.x * (itemSizeX + tileSpacingX)) + marginWidth, startPos.y + 
-            (scrollIndex.y * (itemSizeX + tileSpacingY)) + marginHeight), new Point(itemSizeX, itemSizeY))
+            (scrollIndex.y * (itemSizeY + tileSpacingY)) + marginHeight), new Point(itemSizeX, itemSizeY))
         );
     }
 }
@@ -200,7 +201,8 @@ public class ScrollItem : MonoBehaviour
     {
         index = _index;
         obj = _obj;
-        currentPosition = _position;
+        // The setter places the button rect too, so an object without a GUITexture keeps it.
+        CurrentPosition = _position;
 
         try
         {

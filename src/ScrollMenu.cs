@@ -15,16 +15,15 @@ public class ScrollMenu : MonoBehaviour {
 		{
 			sprite.material.mainTextureOffset += scroll * Time.deltaTime;
 			
-			// When an axis passes 1, it restarts at 0 and the other axis is set to the raw scroll
-			// value.
+			// When an axis passes 1, it restarts at 0 and the other axis keeps its offset.
 			if (sprite.material.mainTextureOffset.x > 1)
 			{
-				sprite.material.mainTextureOffset = new Vector2(0,scroll.y);
+				sprite.material.mainTextureOffset = new Vector2(0,sprite.material.mainTextureOffset.y);
 			}
 			
 			if (sprite.material.mainTextureOffset.y > 1)
 			{
-				sprite.material.mainTextureOffset = new Vector2(scroll.x, 0);
+				sprite.material.mainTextureOffset = new Vector2(sprite.material.mainTextureOffset.x, 0);
 			}
 			sprite.SetDirty();
 		}

@@ -30,9 +30,9 @@ public class ScrollSound : MonoBehaviour {
 	{
 		if (scrollView && audioSource && audioClip)
 		{
-			// Plays once per frame while the horizontal move since the last frame is at least
-			// delta. With delta 0, it plays every frame, even when the view is still.
-			if (Mathf.Abs(previousPosition - scrollView.transform.localPosition.x) >= delta)
+			// Plays once per frame while the horizontal move since the last frame is more than
+			// delta, so a still view stays silent.
+			if (Mathf.Abs(previousPosition - scrollView.transform.localPosition.x) > delta)
 			{
 				// Sound while scrolling
 				audioSource.PlayOneShot(audioClip);

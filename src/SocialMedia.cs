@@ -30,6 +30,8 @@ public class SocialMedia : MonoBehaviour
     IEnumerator OpenTwitter (string _username)
     {
         if (_username == null) yield break;
+        // Only a pause after this follow counts.
+        hasLeftApp = false;
         Application.OpenURL("twitter:///user?screen_name=" + _username);
         yield return new WaitForSeconds(1);
         // With no pause inside one second, the app link counts as unhandled and the web profile

@@ -8,8 +8,8 @@ using System.Collections.Generic;
 public class SoundPool : MonoBehaviour
 {
     void Awake() {
-        // Another instance re-runs this load. Clips already pooled are skipped by the
-        // ContainsValue check.
+        // Another instance re-runs this load. Names already pooled are skipped by the
+        // ContainsKey check.
         DontDestroyOnLoad(this.gameObject);
         Object[] clips = Resources.LoadAll("Voices", typeof(AudioClip));
         foreach(Object o in clips) {
@@ -20,9 +20,8 @@ public class SoundPool : MonoBehaviour
     private static Dictionary<string, AudioClip> soundPool = new Dictionary<string, AudioClip>();
   
     public static void AddSoundClip(AudioClip audioClip) {
-        // The check compares clip objects while the key is the name, so a different clip with an
-        // existing name makes Add throw.
-        if(!soundPool.ContainsValue(audioClip)) {
+        // A clip whose name is already pooled is skipped, so the first clip of a name is kept.
+        if(!soundPool.ContainsKey(audioClip.name)) {
             soundPool.Add(audioClip.name, audioClip);
         }
     }

@@ -72,8 +72,7 @@ public class Star : PowerUp {
 
 			tempPet.levelStars.Add(this);
 			
-			// Only this collision path takes the star off the obstacle list; any name starting
-			// with "Diamond" counts here.
+			// Only this collision path takes the star off the obstacle list.
 			if (ObstacleManager.obstaclesInSceneList != null)
 				ObstacleManager.obstaclesInSceneList.Remove(this);
 			
@@ -119,14 +118,15 @@ public class Star : PowerUp {
 			
 			starLight.enabled = false;
 			
-			// Here the name must be exactly "Diamond".
-			if (this.gameObject.name.Equals("Diamond"))
+			if (this.gameObject.name.StartsWith("Diamond"))
 			{
 				tempPet.PlayDiamondGrabSound();
 			}
 
-			// Unlike the collision path, this assumes pickupParticleSystem is assigned.
-			pickupParticleSystem.Play();
+			if (pickupParticleSystem != null)
+			{
+				pickupParticleSystem.Play();
+			}
 
             if (sprite)
                 sprite.SetActive(false);

@@ -14,14 +14,14 @@ public class StormCloud : Obstacle
     public GameObject lightning;
     Mesh lightningMesh;
     Pet followPet;
-    public List<Mesh> tempLightnings;
+    public List<GameObject> tempLightnings;
     float currentTime, currentLightningTime;
 
     void Start ()
     {
         lightningMesh = lightning.GetComponent<MeshFilter>().mesh;
         pets = new List<Pet>();
-        tempLightnings = new List<Mesh>();
+        tempLightnings = new List<GameObject>();
     }
 
     void Update ()
@@ -86,13 +86,13 @@ public class StormCloud : Obstacle
         {
             Debug.Log("Lightning Strke");
 
-            // Reorders the pets by 2D distance to the cloud, ignoring z, before the chain is
-            // drawn.
+            // Reorders the pets by 2D distance to the cloud, ignoring z, nearest first, before the
+            // chain is drawn.
             for(int j = 0; j < pets.Count; j++)
             {
                 for(int i = 0; i < pets.Count; i++)
                 {
-                    if(Vector2.Distance(pets[i].transform.position, transform.position) < Vector2.Distance(pets[j].transform.position, transform.position))
+                    if(Vector2.Distance(pets[i].transform.position, transform.position) > Vector2.Distance(pets[j].transform.position, transform.position))
                     {
                         Pet temp = pets[i];
                         pets[i] = pets[j];
@@ -109,6 +109,7 @@ public class StormCloud : Obstacle
                 DrawLightning(baseStart, pet.transform.position);
                 baseStart = pet.transform.position;
             }
+            KillLightning();
 
             // lightningFrequency divides only the upper bound; with min 1, max 6 and frequency 2,
             // the next strike comes after 1–3 s.
@@ -122,10 +123,12 @@ public class StormCloud : Obstacle
     void DrawLightning(Vector3 baseTarget, Vector3 nextTarget)
     {
         Debug.Log("Drawing Lightning");
-        tempLightnings.Add((Mesh)Instantiate(lightningMesh, baseTarget, Quaternion.FromToRotation(baseTarget, nextTarget)));
-        Bounds boundies = tempLightnings[tempLightnings.Count - 1].bounds;
+        // A bolt hangs down from its start, turned toward the next target and stretched to reach it.
+        tempLightnings.Add((GameObject)Instantiate(lightning, baseTarget, Quaternion.FromToRotation(Vector3.down, nextTarget - baseTarget)));
+        Bounds boundies = lightningMesh.bounds;
         Vector3 toBe = boundies.size;
-        toBe.Set(tempLightnings[tempLightnings.Count - 1].bounds.size.x, Mathf.Abs(nextTarget.y - baseTarget.y), (tempLightnings[tempLightnings.Count - 1].bounds.size.z));
+        toBe.Set(1f, Vector3.Distance(nextTarget, baseTarget) / boundies.size.y, 1f);
+        tempLightnings[tempLightnings.Count - 1].transform.localScale = toBe;
     }
     void KillLightning()
     {
@@ -135,6 +138,7 @@ public class StormCloud : Obstacle
             {
                 Destroy(tempLightnings[i], killTime);
             }   
+            tempLightnings.Clear();
         }
     }
 

@@ -6,9 +6,9 @@ public class SwipeEvent : MonoBehaviour {
 	Vector2 startPos;                           // coordinates of touch
 	bool couldBeSwipe;                          // Determines direction
 	
-	float comfortZone;                          // Max horizontal movement allowed while the finger is moving
-	float minSwipeDist;                         // Minimum pixel for request: The swipe has to be at least this length.
-	float maxSwipeTime;	
+	float comfortZone = 70f;                    // Max horizontal movement allowed while the finger is moving
+	float minSwipeDist = 50f;                   // Minimum pixel for request: The swipe has to be at least this length.
+	float maxSwipeTime = 0.5f;	
                            // Essentially defines the maximum time that can be spent by the finger to swipe as soon as it touches the scree.
 	
 	// Use this for initialization

@@ -77,8 +77,8 @@ public class TouchManager : MonoBehaviour {
 		}
 		
 		// Release only counts once every finger is up, so lifting one finger of a pinch keeps the
-		// selection.
-		if (Input.GetMouseButtonUp(0) && Input.touchCount == 0)
+		// selection. The lifted finger's touch is still counted in the frame it ends.
+		if (Input.GetMouseButtonUp(0) && Input.touchCount <= 1)
 		{
 			secondFinger = isTouching = false;
 			

@@ -34,8 +34,8 @@ public class Trampoline : Obstacle
             if(curV > 0)
             {
                 // Horizontal push runs opposite the contact normal's x, scaled by vNaught;
-                // vertical uses the current speed.
-                trampPet.transform.position += new Vector3(-norm.normal.x * vNaught, curV, 0);
+                // vertical uses the current speed. Both are speeds per second.
+                trampPet.transform.position += new Vector3(-norm.normal.x * vNaught, curV, 0) * Time.deltaTime;
                 trampPet.velocity = Mathf.Lerp(trampPet.velocity, 0, time);
             }
             else

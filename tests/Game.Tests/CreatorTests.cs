@@ -66,7 +66,11 @@ public class CreatorTests : HostTest
 	public void SlidersMoveScaleAndTurnTheCurrentPartMirroredAndColourButtonsPaintIt()
 	{
 		Pet pet = StartCreator();
-		Run("click EarCategory", "click Pug Atlas_Ear", "slide HorSlider 0.2", "slide HorSlider 0.4", "slide HorSlider 1");
+		Run("click EarCategory", "click Pug Atlas_Ear");
+		Assert.Equal(new Vector3(0.45f, 0.86f, 0), Bone(pet, "EarR").transform.localPosition);
+		Run("slide HorSlider 0.2");
+		Assert.Equal(0.35f, Bone(pet, "EarR").transform.localPosition.x, 3);
+		Run("slide HorSlider 0.4", "slide HorSlider 1");
 
 		Assert.Equal(0.51f, Bone(pet, "EarR").transform.localPosition.x, 3);
 		Assert.Equal(-0.51f, Bone(pet, "EarL").transform.localPosition.x, 3);
@@ -84,6 +88,12 @@ public class CreatorTests : HostTest
 		Assert.Equal(Color.blue, Bone(pet, "EarR").color);
 		Assert.Equal(Color.blue, Bone(pet, "EarL").color);
 		Assert.Equal(Color.blue, CharCreationGUI.currentEarColor);
+
+		Run("click ArmCategory", "click ColorBlue", "click BodyCategory");
+		Assert.Equal(CharCreationGUI.currentBodyColor, CharCreationGUI.currentPetPart.color);
+		Run("click ColorRed", "click FootCategory");
+		Assert.Equal(CharCreationGUI.currentFootColor, CharCreationGUI.currentPetPart.color);
+		Assert.NotEqual(Color.red, CharCreationGUI.currentFootColor);
 	}
 
 	[Fact]

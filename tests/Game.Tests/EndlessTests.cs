@@ -43,6 +43,22 @@ public class EndlessTests : HostTest
 	}
 
 	[Fact]
+	public void SectionsOffTheOriginStillStartAtTheOriginAndJoinAtTheDoors()
+	{
+		StartAtMainMenu();
+		foreach (string entry in Resources.Load<TextAsset>("EndlessSections/EndlessManifest").text.Split('|'))
+		{
+			GameObject prefab = (GameObject)Resources.Load(entry.Replace(".prefab", ""));
+			prefab.transform.position = new Vector3(2, 5, 0);
+			prefab.transform.Find("Entrance").localPosition = new Vector3(0, 3, 0);
+		}
+		Run("click SettingsButton", "frames 40", "click EndlessButton", "frames 60");
+		EndlessSection start = Find<EndlessManager>("EndlessManager").currentSection;
+		Assert.Equal(Vector3.zero, start.entrance.transform.position);
+		Assert.Equal(start.exits[0].transform.position, start.sections[0].entrance.transform.position);
+	}
+
+	[Fact]
 	public void PoolReuseAndLimitDoorPairsAndSectionReset()
 	{
 		Pet pet = StartEndless();

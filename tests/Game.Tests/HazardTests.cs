@@ -83,7 +83,14 @@ public class HazardTests : HostTest
 		Run("frames 200");
 		Assert.Contains(pet, storm.pets);
 		Assert.True(storm.transform.position.x < stormStart.x && storm.transform.position.y < stormStart.y);
-		Assert.NotEmpty(storm.tempLightnings);
+		GameObject bolt = GameObject.Find("Lightning(Clone)");
+		for (int i = 0; i < 200 && bolt == null; i++) { Run("frames 1"); bolt = GameObject.Find("Lightning(Clone)"); }
+		Vector3 toPet = pet.transform.position - bolt.transform.position;
+		Assert.Equal(toPet.magnitude, bolt.transform.localScale.y, 3);
+		Assert.True(Vector3.Distance(toPet.normalized, bolt.transform.rotation * Vector3.down) < 0.01f);
+		Run("frames 31");
+		Assert.False(bolt);
+		Assert.Empty(storm.tempLightnings);
 
 		pet.currentState = Pet.CurrentState.Idle;
 		Run("click PauseButton", "click PauseRetryButton");
@@ -100,7 +107,7 @@ public class HazardTests : HostTest
 		Run("frames 2");
 		Vector3 hit = pet.transform.position;
 		Run("frames 10");
-		Assert.True(pet.transform.position.y > hit.y + 0.5f);
+		Assert.InRange(pet.transform.position.y, hit.y + 0.5f, hit.y + 3f);
 		Assert.True(pet.transform.position.x > hit.x);
 		Assert.True(trampoline.audioSource.isPlaying);
 		Run("frames 30");
@@ -164,11 +171,14 @@ public class HazardTests : HostTest
 		Assert.True(cam.leftCheck.wallInRect && cam.rightCheck.wallInRect);
 		Assert.Equal(cam.leftCheck.transform.position.x, cam.leftCheck.wallXPos);
 
+		cam.panCurve = AnimationCurve.Linear(0, 0, 2f, 1);
 		pet.currentState = Pet.CurrentState.Splat;
 		Run("frames 10");
 		Assert.True(cam.cam.fieldOfView < 80f);
 		Run("frames 70");
 		Assert.Equal(80f, cam.cam.fieldOfView);
+		Assert.Equal(0f, cam.transform.position.x);
+		Assert.Equal(pet.transform.position.y - cam.followDistance, cam.transform.position.y, 3);
 	}
 
 	[Fact]
@@ -203,6 +213,27 @@ public class HazardTests : HostTest
 		float scale = shine.localScale.x;
 		Run("frames 5");
 		Assert.NotEqual(scale, shine.localScale.x);
+
+		loop.delay = true;
+		loop.delayTime = 1f;
+		Vector3 held = loop.transform.position;
+		Run("frames 30");
+		Assert.Equal(held, loop.transform.position);
+		Run("frames 40");
+		Assert.NotEqual(held, loop.transform.position);
+
+		DayNightSky day = Find<DayNightSky>("DayNightSky");
+		day.uiSprite = null;
+		day.baseSky.color = Color.white;
+		Run("frames 5");
+		Assert.NotEqual(Color.white, day.baseSky.color);
+
+		pet.transform.position = shine.position;
+		Run("frames 2");
+		Assert.Equal(Pet.CurrentState.Win, pet.currentState);
+		Assert.False(sky.audioSource.isPlaying);
+		Run("frames 1");
+		Assert.False(sky.audioSource.isPlaying);
 	}
 
 	[Fact]
@@ -254,6 +285,10 @@ public class HazardTests : HostTest
 		Cannon cannon = Find<Cannon>("Cannon");
 		Run("frames 300");
 		Assert.Single(cannon.bullets);
+
+		cannon.fireRatePerSecond = 4f;
+		Run("frames 150");
+		Assert.Equal(2f, cannon.cannonAnimation["Cannon"].speed);
 
 		Vector3 whirl = GameObject.Find("WhirlWind").transform.position;
 		pet.transform.position = whirl;

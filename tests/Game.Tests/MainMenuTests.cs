@@ -28,6 +28,7 @@ public class MainMenuTests : HostTest
 	public void ChoosingAnotherPetLoadsItsFile()
 	{
 		WritePet("Zed(0)", "Zed", "Pug Atlas", "Kitty");
+		WritePet("Zoe(10)", "Zoe", "Pug Atlas", "Pup");
 		Pet pet = StartAtMainMenu();
 		Assert.Equal("Rusty", pet.petName);
 
@@ -39,6 +40,10 @@ public class MainMenuTests : HostTest
 		Assert.Equal("Pug Atlas_InnerFoot", Bone(pet, "InnerFootR").sprite.name);
 		Assert.Equal("KittyVictory", pet.victoryAudioClip.name);
 		Assert.Equal(29, pet.petParts.Count);
+
+		Run("click Zoe");
+		Assert.Equal("Zoe", Find<UILabel>("PetNameLabel").text);
+		Assert.Equal(10, pet.petIndex);
 	}
 
 	[Fact]
@@ -109,5 +114,6 @@ public class MainMenuTests : HostTest
 		Assert.Equal("Rusty", chooser.FormatButtonName("PremadeRusty"));
 		Assert.Equal(2, chooser.GetPetIndexFromFileName("Rusty(2)"));
 		Assert.Equal(-1, chooser.GetPetIndexFromFileName("PremadeRusty"));
+		Assert.Equal(2, chooser.GetPetIndexFromFileName("PremadeRusty(2)"));
 	}
 }

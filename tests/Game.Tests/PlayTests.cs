@@ -48,6 +48,7 @@ public class PlayTests : HostTest
 		Pet pet = StartLevel("plains", 0);
 		Coin coin = Find<Coin>("Coin1");
 		Level level = Find<Level>("Level");
+		level.endStars[0].pickupParticleSystem = null;
 		Run("tap", "frames 40");
 		Assert.Equal(100, pet.score);
 		Assert.False(coin.spriteRenderer.enabled || coin.coinCollider.enabled);
@@ -57,6 +58,7 @@ public class PlayTests : HostTest
 		Assert.Equal(600, pet.score);
 		Assert.Single(pet.levelStars);
 		Assert.Same(level.endStars[0], pet.levelStars[0]);
+		Assert.False(level.endStars[0].sprite.activeSelf);
 		Assert.True(level.endStars[0].audioSource.isPlaying);
 		Assert.True(pet.petNoise.isPlaying);
 	}
@@ -120,10 +122,12 @@ public class PlayTests : HostTest
 		Run("frames 30");
 		Assert.Equal(y, pet.transform.position.y);
 
-		Run("slide VolumeSlider 0.4", "click ResumeButton", "frames 5");
+		Run("slide VolumeSlider 0.4", "slide TiltSlider 0.5", "click ResumeButton", "frames 5");
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal(0.4f, AudioListener.volume);
 		Assert.Equal(0.4f, PlayerPrefs.GetFloat("volume"));
+		Assert.Equal(3f, pet.tiltSpeed);
+		Assert.Equal(3f, PlayerPrefs.GetFloat("tilt"));
 		Assert.Equal(Pet.CurrentState.Idle, pet.currentState);
 		Assert.True(pet.transform.position.y < y);
 

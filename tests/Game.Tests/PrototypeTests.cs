@@ -43,14 +43,14 @@ public class PrototypeTests : HostTest
 			part.AddComponent<PartCategory>();
 			ScrollBox box = new GameObject("ScrollBox").AddComponent<ScrollBox>();
 			box.guiStyle = new GUISkin();
-			box.itemSizeX = box.itemSizeY = 100;
+			box.itemSizeX = 100; box.itemSizeY = 60;
 			box.scrollRect = new Rect(0, 0, 400, 400);
-			box.scrollBoxObjects = new List<GameObject> { part, levelItem };
+			box.scrollBoxObjects = new List<GameObject> { part, levelItem, new GameObject("Text1"), new GameObject("Text2") };
 		});
 		Run("frames 1");
-		Assert.Equal(new[] { "PartIcon", "LevelIcon" }, Engine.GuiTexts);
+		Assert.Equal(new[] { "PartIcon", "LevelIcon", "", "" }, Engine.GuiTexts);
 		var items = (System.Collections.IList)typeof(ScrollBox).GetField("scrollItems", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Find<ScrollBox>("ScrollBox"));
-		Assert.Equal(new[] { new Rect(0, 100, 100, 100), new Rect(100, 100, 100, 100) }, items.Cast<ScrollItem>().Select(i => i.itemRect));
+		Assert.Equal(new[] { new Rect(0, 60, 100, 60), new Rect(100, 60, 100, 60), new Rect(200, 60, 100, 60), new Rect(0, 120, 100, 60) }, items.Cast<ScrollItem>().Select(i => i.itemRect));
 		Assert.Same(pet, levelItem.GetComponent<LevelScrollItem>().playerPet);
 
 		Run("click LevelIcon");
@@ -108,10 +108,10 @@ public class PrototypeTests : HostTest
 		Assert.Equal(1, menu.ShowYN().Cast<int>().First());
 		Assert.False(menu.panel.activeSelf);
 		menu.ShowConfirmMenu(ConfirmMenu.MenuType.YN, "Again?");
-		menu.ShowYN().Cast<int>().First();
+		Assert.Null(menu.ShowYN().Cast<object>().First());
 		Assert.True(menu.panel.activeSelf && menu.noButton.activeSelf);
 		Commands.Run("click No");
-		Assert.Equal(0, menu.ShowYN().Cast<int>().First());
+		Assert.Equal(new object[] { 0, null }, menu.ShowYN().Cast<object>());
 	}
 
 	[Fact]
@@ -140,6 +140,10 @@ public class PrototypeTests : HostTest
 		Run("frames 1");
 		Assert.Equal(0.51f, Bone(pet, "EarR").transform.localPosition.x, 3);
 		Assert.Equal(-0.51f, Bone(pet, "EarL").transform.localPosition.x, 3);
+		sliders.rotSlider.sliderValue = 0.75f;
+		Run("frames 1");
+		Assert.Equal(347.5f, Bone(pet, "EarR").transform.rotation.eulerAngles.z, 1);
+		Assert.Equal(12.5f, Bone(pet, "EarL").transform.rotation.eulerAngles.z, 1);
 		sliders.redSlider.sliderValue = 0.25f;
 		Run("frames 1");
 		Assert.Equal(0.25f, pet.GetPetPart("EarR").red);
@@ -207,6 +211,11 @@ public class PrototypeTests : HostTest
 			Engine.RunFrames(1);
 		}
 		Assert.Equal(13, head.received.Count(r => r == "OnTouchedUp"));
+		Engine.Touch(new Vector2(Screen.width / 2f, Screen.height / 2f));
+		Engine.RunFrames(2);
+		Engine.Untouch();
+		Engine.RunFrames(1);
+		Assert.Equal(14, head.received.Count(r => r == "OnTouchedUp"));
 
 		Engine.Touch(new Vector2(Screen.width / 2f, Screen.height / 2f));
 		Engine.RunFrames(1);
@@ -271,6 +280,19 @@ public class PrototypeTests : HostTest
 			Assert.Equal(y, screen.y, 1);
 			Assert.Equal(0f, target.transform.position.z, 3);
 		}
+
+		GameObject group = null;
+		Engine.Build(() =>
+		{
+			group = new GameObject("Coin") { tag = "CoinGroups" };
+			group.transform.position = new Vector3(3, -4, 0);
+			CoinReplacer replacer = new GameObject("Replacer").AddComponent<CoinReplacer>();
+			replacer.coin = new GameObject("CoinPrefab");
+			replacer.replace = true;
+		});
+		Engine.RunFrames(1);
+		Assert.False(group);
+		Assert.Equal(new Vector3(3, -4, 0), GameObject.Find("CoinPrefab(Clone)").transform.position);
 
 		Texture2D sky = new Texture2D(1, 1) { name = "Sky" };
 		BackgroundPool.AddBackgroundTexture(sky);

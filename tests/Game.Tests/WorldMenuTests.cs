@@ -56,7 +56,7 @@ public class WorldMenuTests : HostTest
 		menu = Find<LevelSelectManager>("LevelSelect");
 		Assert.Equal("Unlock", menu.desertAnimator.CurrentState);
 		Assert.True(menu.desertAnimator.gameObject.activeSelf);
-		Assert.Equal(20, MenuPrefs.GetPreviousStarCount());
+		Assert.Equal(9, MenuPrefs.GetPreviousStarCount());
 	}
 
 	[Fact]
