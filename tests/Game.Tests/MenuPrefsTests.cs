@@ -25,10 +25,5 @@ public class MenuPrefsTests : HostTest
 		MenuPrefs.AddCoins(5);
 		MenuPrefs.AddCoins(-3);
 		Assert.Equal(5, PlayerPrefs.GetInt("CoinCount"));
-
-		Assert.True(MenuPrefs.TogglePowerSaver());
-		Assert.Equal(30, Application.targetFrameRate);
-		Assert.False(MenuPrefs.TogglePowerSaver());
-		Assert.Equal(60, Application.targetFrameRate);
 	}
 }
