@@ -13,7 +13,7 @@ public class CallsFromAnotherClassB : UnityEngine.MonoBehaviour
 	{
 		// Needs CallsFromAnotherClassA on the same GameObject; without it this call throws every
 		// frame.
-		CallsFromAnotherClassA AScript = (CallsFromAnotherClassA) gameObject.GetComponent<CallsFromAnotherClassA>();
+		CallsFromAnotherClassA AScript = gameObject.GetComponent<CallsFromAnotherClassA>();
 		AScript.ThisIsASharedMethod();
 	}
 }

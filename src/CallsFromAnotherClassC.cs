@@ -12,7 +12,7 @@ public class CallsFromAnotherClassC : UnityEngine.MonoBehaviour
 	void Update () 
 	{
 		// Second caller of the shared method, looked up anew each frame.
-		CallsFromAnotherClassA AScript = (CallsFromAnotherClassA) gameObject.GetComponent<CallsFromAnotherClassA>();
+		CallsFromAnotherClassA AScript = gameObject.GetComponent<CallsFromAnotherClassA>();
 		AScript.ThisIsASharedMethod();
 	}
 }

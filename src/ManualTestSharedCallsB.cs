@@ -16,7 +16,7 @@ public class ManualTestSharedCallsB : UnityEngine.MonoBehaviour
 		Benchy.Begin(string.Empty);
 		// Lookup sits inside the markers, so its cost counts; needs ManualTestSharedCallsA on this
 		// object.
-		ManualTestSharedCallsA AScript = (ManualTestSharedCallsA) gameObject.GetComponent<ManualTestSharedCallsA>();
+		ManualTestSharedCallsA AScript = gameObject.GetComponent<ManualTestSharedCallsA>();
 		AScript.ThisIsASharedMethod();
 		Benchy.End(string.Empty);
 	}

@@ -15,7 +15,7 @@ public class ManualTestSharedCallsC : UnityEngine.MonoBehaviour
 	{
 		Benchy.Begin(string.Empty);
 		// Same as B: the lookup is timed, and the A component must be present.
-		ManualTestSharedCallsA AScript = (ManualTestSharedCallsA) gameObject.GetComponent<ManualTestSharedCallsA>();
+		ManualTestSharedCallsA AScript = gameObject.GetComponent<ManualTestSharedCallsA>();
 		AScript.ThisIsASharedMethod();
 		Benchy.End(string.Empty);
 	}

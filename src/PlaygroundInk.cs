@@ -8,7 +8,7 @@ public class PlaygroundInk : MonoBehaviour {
 	private PlaygroundParticlesC particles;
 
 	void Start () {
-		particles = (PlaygroundParticlesC)GetComponent<PlaygroundParticlesC>();
+		particles = GetComponent<PlaygroundParticlesC>();
 	}
 
 	void Update () {

@@ -14,8 +14,8 @@ namespace BenchyInject
 			string caller_name;
 			// Find the calling method of Enter, and use the type
 			// of that function's declaring type as the display name
-			StackFrame caller_framne = new StackFrame(1);
-			caller_name = caller_framne.GetMethod().DeclaringType.Name;
+			StackFrame caller_frame = new StackFrame(1);
+			caller_name = caller_frame.GetMethod().DeclaringType.Name;
 			
 			if(caller == null)
 			{
@@ -34,8 +34,8 @@ namespace BenchyInject
 			string caller_name;
 			// Find the calling method of Exit, and use the type
 			// of that function's declaring type as the display name
-			StackFrame caller_framne = new StackFrame(1);
-			caller_name = caller_framne.GetMethod().DeclaringType.Name;
+			StackFrame caller_frame = new StackFrame(1);
+			caller_name = caller_frame.GetMethod().DeclaringType.Name;
 			
 			if(caller == null)
 			{
