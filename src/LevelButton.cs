@@ -112,15 +112,15 @@ public class LevelButton : MonoBehaviour
 	/// <summary>
 	/// A true argument means unlocked: unlocked sprite, label kept and the collider on.
 	/// </summary>
-	public void SetLocked (bool _isLocked)
+	public void SetLocked (bool _isUnlocked)
 	{
-		mainSprite.sprite2D = _isLocked ? unlockedSprite : lockedSprite;
+		mainSprite.sprite2D = _isUnlocked ? unlockedSprite : lockedSprite;
 		
 		if (label)
 		{
-			label.text = _isLocked ? label.text : string.Empty;
+			label.text = _isUnlocked ? label.text : string.Empty;
 		}
 
-		collider.enabled = _isLocked;
+		collider.enabled = _isUnlocked;
 	}
 }

@@ -108,7 +108,7 @@ public class LevelSelectManager : MonoBehaviour
         iceDiamonds.text = "" + iceDiamondCount;
         fireDiamonds.text = "" + fireDiamondCount;
 
-        totalScoreLabel.text = "" + totalScore.ToString("N0");
+        totalScoreLabel.text = totalScore.ToString("N0");
 
         desertCloudLabel.text = "" + desertUnlockCount;
         iceCloudLabel.text = "" + iceUnlockCount;

@@ -94,7 +94,7 @@ public class MasterAudio : MonoBehaviour
     /// </summary>
     void Start()
     {
-        List<int> emptyList = new List<int>();
+        List<int> sourceIndices = new List<int>();
         randomizer = new Dictionary<SoundType, List<int>>();
 
         foreach (SoundType type in System.Enum.GetValues(typeof(SoundType)))
@@ -105,7 +105,7 @@ public class MasterAudio : MonoBehaviour
             }
 
             // A fresh list per type, so no two types share or drain the same pool.
-            emptyList = new List<int>();
+            sourceIndices = new List<int>();
             string typeName = System.Enum.GetName(typeof(SoundType), type);
             string groupName = typeName + "Audio";
             Transform soundAudio = trans.FindChild(groupName);
@@ -154,10 +154,10 @@ public class MasterAudio : MonoBehaviour
             {
                 for (int q = 0; q < sources.Count; q++)
                 {
-                    emptyList.Add(q);
+                    sourceIndices.Add(q);
                 }
 				
-                randomizer.Add(type, emptyList);
+                randomizer.Add(type, sourceIndices);
             }
         }
 

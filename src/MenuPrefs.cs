@@ -55,10 +55,10 @@ public class MenuPrefs : MonoBehaviour
 		
 		
 		levelName = levelName.ToLower();
-		for(int i = 0; i < 3; i++)
+		for(int i = 0; i < diamonds.Length; i++)
 		{		
 			string keyName = levelName + "_" + i.ToString();
-			int boolInt = diamonds[i] == true ? 1 : 0;
+			int boolInt = diamonds[i] ? 1 : 0;
 			if(!PlayerPrefs.HasKey(keyName))
 			{	
 				PlayerPrefs.SetInt(keyName,boolInt); 
@@ -96,11 +96,11 @@ public class MenuPrefs : MonoBehaviour
 		string levelName = _world + _level.ToString();
 		levelName = levelName.ToLower();
 
-		for(int i = 0; i < 3; i++)
+		for(int i = 0; i < diamonds.Length; i++)
 		{			
 			string keyName = levelName + "_" + i.ToString();
 			if(PlayerPrefs.HasKey(keyName))
-				diamonds[i] = PlayerPrefs.GetInt(keyName) == 1 ? true : false;
+				diamonds[i] = PlayerPrefs.GetInt(keyName) == 1;
 		}
 		
 		return diamonds;
@@ -135,7 +135,7 @@ public class MenuPrefs : MonoBehaviour
 	{
 		int totalDiamonds = 0;
 		string[] worldNames = {"plains","ice","desert","fire"};
-		for(int i = 0; i < 4; i++)
+		for(int i = 0; i < worldNames.Length; i++)
 		{
 			totalDiamonds += GetWorldDiamonds(worldNames[i]);
 		}		
@@ -150,9 +150,7 @@ public class MenuPrefs : MonoBehaviour
 	{
 		if(PlayerPrefs.HasKey("TotalDiamonds"))
 		{
-			int totalDiamonds = 0;
-			totalDiamonds = PlayerPrefs.GetInt("TotalDiamonds");
-			return totalDiamonds;
+			return PlayerPrefs.GetInt("TotalDiamonds");
 			
 		}
 		PlayerPrefs.SetInt("TotalDiamonds",0);
@@ -187,7 +185,7 @@ public class MenuPrefs : MonoBehaviour
 			PlayerPrefs.Save();
 		}
 		
-		return unlocked == 0 ? false : true; 
+		return unlocked != 0; 
 	}
 	
 	/// <summary>
@@ -232,9 +230,7 @@ public class MenuPrefs : MonoBehaviour
 			SetPreviousStarCount(0);
 		}
 		
-		int prevStarCount = PlayerPrefs.GetInt("previous_stars");
-		
-		return prevStarCount;
+		return PlayerPrefs.GetInt("previous_stars");
 	}
 	
 	/// <summary>
@@ -248,13 +244,13 @@ public class MenuPrefs : MonoBehaviour
 		bool changed = false;
 		bool[] levelUnlocks = new bool[12];
 		string topic = _world.ToLower();
-		for(int i = 0; i < 12; i++)
+		for(int i = 0; i < levelUnlocks.Length; i++)
 		{
 			levelUnlocks[i] = false;
 			string keyName = topic + "_" + i.ToString() + "_" + "unlocked";
 			if(PlayerPrefs.HasKey(keyName))
 			{
-				levelUnlocks[i] = PlayerPrefs.GetInt(keyName) == 0 ? false : true;
+				levelUnlocks[i] = PlayerPrefs.GetInt(keyName) != 0;
 			}
 			else
 			{
@@ -289,21 +285,21 @@ public class MenuPrefs : MonoBehaviour
 			PlayerPrefs.SetInt("powersaver", 0); // 60 fps
 		}
 		
-		bool toggleThing;
+		bool isPowerSaver;
 		
 		if(PlayerPrefs.GetInt("powerprefs") == 0) // high frame rate, toggle to power saver
 		{
-			toggleThing = true;
+			isPowerSaver = true;
 			PlayerPrefs.SetInt("powerprefs", 1);
 		}
 		else // power saver, toggle to high frame rate
 		{
-			toggleThing = false;
+			isPowerSaver = false;
 			PlayerPrefs.SetInt("powerprefs", 0);
 		}
 		
 		SetPowerSaver();
-		return toggleThing;		
+		return isPowerSaver;		
 	}
 
 	/// <summary>
@@ -342,7 +338,7 @@ public class MenuPrefs : MonoBehaviour
 			PlayerPrefs.SetInt("rating",0);
 			PlayerPrefs.Save();
 		}
-		return PlayerPrefs.GetInt("rating") == 1 ? true : false;
+		return PlayerPrefs.GetInt("rating") == 1;
 	}
 	
 	

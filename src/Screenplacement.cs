@@ -21,19 +21,19 @@ public static class ScreenPlacementExtension {
 	}
 	
 	public static void ScreenPlacement(this Transform target, ScreenPosition position) {
-		DoScreenPlacement(target.transform, position, Vector2.zero, Camera.main);
+		DoScreenPlacement(target, position, Vector2.zero, Camera.main);
 	}
 	
 	public static void ScreenPlacement(this Transform target, ScreenPosition position, Camera renderingCamera) {
-		DoScreenPlacement(target.transform, position, Vector2.zero, renderingCamera);
+		DoScreenPlacement(target, position, Vector2.zero, renderingCamera);
 	}
 			
 	public static void ScreenPlacement(this Transform target, ScreenPosition position, Vector2 pixelsFromEdge) {
-		DoScreenPlacement(target.transform, position, pixelsFromEdge, Camera.main);
+		DoScreenPlacement(target, position, pixelsFromEdge, Camera.main);
 	}
 			
 	public static void ScreenPlacement(this Transform target, ScreenPosition position, Vector2 pixelsFromEdge, Camera renderingCamera) {
-		DoScreenPlacement(target.transform, position, pixelsFromEdge, renderingCamera);
+		DoScreenPlacement(target, position, pixelsFromEdge, renderingCamera);
 	}
 		
 	/// <summary>
@@ -80,6 +80,6 @@ public static class ScreenPlacementExtension {
 		}
 		// An unmatched enum value leaves screenPosition at Vector3.zero, which sends the target to
 		// the world origin.
-		target.transform.position = screenPosition;
+		target.position = screenPosition;
 	}
 }

@@ -102,13 +102,13 @@ public class ScrollBox : MonoBehaviour {
 
         StreamReader reader;
 
-        FileInfo varFile = new FileInfo(folderPath + "/" + folderLocation + "/" + fileName);
+        FileInfo file = new FileInfo(folderPath + "/" + folderLocation + "/" + fileName);
 
         try
         {
-            if (varFile.Exists)
+            if (file.Exists)
             {
-                reader = varFile.OpenText();
+                reader = file.OpenText();
                 string text = reader.ReadToEnd();
                 reader.Close();
                 // Writes into the last scroll item, so this fails if the list is empty. The catch
