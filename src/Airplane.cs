@@ -35,7 +35,7 @@ public class Airplane : Obstacle
         // is kept unless setOrigin is set.
         if (setOrigin || GameTypes.currentGameType == GameTypes.GameType.PaperPets)
         {
-            origin = new Vector3(transform.position.x, transform.position.y, transform.position.z);
+            origin = transform.position;
         }
     }
     
@@ -111,9 +111,9 @@ public class Airplane : Obstacle
         Vector3 hit = contact.normal;
         // The normal is taken into local space and rounded toward an axis. A diagonal normal such
         // as (0.7,0.7,0) rounds to (1,1,0), matches no side, and logs an empty name.
-        Vector3 convert = this.transform.InverseTransformDirection (hit);
-        Vector3 convert2 = RoundVector3(convert);
-        ReturnSide(convert2);
+        Vector3 localNormal = this.transform.InverseTransformDirection (hit);
+        Vector3 roundedNormal = RoundVector3(localNormal);
+        ReturnSide(roundedNormal);
         
         if (col.gameObject.GetComponent("Pet") != null)
         {            
@@ -124,11 +124,11 @@ public class Airplane : Obstacle
         }
     }
     
-    Vector3 RoundVector3(Vector3 convertThis)
+    Vector3 RoundVector3(Vector3 vector)
     {
-        float x = Mathf.Round(convertThis.x);
-        float y = Mathf.Round(convertThis.y);
-        float z = Mathf.Round(convertThis.z);
+        float x = Mathf.Round(vector.x);
+        float y = Mathf.Round(vector.y);
+        float z = Mathf.Round(vector.z);
         
         return new Vector3 (x,y,z);
     }

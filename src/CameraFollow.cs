@@ -142,9 +142,9 @@ public class CameraFollow : MonoBehaviour
 			// Portrait screens fit desiredWidth across the screen. On 1080x1920 the visible height
 			// is 21.6*1920/1080 = 38.4. Divided by 2*tan(40°) ≈ 1.678, the distance comes out ≈
 			// 22.9.
-			cameraDistance = desiredWidth / (float)Screen.width * (float)Screen.height;
+			cameraDistance = desiredWidth / Screen.width * Screen.height;
 			// Uses Camera.main's field of view, not cam's.
-			cameraDistance = (cameraDistance) / (2.0f * (float)Mathf.Tan(0.5f * Camera.main.fieldOfView * Mathf.Deg2Rad)); 
+			cameraDistance = (cameraDistance) / (2.0f * Mathf.Tan(0.5f * Camera.main.fieldOfView * Mathf.Deg2Rad)); 
 			transform.position = new Vector3(transform.position.x, transform.position.y, -cameraDistance);
 		}else
 		{ 

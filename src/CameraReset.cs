@@ -15,14 +15,14 @@ public class CameraReset : MonoBehaviour
 	{
 		// An entry counts only after an exit has set secondCheck, so the first entry is ignored
 		// unless secondCheck starts true.
-		if(col.gameObject.gameObject.GetComponent<Pet>() != null && pet.Equals(col.gameObject.GetComponent<Pet>()) && secondCheck)
+		if(col.gameObject.GetComponent<Pet>() != null && pet.Equals(col.gameObject.GetComponent<Pet>()) && secondCheck)
 		{
 			isInRect = true;
 			secondCheck = false;
 			Debug.Log("IS IN RECT");
 		}
 
-		if(col.gameObject.gameObject.GetComponent<InvisibleWall>() != null)
+		if(col.gameObject.GetComponent<InvisibleWall>() != null)
 		{
 			wallInRect = true;
 			// Records this trigger's own x, not the wall's.
@@ -32,14 +32,14 @@ public class CameraReset : MonoBehaviour
 
 	void OnTriggerExit(Collider col)
 	{
-		if(pet.Equals(col.gameObject.gameObject.GetComponent<Pet>()))
+		if(pet.Equals(col.gameObject.GetComponent<Pet>()))
 		{
 			isInRect = false;
 			secondCheck = true;
 			Debug.Log("NOT IN RECT");
 		}
 
-		if(col.gameObject.gameObject.GetComponent<InvisibleWall>() != null)
+		if(col.gameObject.GetComponent<InvisibleWall>() != null)
 		{
 			wallInRect = false;
 		}

@@ -283,12 +283,12 @@ public class EndlessManager : MonoBehaviour {
 				x--;
 			}
 			else if(CheckDistance(destroySections[x]) && PoolManager.Pools[destroySections[x].sectionTheme].IsSpawned(destroySections[x].transform)){
-				EndlessSection destroySectionTest = destroySections[x];
-				Debug.Log("Destroying: " + destroySectionTest.name);
+				EndlessSection sectionToDespawn = destroySections[x];
+				Debug.Log("Destroying: " + sectionToDespawn.name);
 				destroySections.RemoveAt(x);
 				x--;
-				destroySectionTest.sections.Clear();
-				PoolManager.Pools[destroySectionTest.sectionTheme].Despawn(destroySectionTest.transform);
+				sectionToDespawn.sections.Clear();
+				PoolManager.Pools[sectionToDespawn.sectionTheme].Despawn(sectionToDespawn.transform);
 			}
 		}
 	}
@@ -310,9 +310,7 @@ public class EndlessManager : MonoBehaviour {
 	}
 
 	string GetStartPath(){
-		string path;
-		path = "EndlessSections/" + "Start_" + GetTheme() + "_" + GetDifficulty();
-		return path;
+		return "EndlessSections/" + "Start_" + GetTheme() + "_" + GetDifficulty();
 	}
 
 	string GetTheme(){
@@ -394,6 +392,6 @@ public class EndlessManager : MonoBehaviour {
 		// The distance threshold is 20 units plus the section's pivot-to-entrance distance. With
 		// the entrance 10 units from the pivot, the pet must be more than 30 units from the pivot.
 		float spawnOffset = 20.0f + Mathf.Abs(Vector3.Distance(_section.transform.position, _section.entrance.transform.position));
-		return Vector3.Distance(pet.transform.position, _section.transform.position) > spawnOffset ? true : false;
+		return Vector3.Distance(pet.transform.position, _section.transform.position) > spawnOffset;
 	}
 }

@@ -200,9 +200,7 @@ public class HighScore : MonoBehaviour
 	public int GetTotalScore()
 	{	
 		if (!PlayerPrefs.HasKey("total_score")) SetTotalScore(false);
-		int _totalScore = 0;
-		_totalScore = PlayerPrefs.GetInt ("total_score");
-		return _totalScore;
+		return PlayerPrefs.GetInt ("total_score");
 	}
 	
 	void SetTotalScore()

@@ -44,24 +44,24 @@ public class Level : MonoBehaviour {
 		}
 		pet.ResetPet();
 		pet.transform.localScale = new Vector3(1.3f, 1.3f);
-		GameObject temp = null;
+		GameObject ambientPrefab = null;
 		// The theme match ignores case. Any other theme gets no ambient object.
 		if(levelTheme.ToLower().Equals("ice")){
-			temp = iceAmbientPrefab;
+			ambientPrefab = iceAmbientPrefab;
 		}   
 		else if(levelTheme.ToLower().Equals("fire")){
-			temp = fireAmbientPrefab;
+			ambientPrefab = fireAmbientPrefab;
 		}
 		else if(levelTheme.ToLower().Equals("plains")){
-			temp = plainsAmbientPrefab;
+			ambientPrefab = plainsAmbientPrefab;
 		}
 		else if(levelTheme.ToLower().Equals("desert")){
-			temp = desertAmbientPrefab;
+			ambientPrefab = desertAmbientPrefab;
 		}
 		
-		if(temp)
+		if(ambientPrefab)
 		{
-			Object obj = Instantiate(temp);
+			Object obj = Instantiate(ambientPrefab);
 			obj.name = "ambient";
 		}
 	}

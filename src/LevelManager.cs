@@ -45,9 +45,9 @@ public class LevelManager : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		GameObject temp = GameObject.Find("Pet(Clone)");
-		if(temp) {
-			Destroy(temp);
+		GameObject petClone = GameObject.Find("Pet(Clone)");
+		if(petClone) {
+			Destroy(petClone);
 		}
 		if(level == null) {
 			return;
@@ -230,7 +230,7 @@ public class LevelManager : MonoBehaviour {
 	}
 
 	public bool IsUnderParTime(float _time){
-		return ((_time - level.parTime) <= 0) ? true :false;
+		return (_time - level.parTime) <= 0;
 	}
 
 	public int UnderParScoring(float _time){

@@ -34,7 +34,7 @@ public class PauseMenu : MonoBehaviour {
 			{
 				// Looked up by the object name "Level" only when nothing is assigned. Any
 				// exception is just logged, so Start goes on.
-				GameObject levelGO = (GameObject) GameObject.Find("Level");
+				GameObject levelGO = GameObject.Find("Level");
 				if (levelGO) level = levelGO.GetComponent<Level>();
 			}
 		}

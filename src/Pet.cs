@@ -339,18 +339,18 @@ public class Pet : MonoBehaviour{
 		}
 		
 		petParts.Clear();
-		List<PetPart> p = writeRead.ReadPetXml( this, "/localPet/", -1);
-		for(int i = 0; i < p.Count; i++){
-			if(p[i] != null)
+		List<PetPart> readParts = writeRead.ReadPetXml( this, "/localPet/", -1);
+		for(int i = 0; i < readParts.Count; i++){
+			if(readParts[i] != null)
 			{
-				PetPart part = p[i];
+				PetPart part = readParts[i];
 				petParts.Add(new PetPartData(part.boneNames[0], part.atlasName, part.nameID, part.pivot, part.partTranslation, 
 											  part.rotation, part.scale, 1.0f, 1.0f, 1.0f, part.xTrans, part.yTrans));
 				GameObject.Destroy(part.gameObject);
 			}
 		}
 		
-		p.Clear();
+		readParts.Clear();
 		petName = "Blank";
 		
 		foreach(PetPartData pd in petParts.ToArray())
@@ -765,7 +765,7 @@ public class Pet : MonoBehaviour{
 		if(balloonParticles && !balloonSystem){
 			// The balloon particles appear 3 units above the pet and are not parented to it, so
 			// they stay where they were spawned.
-			GameObject tempObject = (GameObject)Instantiate(balloonParticles, new Vector3(transform.position.x, transform.position.y, transform.position.z) + Vector3.up * 3, Quaternion.identity);
+			GameObject tempObject = (GameObject)Instantiate(balloonParticles, transform.position + Vector3.up * 3, Quaternion.identity);
 		    balloonSystem = tempObject.GetComponent<ParticleSystem>();
 			balloonSystem.startColor = balloonColor;
 		}else if(balloonSystem != null){

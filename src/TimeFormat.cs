@@ -38,16 +38,12 @@ public static class TimeFormat
 			days = t.Days.ToString() + "d ";
 		}
 		
-		string timeString = days + hours + minutes + time;
-		
-		return timeString;
+		return days + hours + minutes + time;
 	}
 	
 	public static string ReturnMilliSeconds(float _time)
 	{
-		string retValue = Math.Round(_time-Math.Truncate(_time), 2).ToString();
-		
-		return retValue;
+		return Math.Round(_time-Math.Truncate(_time), 2).ToString();
 	}
 	
 	
@@ -58,44 +54,34 @@ public static class TimeFormat
 	public static string ReturnSeconds(float _time)
 	{
 		TimeSpan t = TimeSpan.FromSeconds(_time);
-		string time = t.Seconds.ToString();
-		
-		return time;
+		return t.Seconds.ToString();
 	} 
 	
 	
 	public static string ReturnMinutes(float _time)
 	{
 		TimeSpan t = TimeSpan.FromSeconds(_time);
-		string minutes = t.Minutes.ToString();
-		
-		return minutes;
+		return t.Minutes.ToString();
 	}
 	
 	
 	public static string ReturnHours(float _time)
 	{
 		TimeSpan t = TimeSpan.FromSeconds(_time);
-		string hours = t.Hours.ToString();
-		
-		return hours;
+		return t.Hours.ToString();
 	}
 	
 	
 	public static string ReturnDays(float _time)
 	{
 		TimeSpan t = TimeSpan.FromSeconds(_time);
-		string days = t.Days.ToString();
-		
-		return days;
+		return t.Days.ToString();
 	}
 	
 	
 	public static string ReturnFormattedMilliSeconds(float _time)
 	{
-		string retValue = Math.Round(_time-Math.Truncate(_time), 2).ToString();
-		
-		return retValue;	
+		return Math.Round(_time-Math.Truncate(_time), 2).ToString();	
 	}
 	
 	/// <summary>
@@ -136,9 +122,7 @@ public static class TimeFormat
 	public static string ReturnFormattedDays(float _time)
 	{
 		TimeSpan t = TimeSpan.FromSeconds(_time);
-		string days = t.Days.ToString();
-		
-		return days;
+		return t.Days.ToString();
 	}
 	
 	#endregion
