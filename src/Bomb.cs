@@ -8,10 +8,10 @@ public class Bomb : Obstacle
 	// Use this for initialization
 	void Start () 
     {
-        GameObject temp = GameObject.Find("Pet");
-        if (temp)
+        GameObject petObject = GameObject.Find("Pet");
+        if (petObject)
         {
-            petTransform = temp.transform;
+            petTransform = petObject.transform;
         }
 	}
 	

@@ -33,8 +33,6 @@ public class CoinReplacer : MonoBehaviour {
 	
 	public GameObject coin;
 	
-	static Dictionary<string,int> fv;
-	
 	void Update () {
 		if(replace)
 		{
@@ -49,71 +47,71 @@ public class CoinReplacer : MonoBehaviour {
 	void ReplaceCoins()
 	{
 		// Returns only active objects tagged CoinGroups; the tag must exist or Unity throws.
-		GameObject[] g = GameObject.FindGameObjectsWithTag("CoinGroups");
-		for(int i = 0 ; i < g.Length ; i ++)
+		GameObject[] coinGroups = GameObject.FindGameObjectsWithTag("CoinGroups");
+		for(int i = 0 ; i < coinGroups.Length ; i ++)
 		{
-			GameObject t = circleDouble;
-			switch(g[i].name)
+			GameObject replacement = circleDouble;
+			switch(coinGroups[i].name)
 			{
 			case "Coin CircleDouble":
-				t = circleDouble;
+				replacement = circleDouble;
 				break;
 			case "Coin CircleFullLrg":
-				t = fullLrg;
+				replacement = fullLrg;
 				break;
 			case "Coin CircleFullLrgX":
-				t = fullLrgX;
+				replacement = fullLrgX;
 				break;
 			case "Coin CircleFullSm":
-				t = fullSm;
+				replacement = fullSm;
 				break;
 			case "Coin CircleLrg":
-				t = lrg;
+				replacement = lrg;
 				break;
 			case "Coin CircleMed":
-				t = med;
+				replacement = med;
 				break;
 			case "Coin CircleSm":
-				t = sm;
+				replacement = sm;
 				break;
 			case "Coin DiamondLong":
-				t = diamondLong;
+				replacement = diamondLong;
 				break;
 			case "Coin DiamondLrg":
-				t = diamondLrg;
+				replacement = diamondLrg;
 				break;
 			case "Coin DiamondLrgX":
-				t = diamondLrgX;
+				replacement = diamondLrgX;
 				break;
 			case "Coin DiamondLrgXX":
-				t = diamondLrgXX;
+				replacement = diamondLrgXX;
 				break;
 			case "Coin DiamondMed":
-				t = diamondMed;
+				replacement = diamondMed;
 				break;
 			case "Coin DiamondSm":
-				t = diamondSm;
+				replacement = diamondSm;
 				break;
 			case "Coin LineV5":
-				t = lineV5;
+				replacement = lineV5;
 				break;
 			case "Coin Pentagon":
-				t = pentagon;
+				replacement = pentagon;
 				break;
 			case "Coin Snake":
-				t = snake;
+				replacement = snake;
 				break;
 			case "Coin SnakeMed":
-				t = snakeMed;
+				replacement = snakeMed;
 				break;
 			case "Coin":
-				t = coin;
+				replacement = coin;
 				break;
 			}
 			// The replacement takes the group's place, then the group is destroyed; DestroyImmediate
 			// works in edit mode, where Destroy does not.
-			((GameObject)Instantiate(t, g[i].transform.position, g[i].transform.rotation)).transform.parent = g[i].transform.parent;
-			DestroyImmediate(g[i]);
+			((GameObject)Instantiate(replacement, coinGroups[i].transform.position, coinGroups[i].transform.rotation)).transform.parent = coinGroups[i].transform.parent;
+			DestroyImmediate(coinGroups[i]);
 		}
 	}
 }

@@ -150,8 +150,8 @@ public class DirtSplat : MonoBehaviour
                 float eraserAlpha = eraserTexture.GetPixel(Mathf.Clamp(x, 0, eraserTexture.width), Mathf.Clamp(y, 0, eraserTexture.height)).a;
                 // Alpha is scaled by 1 − eraser alpha and snapped to clear below 0.2; alpha 1
                 // under eraser 0.7 becomes 0.3, and a second pass gives 0.09, which clears.
-                float dist = Mathf.Max(1 - eraserAlpha, 0);
-                pix[pixIndex].a *= dist;
+                float alphaScale = Mathf.Max(1 - eraserAlpha, 0);
+                pix[pixIndex].a *= alphaScale;
 
                 if (pix[pixIndex].a < 0.2f)
                 {

@@ -22,8 +22,8 @@ public class EnemySpawner: MonoBehaviour
         {
             Vector3 pos = trans.position;
             // Integer Range excludes the maximum, so each burst has 1 to 4 enemies.
-            int num = UnityEngine.Random.Range(1, 5);
-            for (int i = 0; i < num; i++)
+            int enemyCount = UnityEngine.Random.Range(1, 5);
+            for (int i = 0; i < enemyCount; i++)
             {
                 // Each x is picked within 6 of the previous enemy's x, so a burst can drift up to
                 // 24 from the spawner.

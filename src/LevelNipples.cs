@@ -8,27 +8,27 @@ public class LevelNipples : MonoBehaviour
 	{
 		// Moves the page marker by the menu's x: -1500 to 2000 is the first page, and each 1500
 		// further left is the next.
-		float yOff = -237f;
+		float xOffset = -237f;
 		
 		if (Between(transform.localPosition.x, -1500f, 2000f))
 		{
-			yOff = -237f;
+			xOffset = -237f;
 		}
 		else if (Between(transform.localPosition.x, -3000f, -1500f))
 		{
-			yOff = -81f;
+			xOffset = -81f;
 		}
 		else if (Between(transform.localPosition.x, -4500f, -3000f))
 		{
-			yOff = 81f;
+			xOffset = 81f;
 		}
 		else if (Between(transform.localPosition.x, -8000f, -4500f))
 		{
-			yOff = 237f;
+			xOffset = 237f;
 		}
 
 		if (activeNipple){
-			activeNipple.localPosition = Vector3.right * yOff;
+			activeNipple.localPosition = Vector3.right * xOffset;
 		}
 	}
 	

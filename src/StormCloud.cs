@@ -125,10 +125,10 @@ public class StormCloud : Obstacle
         Debug.Log("Drawing Lightning");
         // A bolt hangs down from its start, turned toward the next target and stretched to reach it.
         tempLightnings.Add((GameObject)Instantiate(lightning, baseTarget, Quaternion.FromToRotation(Vector3.down, nextTarget - baseTarget)));
-        Bounds boundies = lightningMesh.bounds;
-        Vector3 toBe = boundies.size;
-        toBe.Set(1f, Vector3.Distance(nextTarget, baseTarget) / boundies.size.y, 1f);
-        tempLightnings[tempLightnings.Count - 1].transform.localScale = toBe;
+        Bounds lightningBounds = lightningMesh.bounds;
+        Vector3 lightningScale = lightningBounds.size;
+        lightningScale.Set(1f, Vector3.Distance(nextTarget, baseTarget) / lightningBounds.size.y, 1f);
+        tempLightnings[tempLightnings.Count - 1].transform.localScale = lightningScale;
     }
     void KillLightning()
     {
@@ -149,18 +149,18 @@ public class StormCloud : Obstacle
     /// </summary>
     void OnTriggerEnter (Collider col)
     {
-        if(col.gameObject.gameObject.GetComponent<Pet>() != null)
+        if(col.gameObject.GetComponent<Pet>() != null)
         {
-            pets.Add(col.gameObject.gameObject.GetComponent<Pet>());
+            pets.Add(col.gameObject.GetComponent<Pet>());
         }
     }
 
     void OnTriggerExit (Collider col)
     {
-        if(col.gameObject.gameObject.GetComponent<Pet>() != null && pets.Contains(col.gameObject.gameObject.GetComponent<Pet>()))
+        if(col.gameObject.GetComponent<Pet>() != null && pets.Contains(col.gameObject.GetComponent<Pet>()))
         {
             // List.Remove drops only the first matching entry.
-            pets.Remove(col.gameObject.gameObject.GetComponent<Pet>());
+            pets.Remove(col.gameObject.GetComponent<Pet>());
         }
     }
 
