@@ -1,1 +1,9 @@
-using UnityEngine; using System.Collections; public class ColorButtonSetup : MonoBehaviour { void Update() { } }
+using UnityEngine;
+using System.Collections;
+
+public class ColorButtonSetup : MonoBehaviour {
+
+	void Update() {
+		
+	}
+}
