@@ -29,14 +29,14 @@ public class AtlasPool : MonoBehaviour {
 		}
 		Debug.Log(assetName);
 		
-		Sprite[] sArr = Resources.LoadAll<Sprite>( "Atlas/" + assetName );
+		Sprite[] sprites = Resources.LoadAll<Sprite>( "Atlas/" + assetName );
 		
-		for( int i = 0; i < sArr.Length; ++i )
+		for( int i = 0; i < sprites.Length; ++i )
 		{
 			// The first sprite loaded under a name wins. Later atlases never replace it.
-			if ( spritePool.ContainsKey( sArr[i].name ) == false )
+			if ( spritePool.ContainsKey( sprites[i].name ) == false )
 			{
-				spritePool.Add( sArr[i].name, sArr[i] );
+				spritePool.Add( sprites[i].name, sprites[i] );
 			}
 		}
 	}

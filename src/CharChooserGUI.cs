@@ -263,8 +263,8 @@ public class CharChooserGUI : MonoBehaviour
 		
 		// Reads the digits between the last brackets, so "woot(13)" gives 13. If they aren't a
 		// number, TryParse leaves index at 0.
-		string temp = _file.Substring(_file.LastIndexOf('(') + 1).TrimEnd(')');
-		int.TryParse(temp, out index);
+		string indexText = _file.Substring(_file.LastIndexOf('(') + 1).TrimEnd(')');
+		int.TryParse(indexText, out index);
 		
 		return index;
 	}

@@ -439,14 +439,14 @@ public class CharCreationGUI : MonoBehaviour
 	}
 
 	public void CreatePet(){
-		string tName = nameInput.value.Trim();
+		string enteredName = nameInput.value.Trim();
 
 		// duplicate name
-		if( !editPet && PetWriterReader.CheckName(tName) ){
+		if( !editPet && PetWriterReader.CheckName(enteredName) ){
 			Debug.Log("WHAT ARE WE DOING IN HERE");
 			return;
 
-		} else if( !String.IsNullOrEmpty(tName) ){
+		} else if( !String.IsNullOrEmpty(enteredName) ){
 
 			Debug.Log("CREATING PET");
 
@@ -462,7 +462,7 @@ public class CharCreationGUI : MonoBehaviour
 				Debug.Log("WRITING PET");
 				// The name is stored only for new pets. An edited pet keeps the name shown in the
 				// disabled input.
-				pet.petName = tName;
+				pet.petName = enteredName;
 				writeRead.WritePetXml( pet );
 			} else {
 				Debug.Log("Editing Pet");
@@ -686,27 +686,27 @@ public class CharCreationGUI : MonoBehaviour
 		// Left and right bones share one key: the trailing 'L' and 'R' letters are trimmed, so
 		// "EarL" and "EarR" both become "Ear". Moving one side's slider therefore stores one value
 		// used for both sides. TrimEnd removes every trailing L or R, not just one.
-		string tKey = currentPetPart.boneNames[0].TrimEnd(new char[]{'L','R'});
+		string boneKey = currentPetPart.boneNames[0].TrimEnd(new char[]{'L','R'});
 
-		if( String.IsNullOrEmpty(tKey) ){
+		if( String.IsNullOrEmpty(boneKey) ){
 			return;
 		}
 
 		// Setup dictionaries if needed
-		if( !horSliderVals.ContainsKey(tKey)){
-			horSliderVals.Add(tKey, 0.5f);
+		if( !horSliderVals.ContainsKey(boneKey)){
+			horSliderVals.Add(boneKey, 0.5f);
 		}
 		
-		if( !vertSliderVals.ContainsKey(tKey)){
-			vertSliderVals.Add(tKey, 0.5f);
+		if( !vertSliderVals.ContainsKey(boneKey)){
+			vertSliderVals.Add(boneKey, 0.5f);
 		}
 
-		if( !scaleSliderVals.ContainsKey(tKey)){
-			scaleSliderVals.Add(tKey, scaleSlider.value);
+		if( !scaleSliderVals.ContainsKey(boneKey)){
+			scaleSliderVals.Add(boneKey, scaleSlider.value);
 		}
 
-		if( !rotSliderVals.ContainsKey(tKey)){
-			rotSliderVals.Add(tKey, rotSlider.value);
+		if( !rotSliderVals.ContainsKey(boneKey)){
+			rotSliderVals.Add(boneKey, rotSlider.value);
 		}
 
 
@@ -816,8 +816,6 @@ public class CharCreationGUI : MonoBehaviour
 
 	public void SetSliderState( SliderStates _sliderState ){
 
-		SliderStates tSliderState = _sliderState;
-
 		// Every slider is first reset to active and parented to the grid. Each case then moves the
 		// unused sliders under tempHolder so the grid lays out only the visible ones. Cases that
 		// leave all four visible rely on this reset.
@@ -833,7 +831,7 @@ public class CharCreationGUI : MonoBehaviour
 
 		toolButton.isEnabled = true;
 
-		switch( tSliderState ){
+		switch( _sliderState ){
 		case SliderStates.Arm:
 
 			horSlider.gameObject.SetActive(false);

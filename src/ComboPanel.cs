@@ -16,7 +16,7 @@ public class ComboPanel : MonoBehaviour
 	private List<UILabel> labels = new List<UILabel>();
     private bool playSound;
 	private string currentSelection;
-	private string previousSelecion;
+	private string previousSelection;
 		
 	/// <summary>
 	/// Builds one clickable, draggable label per non-empty item, sorted by name, and selects the
@@ -40,8 +40,8 @@ public class ComboPanel : MonoBehaviour
 			label.gameObject.AddComponent<UICenterOnClick>();
 			UIEventListener listener = UIEventListener.Get(label.gameObject);
 			listener.onClick = OnItemClick; 
-			label.gameObject.transform.parent = scrollView.transform;
-			label.gameObject.transform.localScale = Vector3.one;
+			label.transform.parent = scrollView.transform;
+			label.transform.localScale = Vector3.one;
 			labels.Add (label);
 		}
 		
@@ -83,8 +83,8 @@ public class ComboPanel : MonoBehaviour
 	public void SetupSingle() {
 		if (centerOnChild) {
 			// Reads centeredObject without a null check, so a child must already be centred.
-			previousSelecion = centerOnChild.centeredObject.name;
-			charGui.PopupUpdate(previousSelecion, false);
+			previousSelection = centerOnChild.centeredObject.name;
+			charGui.PopupUpdate(previousSelection, false);
 		}
 	}
 	
@@ -103,7 +103,7 @@ public class ComboPanel : MonoBehaviour
 				centerOnChild.CenterOn(trans);				
 				
 				currentSelection = item;
-				previousSelecion = currentSelection;
+				previousSelection = currentSelection;
 				popupLabel.text = currentSelection;
 				charGui.PopupUpdate(currentSelection, false);
 				// Stops the OnItemCenter callback raised by this CenterOn from playing a sound.
@@ -124,7 +124,7 @@ public class ComboPanel : MonoBehaviour
 	public void CancelClicked()
 	{
 		// Restores the selection made when the picker opened or Done was last confirmed in Setup.
-		currentSelection = previousSelecion;
+		currentSelection = previousSelection;
 		if (centerOnChild)
 		{			
 			Transform trans = scrollView.transform.FindChild(currentSelection);
@@ -135,7 +135,7 @@ public class ComboPanel : MonoBehaviour
 		}
 		
 		if (charGui) {
-			charGui.PopupUpdate(previousSelecion, false);
+			charGui.PopupUpdate(previousSelection, false);
 		}
 	}
 		

@@ -824,8 +824,8 @@ public class PetPart : MonoBehaviour
 			strippedName = _partName.TrimEnd(new char[] {'L', 'R'});
 		}
 
-		string atlas1 = _atlas.name.Replace("Atlas", string.Empty);
-		string atlas = atlas1.Replace(" ", string.Empty);
+		string atlasBase = _atlas.name.Replace("Atlas", string.Empty);
+		string atlas = atlasBase.Replace(" ", string.Empty);
 		
 		// Builds the name as the atlas name without "Atlas" and spaces, then "_" and the part, for
 		// example "Cat Atlas" with "EarL" gives "Cat_Ear".
@@ -858,8 +858,8 @@ public class PetPart : MonoBehaviour
 			strippedName = _partName.TrimEnd(new char[] {'L', 'R'});
 		}
 		
-		string atlas1 = _atlas.name.Replace("Atlas", string.Empty);
-		string atlas = atlas1.Replace(" ", string.Empty);
+		string atlasBase = _atlas.name.Replace("Atlas", string.Empty);
+		string atlas = atlasBase.Replace(" ", string.Empty);
 		
 		return atlas + "_" + strippedName + "_" + _altIndex;
 	}

@@ -138,9 +138,8 @@ public class PetWriterReader : MonoBehaviour
         MemoryStream memStream;
 
         if(file) {
-            TextAsset textA;
-            textA = (TextAsset)Resources.Load("PremadePets/PremadeRusty", typeof(TextAsset));
-            memStream = new MemoryStream(textA.bytes);
+            TextAsset premadeRusty = (TextAsset)Resources.Load("PremadePets/PremadeRusty", typeof(TextAsset));
+            memStream = new MemoryStream(premadeRusty.bytes);
         } else {
             memStream = new MemoryStream(File.ReadAllBytes(path));
         }
