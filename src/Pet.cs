@@ -765,8 +765,8 @@ public class Pet : MonoBehaviour{
 		if(balloonParticles && !balloonSystem){
 			// The balloon particles appear 3 units above the pet and are not parented to it, so
 			// they stay where they were spawned.
-			GameObject tempObject = (GameObject)Instantiate(balloonParticles, transform.position + Vector3.up * 3, Quaternion.identity);
-		    balloonSystem = tempObject.GetComponent<ParticleSystem>();
+			GameObject balloonObject = (GameObject)Instantiate(balloonParticles, transform.position + Vector3.up * 3, Quaternion.identity);
+		    balloonSystem = balloonObject.GetComponent<ParticleSystem>();
 			balloonSystem.startColor = balloonColor;
 		}else if(balloonSystem != null){
 			balloonSystem.startColor = balloonColor;
@@ -959,7 +959,7 @@ public class Pet : MonoBehaviour{
             {
                 if(ObstacleManager.obstaclesInSceneList != null)
                 {   
-                    ObstacleManager.obstaclesInSceneList.Add((Obstacle)powerUps[i]);
+                    ObstacleManager.obstaclesInSceneList.Add(powerUps[i]);
                     ObstacleManager.obstaclesInSceneList[ObstacleManager.obstaclesInSceneList.Count-1].gameObject.SetActive(false);
                     ObstacleManager.obstaclesInSceneList[ObstacleManager.obstaclesInSceneList.Count-1].enabled = false;
                 }
@@ -980,7 +980,7 @@ public class Pet : MonoBehaviour{
             {
                 if(ObstacleManager.obstaclesInSceneList != null)
                 {   
-                    ObstacleManager.obstaclesInSceneList.Add((Obstacle)powerUps[i]);
+                    ObstacleManager.obstaclesInSceneList.Add(powerUps[i]);
                     ObstacleManager.obstaclesInSceneList[ObstacleManager.obstaclesInSceneList.Count-1].gameObject.SetActive(false);
                     ObstacleManager.obstaclesInSceneList[ObstacleManager.obstaclesInSceneList.Count-1].enabled = false;
                 }
