@@ -362,7 +362,7 @@ public class CharCreationGUI : MonoBehaviour
 	public void ToggleColliders(){
 		for( int i=0; i <armParts.Count; i++){
 			if( armParts[i] != null && armParts[i].collider != null ){
-				armParts[i].gameObject.collider.enabled = dragScrollEmptyWidget.enabled;
+				armParts[i].collider.enabled = dragScrollEmptyWidget.enabled;
 				armParts[i].isEnabled = dragScrollEmptyWidget.enabled;
 			}
 		}
@@ -633,7 +633,7 @@ public class CharCreationGUI : MonoBehaviour
 
 	public void DeactivatePartsPanels(){
 		for(int i = 0; i < partsCategoryPanels.Count; i++){
-			partsCategoryPanels[i].gameObject.SetActive(false);
+			partsCategoryPanels[i].SetActive(false);
 		}
 	}
 
@@ -715,13 +715,13 @@ public class CharCreationGUI : MonoBehaviour
 		// the flag those echoes would be written back onto the part. It is set before each value
 		// and cleared after the last, so the player's next move goes through.
 		updatingSliders = true;
-		horSlider.value = horSliderVals[currentPetPart.boneNames[0].TrimEnd(new char[] { 'L', 'R' })];
+		horSlider.value = horSliderVals[boneKey];
 		updatingSliders = true;
-		vertSlider.value = vertSliderVals[currentPetPart.boneNames[0].TrimEnd (new char[] { 'L', 'R' })];
+		vertSlider.value = vertSliderVals[boneKey];
 		updatingSliders = true;
-		scaleSlider.value = scaleSliderVals[currentPetPart.boneNames[0].TrimEnd (new char[] { 'L', 'R' })];
+		scaleSlider.value = scaleSliderVals[boneKey];
 		updatingSliders = true;
-		rotSlider.value = rotSliderVals[currentPetPart.boneNames[0].TrimEnd (new char[] { 'L', 'R' })];
+		rotSlider.value = rotSliderVals[boneKey];
 		horSlider.ForceUpdate ();
 		vertSlider.ForceUpdate ();
 		scaleSlider.ForceUpdate ();
@@ -1113,29 +1113,29 @@ public class CharCreationGUI : MonoBehaviour
 		currentPetPart.color = _color;
 		currentPetPart.UpdatePart( true );
 
-		string tempString = currentPetPart.boneNames[0];
+		string boneName = currentPetPart.boneNames[0];
 
 		// Matching is by substring, in this order. Any bone name containing "Arm" wins before
 		// "Body", and so on. A name that matches nothing changes the part but no stored colour.
-		if( tempString.Contains("Arm")){
+		if( boneName.Contains("Arm")){
 			currentArmColor = _color;
-		} else if( tempString.Contains("Body") ){
+		} else if( boneName.Contains("Body") ){
 			currentBodyColor = _color;
-		} else if( tempString.Contains("Ear") ){
+		} else if( boneName.Contains("Ear") ){
 			currentEarColor = _color;
-		} else if( tempString.Contains("Eye") ){
+		} else if( boneName.Contains("Eye") ){
 			currentEyeColor = _color;
-		} else if( tempString.Contains("Foot") ){
+		} else if( boneName.Contains("Foot") ){
 			currentFootColor = _color;
-		} else if( tempString.Contains("Head") ){
+		} else if( boneName.Contains("Head") ){
 			currentHeadColor = _color;
-		} else if( tempString.Contains("Mouth") ){
+		} else if( boneName.Contains("Mouth") ){
 			currentMouthColor = _color;
-		} else if( tempString.Contains("Nose") ){
+		} else if( boneName.Contains("Nose") ){
 			currentNoseColor = _color;
-		} else if( tempString.Contains("Tail") ){
+		} else if( boneName.Contains("Tail") ){
 			currentTailColor = _color;
-		} else if( tempString.Contains("Whisker") ){
+		} else if( boneName.Contains("Whisker") ){
 			currentWhiskerColor = _color;
 		}
 	}
@@ -1208,12 +1208,12 @@ public class CharCreationGUI : MonoBehaviour
 			);
 		}
 
-		PetPart currentPetPartVar = null;
+		PetPart buttonPart = null;
 		if(tempButton != null){
-			currentPetPartVar = tempButton.GetComponent<PetPart>();
+			buttonPart = tempButton.GetComponent<PetPart>();
 		}
 
-		return currentPetPartVar;
+		return buttonPart;
 	}
 
 	public void SetCurrentPartArm(){

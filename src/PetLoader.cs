@@ -86,18 +86,14 @@ public class PetLoader : MonoBehaviour
         if(!Directory.Exists(Application.persistentDataPath + "/localPet/images")) {
             Directory.CreateDirectory(Application.persistentDataPath + "/localPet/images");
         }
-        string[] files = Directory.GetFiles(Application.persistentDataPath + "/localPet/");
-
-        return files;
+        return Directory.GetFiles(Application.persistentDataPath + "/localPet/");
     }
 
     public static string[] GetPetImages() {
         if(!Directory.Exists(Application.persistentDataPath + "/localPet/images")) {
             Directory.CreateDirectory(Application.persistentDataPath + "/localPet/images");
         }
-        string[] images = Directory.GetFiles(Application.persistentDataPath + "/localPet/images/");
-
-        return images;
+        return Directory.GetFiles(Application.persistentDataPath + "/localPet/images/");
     }
 
     public static byte[] GetPetImage(string _petName) {

@@ -354,8 +354,8 @@ public class PetPart : MonoBehaviour
 			{
 				// When pet is still null this pass only fetches it and rotates nothing; bones are
 				// rotated only from the next pass once pet is set.
-				GameObject PetInGame = GameObject.FindGameObjectWithTag("Pet");
-				pet = PetInGame.GetComponent<Pet>();
+				GameObject petObject = GameObject.FindGameObjectWithTag("Pet");
+				pet = petObject.GetComponent<Pet>();
 			}
 		}
 	}
@@ -367,8 +367,8 @@ public class PetPart : MonoBehaviour
 	{
 		if (pet == null)
 		{
-			GameObject PetInGame = GameObject.FindGameObjectWithTag("Pet");
-			pet = PetInGame.GetComponent<Pet>();
+			GameObject petObject = GameObject.FindGameObjectWithTag("Pet");
+			pet = petObject.GetComponent<Pet>();
 		}
 		
 		// Pivot and color are reset on every Setup, so values set in the inspector for these two
@@ -423,8 +423,8 @@ public class PetPart : MonoBehaviour
 	{
 		if (pet == null)
 		{
-			GameObject PetInGame = GameObject.FindGameObjectWithTag("Pet");
-			pet = PetInGame.GetComponent<Pet>();
+			GameObject petObject = GameObject.FindGameObjectWithTag("Pet");
+			pet = petObject.GetComponent<Pet>();
 		}
 
 		Debug.Log("CLICKING: " + boneNames[0]);

@@ -510,31 +510,31 @@ public class PetWriterReader : MonoBehaviour
 	/// Returns the highest index in the unbroken run starting at 0. With (0) and (1) present it
 	/// returns 1, and with no (0) it returns -1.
 	/// </summary>
-	public int GetPetIndex(string _petname) {
+	public int GetPetIndex(string _petName) {
 		int index = 0;
-		while(File.Exists(Application.persistentDataPath + "/localPet/" + _petname + "(" + index + ").xml")) {
+		while(File.Exists(Application.persistentDataPath + "/localPet/" + _petName + "(" + index + ").xml")) {
 			index++;
 		}
 		return index - 1;
 	}
 
-    public static bool CheckName(string _petname) {
-        return CheckName(_petname, -1);
+    public static bool CheckName(string _petName) {
+        return CheckName(_petName, -1);
     }
 
-	public static bool CheckName(string _petname, int _petIndex) {
+	public static bool CheckName(string _petName, int _petIndex) {
         // A negative index checks the unnumbered "<name>.xml".
         if(_petIndex < 0) {
-            return File.Exists(Application.persistentDataPath + "/localPet/" + _petname.Trim() + ".xml");
+            return File.Exists(Application.persistentDataPath + "/localPet/" + _petName.Trim() + ".xml");
         }
-		return File.Exists(Application.persistentDataPath + "/localPet/" + _petname.Trim() + "(" + _petIndex + ").xml");
+		return File.Exists(Application.persistentDataPath + "/localPet/" + _petName.Trim() + "(" + _petIndex + ").xml");
 	}
 
-    public static int AmountExist(string _petname) {
+    public static int AmountExist(string _petName) {
         int amount = 0;
         // The "name*" pattern matches any file starting with the name, so "RustyCat(0).xml" also
         // counts toward "Rusty". Only the top folder is searched.
-        string[] files = Directory.GetFiles(Application.persistentDataPath + "/localPet/", _petname.Trim() + "*");
+        string[] files = Directory.GetFiles(Application.persistentDataPath + "/localPet/", _petName.Trim() + "*");
         if(files != null) {
             amount = files.Length;
         }

@@ -75,11 +75,10 @@ public class ScreenCaptureCamera : MonoBehaviour {
             tex.Apply();
 
             byte[] bytes = tex.EncodeToPNG();
-            string path = imageDir;
-            if (!Directory.Exists(path))
-                Directory.CreateDirectory(path);
+            if (!Directory.Exists(imageDir))
+                Directory.CreateDirectory(imageDir);
             // The same name and index overwrite the earlier file.
-            string filePath = path + petName + "(" + petIndex + ").png";
+            string filePath = imageDir + petName + "(" + petIndex + ").png";
             System.IO.File.WriteAllBytes(filePath, bytes);
             // Each capture allocates a new texture, so it is destroyed after writing.
             Destroy(tex);
@@ -119,10 +118,9 @@ public class ScreenCaptureCamera : MonoBehaviour {
 			tex.Apply();
             
             byte[] bytes = tex.EncodeToPNG();
-            string path = imageDir;
-            if(!Directory.Exists(path))
-                Directory.CreateDirectory(path);
-            string filePath = path + _petName + "("+_petIndex+")" + ".png";
+            if(!Directory.Exists(imageDir))
+                Directory.CreateDirectory(imageDir);
+            string filePath = imageDir + _petName + "("+_petIndex+")" + ".png";
             System.IO.File.WriteAllBytes(filePath, bytes);
             Destroy(tex);
     }
