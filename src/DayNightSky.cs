@@ -34,8 +34,9 @@ public class DayNightSky : MonoBehaviour
 			// Every timeInterval seconds of play moves one pixel along and restarts the blend.
 			if(currentTime >= timeInterval){
 				currentPixel++;currentTime = 0;
-			};currentTime += Time.deltaTime;
-		};
+			}
+			currentTime += Time.deltaTime;
+		}
 		
 		if(useSkyBox) ColorLerp(RenderSettings.skybox.GetColor("_Tint"),skyGradient.GetPixel(currentPixel,0));
 		else ColorLerp(uiSprite ? uiSprite.color : baseSky.color,skyGradient.GetPixel(currentPixel,0));
