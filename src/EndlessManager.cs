@@ -93,7 +93,7 @@ public class EndlessManager : MonoBehaviour {
 		// Shifts the section so its entrance sits at the origin, where the pet is held while
 		// waiting. For example, an entrance at (5, 2) moves a section at the origin to (-5, -2).
 		if(initialEntrance.transform.position.x != 0 || initialEntrance.transform.position.y != 0){
-			newSection.transform.position = new Vector3(newSection.position.x - initialEntrance.transform.position.x, newSection.position.y - initialEntrance.transform.position.y, 0);
+			newSection.position = new Vector3(newSection.position.x - initialEntrance.transform.position.x, newSection.position.y - initialEntrance.transform.position.y, 0);
 			Debug.Log("Start Section position" + newSection.position);
 		}
 
