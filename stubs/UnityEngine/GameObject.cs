@@ -27,7 +27,6 @@ namespace UnityEngine
 			foreach (Type t in types) AddComponent(t);
 		}
 
-		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return selfActive; } }
 		public bool activeInHierarchy { get { return !destroyed && selfActive && (transform.parent == null || transform.parent.go.activeInHierarchy); } }
 		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
